@@ -249,7 +249,7 @@ public class BarrelsController : AbstractMGController
     {
         if (Singleton<MissionManager>.Instance.CurrentMission.Type == MissionType.Game)
         {
-            if (Singleton<MissionManager>.Instance.CurrentMission.MissionGameType == MissionGameType.Barrels)
+            if (Singleton<MissionManager>.Instance.CurrentMission.MissionGameType == GameType.Barrels)
                 Singleton<MissionManager>.Instance.CompleteMission(null);
         }
     }

@@ -100,7 +100,7 @@ public class JournalUIController : MonoBehaviour
         // root found by name.
         if (GameManager.Instance.actualScene.isEnviroment)
         {
-            UIController.Instance.HideJournalUI();
+            UIController.Instance.HideJournalUI(false);
         }
         else
         {

@@ -147,7 +147,7 @@ public class MovingAroundController : AbstractMGController {
     #region funciones semimarcadas
 
     /// <summary>
-    /// The state is changed only while the snack game is Playing; otherwise the call returns before
+    /// The state is changed only while the snack launch is Stop; otherwise the call returns before
     /// touching any state. Each case subscribes or unsubscribes handlers for its phase, and the
     /// visual and UI controllers mirror the final state.
     /// </summary>
@@ -155,7 +155,7 @@ public class MovingAroundController : AbstractMGController {
     {
         if (PetLevelManager.Instance.logStates) Debug.Log("Change State of " + transform.gameObject.name + " to " + _state);
 
-        if (SelbevelSnackLaunchManager.Instance.State != SnackGameState.Playing) return;
+        if (SelbevelSnackLaunchManager.Instance.State != SelbevelSnackLaunchManager.SnackLaunchState.Stop) return;
 
         currentState = _state;
 

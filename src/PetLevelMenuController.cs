@@ -132,7 +132,7 @@ public class PetLevelMenuController : MonoBehaviour {
 		{
 			InputManager.Instance.EnableTouches(true);
 			if (PetLevelManager.Instance.movingAroundState.Controller.MovingAroundCurrentState !=
-			    MovingAroundController.MovingAroundState.Idle) return;
+			    MovingAroundController.MovingAroundState.moving) return;
 		}
 	}
 	

@@ -12,7 +12,7 @@ public class SceneLauncher : MonoBehaviour {
     /// Taps on any other object, or while this launcher has no step assigned, are ignored.
     /// </summary>
     private void HandleTap(InputEventArgs obj) {
-        if (obj.gesture.Selection != gameObject || state == PetLevelManager.PetGameStep.None)
+        if (obj.gesture.Selection != gameObject || state == PetLevelManager.PetGameStep.NotSet)
             return;
 
         if (SelbevelUtils.Instance.isEnvironmentLocked())

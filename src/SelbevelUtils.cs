@@ -83,11 +83,11 @@ public class SelbevelUtils : MonoBehaviour {
 				return true;
 			
 	
-			if(PetLevelManager.Instance.movingAroundState.Controller.MovingAroundCurrentState!= MovingAroundStateController.States.Default)
+			if(PetLevelManager.Instance.movingAroundState.Controller.MovingAroundCurrentState!= MovingAroundController.MovingAroundState.moving)
 				return true;
 			
 			
-			if(SelbevelSnackLaunchManager.Instance.State != SelbevelSnackLaunchManager.SelbevelThrowState.IDLE)
+			if(SelbevelSnackLaunchManager.Instance.State != SelbevelSnackLaunchManager.SnackLaunchState.Stop)
 				return true;
 			
 			
@@ -128,6 +128,8 @@ public class SelbevelUtils : MonoBehaviour {
 		        c ==SelbevelCollidersReference.Instance.frontQuad
 		);
 		}
+
+		public delegate void Task();
 
 		/// <summary>
 		/// Only the method name of task is used, so it must name a method on caller itself. Unity

@@ -34,7 +34,7 @@ public class StickBehaviour : MonoBehaviour
     public void Configure(bool _isTimed)
     {
         isTimed = _isTimed;
-        animController.SetAnimationBool("loop", _isTimed);
+        animController.SetAnimationBool("loop", _isTimed, string.Empty);
     }
 
     private void SetState(StickState _nextState)
@@ -53,7 +53,7 @@ public class StickBehaviour : MonoBehaviour
             // which lets the "Clavo" animation play.
             case StickState.Exiting:
                 myCollider.enabled = false;
-                animController.SetAnimationBool("loop", false);
+                animController.SetAnimationBool("loop", false, string.Empty);
                 animController.myAnimator.Play("Clavo");
                 SticksSpawner.Instance.DestroyStick(this);
             break;

@@ -125,7 +125,7 @@ public class TouchObjectController : AbstractMGController
     {
         Debug.Log("ANIMATION ENDED " + obj.animationName);
 
-        if (PetLevelManager.Instance.touchObjectState.IObject.stopMethod == InteractiveObject.StopMethod.ByObjectAnimationEnd)
+        if (PetLevelManager.Instance.touchObjectState.IObject.stopMethod == InteractiveObject.StopMethod.ByAnimationEnd)
         {
             // Only the object's own named animation ends the state; other animations ending are
             // ignored.

@@ -791,7 +791,7 @@ public class UIGaleryController : MonoBehaviour
 		string spritePath;
 		// Low-level devices and below get the SD art, all others the HD art. Each aspect band
 		// loads the frame sprite that ARPrefabsChooser assigned.
-		if(QualityConfig.Instance.CurrentDeviceLevel <= QualityConfig.DeviceLevel.l_Low)
+		if(QualityConfig.Instance.CurrentDeviceLevel <= QualityConfig.DeviceLevel.Low)
 		{
     		spritePath = "ScD_Textures/Gallery/SD/gallery_background_SD";
 			backgroundSprite.sprite2D = Resources.Load<Sprite>(spritePath);

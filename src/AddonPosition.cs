@@ -1,0 +1,7 @@
+/// <summary>
+/// Where an addon is worn. The addons file stores it as an int.
+/// </summary>
+public enum AddonPosition
+{
+	Head
+}
