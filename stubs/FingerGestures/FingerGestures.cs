@@ -51,7 +51,7 @@ public static class FingerGestures
         ScreenRaycastData data = new ScreenRaycastData();
         Camera[] cams = raycaster != null && raycaster.Cameras != null && raycaster.Cameras.Length > 0
             ? raycaster.Cameras : new[] { Camera.main };
-        int mask = ~(1 << 2) & ~(raycaster != null ? raycaster.IgnoreLayerMask.value : 0);
+        int mask = Physics.DefaultRaycastLayers & ~(raycaster != null ? raycaster.IgnoreLayerMask.value : 0);
         float best = float.MaxValue;
         foreach (Camera cam in cams)
         {

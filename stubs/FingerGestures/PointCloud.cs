@@ -20,7 +20,7 @@ public class PointCloudRegognizer : GestureRecognizerTS<PointCloudGesture>
     public float MinMatchScore = 0.5f;
 
     const int N = 32;
-    const float ScoreRange = 0.4f;   // a mean matched distance this large (in unit-box units) scores 0
+    const float ScoreRange = 0.3f;   // a mean matched distance this large (in unit-box units) scores 0
 
     public PointCloudRegognizer() { EventMessageName = "OnCustomGesture"; }
 

@@ -35,8 +35,6 @@ public static class Localization
         }
     }
 
-    public static string[] knownLanguages { get { Load(); return mLanguages ?? new string[0]; } }
-
     // The text for key in the current language (the first language when that one has none); the key itself when missing.
     public static string Get(string key)
     {

@@ -29,13 +29,12 @@ public static class NGUITools
     public static Vector3[] GetSides(Camera cam)
     {
         float d = Mathf.Lerp(cam.nearClipPlane, cam.farClipPlane, 0.5f);
-        float w = Screen.width, h = Screen.height;
         return new[]
         {
-            cam.ScreenToWorldPoint(new Vector3(0f, h * 0.5f, d)),
-            cam.ScreenToWorldPoint(new Vector3(w * 0.5f, h, d)),
-            cam.ScreenToWorldPoint(new Vector3(w, h * 0.5f, d)),
-            cam.ScreenToWorldPoint(new Vector3(w * 0.5f, 0f, d)),
+            cam.ViewportToWorldPoint(new Vector3(0f, 0.5f, d)),
+            cam.ViewportToWorldPoint(new Vector3(0.5f, 1f, d)),
+            cam.ViewportToWorldPoint(new Vector3(1f, 0.5f, d)),
+            cam.ViewportToWorldPoint(new Vector3(0.5f, 0f, d)),
         };
     }
 }

@@ -32,9 +32,9 @@ public abstract class UITweener : MonoBehaviour
             mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
             mDirection = -mDirection;
         }
-        else if (style == Style.Once && (mFactor >= 1f || mFactor <= 0f))
+        else if (style == Style.Once && (mDirection > 0f ? mFactor >= 0.9999f : mFactor <= 0.0001f))
         {
-            mFactor = Mathf.Clamp01(mFactor);
+            mFactor = mDirection > 0f ? 1f : 0f;
             Sample(mFactor);
             enabled = false;
             return;

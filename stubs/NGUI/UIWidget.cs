@@ -57,7 +57,6 @@ public class UIWidget : UIRect
     public Color color { get { return mColor; } set { mColor = value; } }
     public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
     public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
-    public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
     public UIPanel panel
     {
@@ -80,7 +79,7 @@ public class UIWidget : UIRect
         get
         {
             Vector2 po = pivotOffset;
-            float x0 = -po.x * mWidth, y0 = -po.y * mHeight;
+            float x0 = 0f - po.x * mWidth, y0 = 0f - po.y * mHeight;
             return Corners(x0, y0, x0 + mWidth, y0 + mHeight);
         }
     }

@@ -6,7 +6,6 @@ using System.Linq;
 public static class FlurryAnalytics
 {
     public static void startSession(string apiKey) { Console.WriteLine("[Flurry] startSession " + apiKey); }
-    public static void endSession() { Console.WriteLine("[Flurry] endSession"); }
     public static void logEvent(string eventName, bool isTimed) { Console.WriteLine("[Flurry] logEvent " + eventName + (isTimed ? " (timed)" : "")); }
     public static void logEventWithParameters(string eventName, Dictionary<string, string> parameters, bool isTimed)
     {

@@ -110,7 +110,7 @@ public class iTween : MonoBehaviour
             if (t.stopped) return;
         }
         t.elapsed += dt;
-        bool done = t.elapsed >= t.time;
+        bool done = t.elapsed >= t.time - 1e-4f;
         float p = t.time > 0f ? Mathf.Clamp01(t.elapsed / t.time) : 1f;
         object value = Apply(t, Ease(t.ease, p));
         if (done && t.loop != LoopType.none)

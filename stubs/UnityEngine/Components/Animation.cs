@@ -45,6 +45,7 @@ namespace UnityEngine
         }
         public void Stop() { playing = null; }
 
+        void Awake() { playing = null; }
         void OnEnable() { if (playAutomatically && clip != null) Play(); }
         void OnDisable() { playing = null; }
 

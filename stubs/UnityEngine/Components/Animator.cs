@@ -137,6 +137,9 @@ namespace UnityEngine
             entries++;
         }
 
+        // A new or cloned animator starts in the default state.
+        void Awake() { state = null; stateDesc = null; stateTime = 0f; }
+
         // Deactivation rewinds the controller to its default state, as Unity rebinds it on enable.
         void OnDisable()
         {

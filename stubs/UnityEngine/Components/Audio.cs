@@ -40,6 +40,7 @@ namespace UnityEngine
             if (clip != null) oneShotLeft = Math.Max(oneShotLeft, clip.length / Math.Max(Math.Abs(pitch), 0.01f));
         }
 
+        void Awake() { playing = paused = false; oneShotLeft = 0f; time = 0f; }   // a clone starts silent
         void OnEnable() { if (playOnAwake && clip != null) Play(); }
         void OnDisable() { Stop(); }
 

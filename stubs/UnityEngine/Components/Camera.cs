@@ -71,9 +71,10 @@ namespace UnityEngine
         }
 
         // Viewport: (0,0) bottom-left to (1,1) top-right; z = distance along the camera's forward.
+        internal Vector3 ToLocal(Vector3 position) { return Quaternion.Inverse(transform.rotation) * (position - transform.position); }
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
-            var l = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            var l = ToLocal(position);
             HalfExtents(l.z, out float hw, out float hh);
             return new Vector3(0.5f + 0.5f * l.x / hw, 0.5f + 0.5f * l.y / hh, l.z);
         }

@@ -40,6 +40,8 @@ namespace UnityEngine
         public void Resume() { stopped = false; }
         public void ResetPath() { hasTarget = false; pathPending = false; }
 
+        void Awake() { hasTarget = pathPending = false; }   // a clone starts without a path
+
         internal override void EngineUpdate(float dt)
         {
             pathPending = false;

@@ -47,7 +47,7 @@ namespace UnityEngine
             return withChildren && gameObject != null ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
         }
 
-        void Awake() { if (playOnAwake) playing = true; }
+        void Awake() { playing = playOnAwake; paused = false; time = 0f; }
 
         internal override void EngineUpdate(float dt)
         {

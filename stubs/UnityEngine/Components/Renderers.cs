@@ -1,4 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine.Renderer and its kinds, Projector, Material, Gradient): store what is set; visibility is computed against Camera.main; a plain working replacement so the game's code runs; not Unity's code.
+using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -10,6 +11,7 @@ namespace UnityEngine
         static readonly ConditionalWeakTable<Renderer, object> ownCopies = new ConditionalWeakTable<Renderer, object>();
         Material[] mats = new Material[0];
         bool wasVisible;
+        void Awake() { wasVisible = false; }   // a clone reports its own visibility
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
@@ -54,12 +56,10 @@ namespace UnityEngine
                 if (!enabled || gameObject == null || !gameObject.activeInHierarchy || cam == null) return false;
                 var b = bounds;
                 float r = b.extents.magnitude;
-                var v = cam.WorldToViewportPoint(b.center);
-                if (v.z + r < cam.nearClipPlane || v.z - r > cam.farClipPlane) return false;
-                if (v.z <= cam.nearClipPlane) return true;
-                cam.HalfExtents(v.z, out float hw, out float hh);
-                float mx = r / (2f * hw), my = r / (2f * hh);
-                return v.x >= -mx && v.x <= 1f + mx && v.y >= -my && v.y <= 1f + my;
+                var l = cam.ToLocal(b.center);
+                if (l.z + r < cam.nearClipPlane || l.z - r > cam.farClipPlane) return false;
+                cam.HalfExtents(Math.Max(l.z, cam.nearClipPlane), out float hw, out float hh);
+                return Math.Abs(l.x) <= hw + r && Math.Abs(l.y) <= hh + r;
             }
         }
 

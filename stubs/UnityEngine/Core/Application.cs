@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using UnityEngine.Simulation;
 
@@ -23,11 +24,7 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.NotReachable;
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static void Quit() { Runtime.Quit(); }
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
     }
 
     public class TextAsset : Object
@@ -70,7 +67,8 @@ namespace UnityEngine
             string name = path.Substring(path.LastIndexOf('/') + 1);
             Object o;
             if (typeof(Component).IsAssignableFrom(type)) o = Runtime.NewAssetObject(name).AddComponent(type);
-            else if (type.GetConstructor(Type.EmptyTypes) != null) { o = (Object)Activator.CreateInstance(type); o.name = name; }
+            else if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            { o = (Object)Activator.CreateInstance(type, true); o.name = name; }
             else return null;
             Runtime.CacheAsset(key, o);
             return o;

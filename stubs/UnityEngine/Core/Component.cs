@@ -99,8 +99,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
@@ -120,7 +118,5 @@ namespace UnityEngine
         public void CancelInvoke(string methodName) { Runtime.CancelInvokes(this, methodName); }
         public bool IsInvoking() { return Runtime.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return Runtime.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

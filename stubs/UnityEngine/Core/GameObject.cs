@@ -196,7 +196,7 @@ namespace UnityEngine
             bool any = false;
             if (!destroyed && activeInHierarchy)
                 foreach (var c in components.ToArray())
-                    if (!c.destroyed && Messages.Send(c, methodName, value, true)) any = true;
+                    if (c is MonoBehaviour && !c.destroyed && Messages.Send(c, methodName, value, true)) any = true;
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }

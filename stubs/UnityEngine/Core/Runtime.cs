@@ -358,6 +358,7 @@ namespace UnityEngine.Simulation
             foreach (var go in objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.dontDestroy) DestroyNow(go);
             Compact();
+            bool first = loadedLevelName == "";   // as in Unity, the first scene gets no OnLevelWasLoaded
             loadedLevelName = name;
             loadedLevel = sceneOrder.IndexOf(name);
             Time.levelLoadTime = Time.timeD;
@@ -365,7 +366,7 @@ namespace UnityEngine.Simulation
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }
             finally { EndDefer(); }
-            foreach (var c in Running()) Messages.Send(c, "OnLevelWasLoaded", loadedLevel);
+            if (!first) foreach (var c in Running()) Messages.Send(c, "OnLevelWasLoaded", loadedLevel);
         }
 
         // ---- prefabs and assets ----
@@ -452,6 +453,7 @@ namespace UnityEngine.Simulation
             deferDepth = 0; prefabDepth = 0; inEndOfFrame = false; pendingLevel = null; fixedAccum = 0;
             loadedLevelName = ""; loadedLevel = 0;
             Time.ResetClock();
+            Random.seed = 12345;
             Input.ResetState();
         }
     }
