@@ -1,0 +1,7 @@
+/// <summary>
+/// An item of the inventory bar (InventoryEventArgs); its prefab is Resources/Prefabs/PrefabName.
+/// </summary>
+public class InventoryItem
+{
+	public string PrefabName;
+}
