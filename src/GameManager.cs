@@ -83,12 +83,18 @@ public class GameManager : Singleton<GameManager>
 	public void LoadSceneName(string sceneName)
 	{
 		EventManager.TriggerOnStartLoadScene(new LoadEventArgs(sceneName, actualScene.sceneName));
+		// The world's current state lets go of its input handlers before the level goes.
+		if (actualScene.isEnviroment && PetLevelManager.Instance != null)
+			PetLevelManager.Instance.SafeExit();
 		Application.LoadLevel(sceneName);
 	}
 
 	void OnLevelWasLoaded(int level)
 	{
 		string sceneFrom = actualScene.sceneName;
+		// Created during this level's Awakes, Awake has already entered it.
+		if (sceneFrom == Application.loadedLevelName)
+			return;
 		SetActualScene(Application.loadedLevelName);
 		EventManager.TriggerOnSceneLoaded(new LoadEventArgs(actualScene.sceneName, sceneFrom));
 	}
@@ -139,6 +145,15 @@ public class GameManager : Singleton<GameManager>
 		{
 			tutorialWorld = worldIndex;
 			Singleton<TutorialManager>.Instance.LoadWorld();
+			// Missions held from the other world give way to this world's.
+			MissionManager missions = Singleton<MissionManager>.Instance;
+			string filename = "Missions_Environment_" + worldIndex;
+			if (missions.missionFilenameLoaded != filename)
+			{
+				missions.missionFilename = filename;
+				missions.InitMissions();
+				missions.TriggerOnMissionStarted(missions.CurrentMission);
+			}
 		}
 
 		StartCoroutine(TriggerEnterSelbevel());

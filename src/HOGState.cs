@@ -1,6 +1,10 @@
 /// <summary>
-/// The state of the hidden-object game (HOGEventArgs). Its values come with the HOG game.
+/// The state of a hidden-object level (HOGLevelController.State, HOGEventArgs).
 /// </summary>
 public enum HOGState
 {
+	Playing,	// listed objects can be tapped
+	Penalized,	// too many taps on nothing: the penalization screen is up, taps are ignored
+	Finished,	// every object found
+	Exit		// leaving for the world
 }
