@@ -1,0 +1,22 @@
+// World 2, Selbevel_Doo_WildWest: the common world, its mini-games' spots and the way to world 1.
+using UnityEngine;
+
+namespace Host.Scenes
+{
+    static class Selbevel_Doo_WildWest
+    {
+        public const string Name = "Selbevel_Doo_WildWest";
+
+        public static void Create()
+        {
+            World.Create(2, Name);
+            World.GameSpots("Shooting", -16f, 10f);
+            Build.Spot("ShootingCameraTransform2", null, new Vector3(-16f, 5f, 2f), 25f);
+            World.GameSpots("Cactus", -8f, 14f);
+            World.GameSpots("Pump", 8f, 14f);
+            World.GameSpots("Horseshoe", 16f, 10f);
+            Build.Spot("HorseshoeThrowTransform", null, new Vector3(16f, 1f, 11f));
+            World.Portal("Portal To Enviroment", LoadSceneObject.SceneName.WORLD1, new Vector3(-12f, 0f, 14f));
+        }
+    }
+}
