@@ -148,7 +148,7 @@ public class GameManager : Singleton<GameManager>
 			// Missions held from the other world give way to this world's.
 			MissionManager missions = Singleton<MissionManager>.Instance;
 			string filename = "Missions_Environment_" + worldIndex;
-			if (missions.missionFilenameLoaded != filename)
+			if (missions.missionFilenameLoaded != string.Empty && missions.missionFilenameLoaded != filename)
 			{
 				missions.missionFilename = filename;
 				missions.InitMissions();
