@@ -24,10 +24,20 @@ namespace Host
             Runtime.RegisterScene("SplashScene", Scenes.SplashScene.Create);
             Runtime.RegisterScene(Scenes.Selbevel_Doo_Enviroment_3.Name, Scenes.Selbevel_Doo_Enviroment_3.Create);
             Runtime.RegisterScene(Scenes.Selbevel_Doo_WildWest.Name, Scenes.Selbevel_Doo_WildWest.Create);
+            Scenes.HiddenObjectGame.Register();
+            Prefabs.HiddenObjectGame.Register();
             Prefabs.PetStates.Register();
             Prefabs.UI.Register();
+            Prefabs.Menus.Register();
             Prefabs.Managers.Register();
             Prefabs.Effects.Register();
+            Prefabs.WorldJobs.Register();
+            Prefabs.Costume.Register();
+            Prefabs.Cinematic.Register();
+            Prefabs.World1Games.Register();
+            Prefabs.World2Games.Register();
+            Prefabs.Journal.Register();
+            Prefabs.Board.Register();
         }
     }
 }

@@ -95,13 +95,14 @@ namespace Host
             switch (verb)
             {
                 case "tap": Tap(rest); break;
-                case "drag": Drag(words); break;
+                case "drag": Drag(words, false); break;
+                case "stroke": Drag(words, true); break;
                 case "click": Click(rest); break;
-                case "draw": Console.WriteLine("draw: no gesture templates yet (they come with the costumes)"); break;
+                case "draw": Draw(rest); break;
                 case "wait": Runtime.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
                 case "show": Show(); break;
                 case "quit": Runtime.Quit(); Quitted = true; break;
-                default: Console.WriteLine("commands: tap NAME | drag NAME DX DY | click NAME | draw NAME | wait SECONDS | show | quit"); break;
+                default: Console.WriteLine("commands: tap NAME | drag NAME DX DY | stroke NAME DX DY | click NAME | draw NAME | wait SECONDS | show | quit"); break;
             }
         }
 
@@ -134,7 +135,9 @@ namespace Host
             Runtime.Run(AfterCommand);
         }
 
-        void Drag(string[] words)
+        // A drag starts on the object and takes 5 frames; a stroke (a slow drag, as when petting)
+        // passes over it, centred on it, in 30 frames (over half a second).
+        void Drag(string[] words, bool stroke)
         {
             float dx, dy;
             if (words.Length < 4 || !float.TryParse(words[words.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
@@ -145,8 +148,14 @@ namespace Host
             }
             GameObject go = Named(string.Join(" ", words, 1, words.Length - 3));
             if (go == null) return;
-            Vector2 from = ScreenPoint(go), delta = new Vector2(dx, dy);
-            const int steps = 5;
+            // An NGUI object (UI layer, with a UIEventsLauncher) is dragged through NGUI.
+            if (go.layer == 5 && go.GetComponent<UIEventsLauncher>() != null && UICamera.SimulateDrag(go, new Vector2(dx, dy)))
+            {
+                Runtime.Run(AfterCommand);
+                return;
+            }
+            Vector2 delta = new Vector2(dx, dy), from = ScreenPoint(go) - (stroke ? delta * 0.5f : Vector2.zero);
+            int steps = stroke ? 30 : 5;
             int frame = 0;
             // The pointer follows the finger, one step of the drag per frame.
             Action follow = () => { frame++; Input.mousePosition = from + delta * Mathf.Min(frame, steps) / steps; };
@@ -157,6 +166,23 @@ namespace Host
             finally { Runtime.BeforeUpdate -= follow; }
             Input.SetMouseButton(0, false);
             Runtime.Run(AfterCommand);
+        }
+
+        // Draws the named gesture template of a live recognizer: its points (a unit box) drawn at
+        // the screen's centre, half the screen's height tall.
+        void Draw(string name)
+        {
+            foreach (PointCloudRegognizer r in UnityEngine.Object.FindObjectsOfType<PointCloudRegognizer>())
+                foreach (PointCloudGestureTemplate t in r.Templates)
+                    if (t != null && t.name == name)
+                    {
+                        float size = Screen.height * 0.5f;
+                        Vector2 corner = new Vector2(Screen.width - size, Screen.height - size) * 0.5f;
+                        FingerGestures.SimulateStroke(t.Points.ConvertAll(p => corner + p * size));
+                        Runtime.Run(AfterCommand);
+                        return;
+                    }
+            Console.WriteLine("no gesture named \"" + name + "\" to draw");
         }
 
         void Click(string name)

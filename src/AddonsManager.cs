@@ -17,6 +17,8 @@ public class AddonsManager : Singleton<AddonsManager>
 		CurrentAddons = new List<Addon>();
 
 		Addons =  new List<DataAddon>();
+
+		LoadAddons();
 	}
 
 	/// <summary>
@@ -53,7 +55,8 @@ public class AddonsManager : Singleton<AddonsManager>
 
 		IList lstOfAddons = JsonConvert.DeserializeObject<IList>(file.ToString());
 
-		foreach (IDictionary dataDict in lstOfAddons)
+		// Newtonsoft gives each entry as a JObject, whose values cast to string and int.
+		foreach (Newtonsoft.Json.Linq.JObject dataDict in lstOfAddons)
 		{
 			DataAddon data = new DataAddon();
 

@@ -118,6 +118,8 @@ public class HOGControllerUI : MonoBehaviour
 		EventManager.TriggerOnJournalIn();
 		SoundManager.Instance.playSfx(menuInSound);
 		darkBackground.GetComponent<DarkBackgroundController>().ActivateBackground();
+		// as UIController.EnableUI: the panel is activated before its animators get triggers
+		if(!journalUI.activeSelf) journalUI.SetActive(true);
 		SetTrigger(journalUI, "Show", "Hide");
 	}
 

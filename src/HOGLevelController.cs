@@ -102,8 +102,10 @@ public class HOGLevelController : MonoBehaviour
 	{
 		if(state != HOGState.Playing) return;
 
-		HOGObject o = ListedObjectAt(args.gesture.Position);
-		if(o == null)
+		// Only the listed objects (the first ones, a list slot each) can be found.
+		HOGObject o = args.gesture.Selection != null ? args.gesture.Selection.GetComponent<HOGObject>() : null;
+		int slot = o != null ? toFind.IndexOf(o) : -1;
+		if(slot < 0 || slot >= HOGControllerUI.Instance.listSlots.Length)
 		{
 			misses++;
 			if(misses >= missesForPenalization) Penalize();
@@ -113,7 +115,7 @@ public class HOGLevelController : MonoBehaviour
 
 		Camera cam = Camera.main;
 		float depth = Vector3.Dot(o.transform.position - cam.transform.position, cam.transform.forward);
-		o.Touched(HOGControllerUI.Instance.SlotWorldPosition(toFind.IndexOf(o), depth));
+		o.Touched(HOGControllerUI.Instance.SlotWorldPosition(slot, depth));
 
 		toFind.Remove(o);
 		fading++;
@@ -121,29 +123,6 @@ public class HOGLevelController : MonoBehaviour
 		HOGControllerUI.Instance.SetProgress((float)(total - toFind.Count) / total);
 		if(toFind.Count == 0)
 			state = HOGState.Finished;
-	}
-
-	/// <summary>
-	/// The listed object whose 2D collider is under the screen point, or null.
-	/// </summary>
-	HOGObject ListedObjectAt(Vector2 screenPos)
-	{
-		// the level is seen along z
-		Ray ray = Camera.main.ScreenPointToRay(screenPos);
-		if(ray.direction.z == 0f) return null;
-
-		int listed = Mathf.Min(toFind.Count, HOGControllerUI.Instance.listSlots.Length);
-		for(int i = 0; i < listed; i++)
-		{
-			Collider2D c = toFind[i].collider2D;
-			if(c == null || !c.enabled) continue;
-			// where the ray crosses the object's plane
-			Bounds b = c.bounds;
-			Vector3 p = ray.GetPoint((b.center.z - ray.origin.z) / ray.direction.z);
-			if(p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y)
-				return toFind[i];
-		}
-		return null;
 	}
 
 	void HandleTouchEnded(HOGObject o)

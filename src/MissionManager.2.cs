@@ -298,9 +298,9 @@ public class MissionManager : Singleton<MissionManager>
         else
         {
             //Increase the progress counter in the hud and update the mission shown in the hud
+            missionCompleted.Progress_Counter++;
             Singleton<DataManager>.Instance.SetData<int>("ActualMissionProgressCounter" + GameManager.Instance.actualScene.worldIndex, missionCompleted.Progress_Counter);
 
-            missionCompleted.Progress_Counter++;
             this.TriggerOnMissionCounterUp(CurrentMission);
         }
 	}

@@ -429,6 +429,7 @@ public class MovingAroundController : AbstractMGController {
         _moveToPose = Pose.None;
 
         List<SelbevelPetAnimationData> animationData = getPetAnimationData(collider, inputType, currentState, currentPose);
+        _noAnimation = animationData.Count == 0;
 
         if (animationData.Count > 0)
         {

@@ -131,8 +131,9 @@ public class PetLevelMenuController : MonoBehaviour {
 		else if (obj.sender == SnackBtn)
 		{
 			InputManager.Instance.EnableTouches(true);
+			// The snack button is refused while the pet is petted, and leaves touch mode instead.
 			if (PetLevelManager.Instance.movingAroundState.Controller.MovingAroundCurrentState !=
-			    MovingAroundController.MovingAroundState.moving) return;
+			    MovingAroundController.MovingAroundState.moving) { EventManager.TriggerOnExitTouchingMode(); return; }
 		}
 	}
 	

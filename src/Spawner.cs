@@ -102,13 +102,13 @@ public class Spawner : MonoBehaviour
     }
 
     /// <summary>
-    /// A global difficulty other than Normal wins over the mission index. Only world 1 is tiered by
+    /// A global difficulty, once set, wins over the mission index. Only world 1 is tiered by
     /// mission: below 30 is Easy, 30 to 50 is Normal, above 50 is Hard. Every other world stays
     /// Normal.
     /// </summary>
     public MiniGamesDifficulty getGhostsDifficultyByMissionIndex (int missionIndex)
     {
-        if (Singleton<GameManager>.Instance.CurrentDifficult != MiniGamesDifficulty.Normal) {
+        if (Singleton<GameManager>.Instance.CurrentDifficult != MiniGamesDifficulty.None) {
             return Singleton<GameManager>.Instance.CurrentDifficult;
         }
 

@@ -29,7 +29,9 @@ public class UIShaggyController : MonoBehaviour {
 		animator.SetTrigger("Hide");
 	}
 
+	// A tap while he is still coming in has no message to show yet.
 	public void ShowMessage(MessageClass message) {
+		if(message == null) return;
 		messageLabel.text = message.MessageText;
 	}
 

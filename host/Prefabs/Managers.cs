@@ -1,6 +1,6 @@
 // Prefabs the game's persistent managers load when first used: Prefabs/MessageManager (the
 // tutorial guide), Prefabs/NotificationManager (the mission-complete banner) and
-// Prefabs/Tutorials/TutorialWorld1/2 (each world's tutorial steps; none yet in their plainest form).
+// Prefabs/Tutorials/TutorialWorld1/2 (each world's tutorial steps, in Tutorials.cs).
 using UnityEngine;
 using UnityEngine.Simulation;
 
@@ -14,8 +14,7 @@ namespace Host.Prefabs
         {
             Builders.Prefab("Prefabs/MessageManager", MessageManager);
             Builders.Prefab("Prefabs/NotificationManager", NotificationManager);
-            Builders.Prefab("Prefabs/Tutorials/TutorialWorld1", () => new GameObject("TutorialWorld1"));
-            Builders.Prefab("Prefabs/Tutorials/TutorialWorld2", () => new GameObject("TutorialWorld2"));
+            Tutorials.Register();
         }
 
         static GameObject MessageManager()
@@ -27,7 +26,26 @@ namespace Host.Prefabs
             messages.Hand = Build.Obj("Hand", go.transform, Vector3.zero, null, UILayer);
             messages.Hand.SetActive(false);
             messages.MessageAudio = Build.Asset<AudioClip>("Sounds/Tutorial/Message");
+            Guide(go.transform);
             return go;
+        }
+
+        // The guide (UIShaggyController) slides in on "Show" and out on "Hide"; the ends of those
+        // animations send ShowEnded and HideEnded. A tap on him (ShaggyUI) moves the messages on.
+        static void Guide(Transform parent)
+        {
+            GameObject shaggy = Build.Obj("ShaggyUI", parent, new Vector3(-400f, -200f, 0f), null, UILayer);
+            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "ShaggyHidden" };
+            d.states.Add(Build.State("ShaggyHidden", 1f, null, true));
+            d.states.Add(Build.State("ShaggyShow", 0.5f, "ShaggyShowing", false, 0.5f, "ShowEnded"));
+            d.states.Add(Build.State("ShaggyShowing", 1f, null, true));
+            d.states.Add(Build.State("ShaggyHide", 0.5f, "ShaggyHidden", false, 0.5f, "HideEnded"));
+            d.transitions.Add(Build.OnTrigger("Show", "ShaggyShow"));
+            d.transitions.Add(Build.OnTrigger("Hide", "ShaggyHide"));
+            Build.Animator(shaggy, d);
+            Build.Box(shaggy, new Vector3(1200f, 400f, 1f));
+            Build.Add<UIEventsLauncher>(shaggy);
+            Build.Add<UIShaggyController>(shaggy).messageLabel = Build.Label("ShaggyMessage", shaggy.transform, "");
         }
 
         // The banner slides in on "show" and out on "hide"; it is hidden at rest.

@@ -20,6 +20,8 @@ namespace Host.Prefabs
             Build.Add<MovingAroundMiniGame>(go);
             MovingAroundController controller = Build.Add<MovingAroundController>(go);
             controller.zoomFovByDistance = AnimationCurve.Linear(0f, 40f, 10f, 30f);
+            controller.currentPose = Pose.StandUp;
+            controller.animationsData = WorldJobs.Petting();
             Build.Add<MovingAroundVisualSetUp>(go);
             Build.Add<MovingAroundUIController>(go);
             Build.Add<MovingAroundParameters>(go);

@@ -1,7 +1,6 @@
-// Prefabs/UI/* that loading a world asks for (OptionsUI, built once by UIController.Awake;
-// SnackCounter for SnackManager) and the drag trail UIController instantiates. UI prefabs are
-// saved inactive: UIController.EnableUI activates them when it shows them.
-using System.Collections.Generic;
+// Prefabs/UI/* that loading a world asks for (SnackCounter for SnackManager; OptionsUI is in
+// Menus.cs) and the drag trail UIController instantiates. UI prefabs are saved inactive:
+// UIController.EnableUI activates them when it shows them.
 using UnityEngine;
 
 namespace Host.Prefabs
@@ -12,7 +11,6 @@ namespace Host.Prefabs
 
         public static void Register()
         {
-            Builders.Prefab("Prefabs/UI/OptionsUI", Options);
             Builders.Prefab("Prefabs/UI/SnackCounter", SnackCounter);
             Builders.Prefab("Prefabs/Effects/DragTrail", DragTrail);
         }
@@ -25,32 +23,6 @@ namespace Host.Prefabs
             Build.Add<UIEventsLauncher>(b);
             b.AddComponent<UISprite>().spriteName = name;
             return b;
-        }
-
-        static GameObject Options()
-        {
-            GameObject go = Build.Obj("OptionsUI", null, Vector3.zero, null, UILayer);
-            go.AddComponent<Animator>();
-            UIOptionsController options = Build.Add<UIOptionsController>(go);
-            string[] keys = { "MuteSounds", "MuteMusic", "Language", "Reset", "Yes", "No" };
-            options.localize = new List<UILocalize>();
-            foreach (string key in keys)
-                options.localize.Add(Build.Label("Label" + key, go.transform, key).gameObject.AddComponent<UILocalize>());
-            options.option1BtnGreen = Button("SfxOnBtn", go.transform);
-            options.option1BtnRed = Button("SfxOffBtn", go.transform);
-            options.option2BtnGreen = Button("MusicOnBtn", go.transform);
-            options.option2BtnRed = Button("MusicOffBtn", go.transform);
-            options.option3Btn1 = Button("LanguagePrevBtn", go.transform);
-            options.option3Btn2 = Button("LanguageNextBtn", go.transform);
-            options.option4BtnReset = Button("ResetBtn", go.transform);
-            options.OnOffLabels = new List<UILabel> { Build.Label("SfxOnOff", go.transform, "ON"), Build.Label("MusicOnOff", go.transform, "ON") };
-            options.dialect = Build.Label("Dialect", go.transform, "");
-            Button("QuitBtn", go.transform);
-            options.BtnSound = Build.Asset<AudioClip>("Sounds/UI/Button");
-            options.switchOn = Build.Asset<AudioClip>("Sounds/UI/SwitchOn");
-            options.switchOff = Build.Asset<AudioClip>("Sounds/UI/SwitchOff");
-            go.SetActive(false);
-            return go;
         }
 
         // The +N / -N pop-up: played by name ("SnackAdd", "SnackRemove") while it floats away.

@@ -58,7 +58,8 @@ namespace Host.Scenes
 
             SphereCollider global = pet.AddComponent<SphereCollider>();
             global.center = new Vector3(0f, 0.8f, 0f);
-            global.radius = 1f;
+            // The body's core: the touch zones stick out of it, so a drag or swipe can start on them.
+            global.radius = 0.5f;
 
             Agent agent = Build.Add<Agent>(pet);
             agent.touchGroundParticleName = "Particle_Touch_Ground";
@@ -80,6 +81,8 @@ namespace Host.Scenes
             mesh.transform.localScale = new Vector3(1f, 1.6f, 1.8f);
             SkinnedMeshRenderer renderer = mesh.AddComponent<SkinnedMeshRenderer>();
             Build.Add<SelbevelRendererBehaviour>(mesh);
+            // A photo mission aimed at the pet (by its name) completes while its mesh is in view.
+            Build.Add<PhotoMissionHandler>(pet);
 
             SelbevelCollidersReference refs = Build.Add<SelbevelCollidersReference>(pet);
             refs.renderer = renderer;

@@ -15,8 +15,9 @@ namespace Host.Scenes
             World.GameSpots("Cactus", -8f, 14f);
             World.GameSpots("Pump", 8f, 14f);
             World.GameSpots("Horseshoe", 16f, 10f);
-            Build.Spot("HorseshoeThrowTransform", null, new Vector3(16f, 1f, 11f));
+            Build.Spot("HorseshoeThrowTransform", null, new Vector3(16f, 1f, 9f), 0f, 180f);
             World.Portal("Portal To Enviroment", LoadSceneObject.SceneName.WORLD1, new Vector3(-12f, 0f, 14f));
+            World2Games.Create();
         }
     }
 }

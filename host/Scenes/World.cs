@@ -23,11 +23,12 @@ namespace Host.Scenes
         // world: 1 or 2. The scene files add their games' spots and their portal.
         public static void Create(int world, string sceneName)
         {
-            // The walkable ground (top at y 0), the floor snacks land on just under it, and the
+            // The walkable ground (top at y 0), the floor things land on just over it (out of the
+            // way of taps: SelbevelSnackBehaviour and HorseshoeBehaviour wait for a hit on it), and the
             // front wall that keeps thrown snacks in (out of the way of taps).
             GameObject ground = Build.Obj("Ground", null, new Vector3(0f, 0f, 10f), "Navigation", NavigationLayer);
             Build.Box(ground, new Vector3(60f, 1f, 40f), new Vector3(0f, -0.5f, 0f));
-            GameObject floor = Build.Obj("Floor", null, new Vector3(0f, -0.15f, 10f), "Floor");
+            GameObject floor = Build.Obj("Floor", null, new Vector3(0f, -0.04f, 10f), "Floor", IgnoreRaycastLayer);
             BoxCollider floorCollider = Build.Box(floor, new Vector3(60f, 0.1f, 40f));
             Build.Box(Build.Obj("WallB", null, new Vector3(0f, 1f, -9f), null, IgnoreRaycastLayer), new Vector3(60f, 4f, 0.2f));
 
@@ -58,6 +59,9 @@ namespace Host.Scenes
 
             GameObject hogLauncher = Build.Obj("HOG Launcher", null, new Vector3(12f, 0f, 14f));
             Build.Box(hogLauncher, new Vector3(2f, 3f, 2f), new Vector3(0f, 1.5f, 0f));
+
+            // Local notifications, on an object always active (its test notifications on: a debug build).
+            Build.Add<NotificationsManager>(Build.Obj("NotificationsManager")).testMode = true;
 
             LevelConfig config = Build.Add<LevelConfig>(Build.Obj("LevelConfig"));
             config.name = sceneName;
@@ -98,20 +102,22 @@ namespace Host.Scenes
             snackLaunch.maxForce = 8f;
             snackLaunch.throwSound = Build.Asset<AudioClip>("Sounds/Snacks/Throw");
 
-            // No mounds until their prefab and spots come (the digging job).
-            ShovelModeManager shovel = Build.Add<ShovelModeManager>(levelObj);
-            shovel.maxMounds = 0;
+            // Its mounds, spots and timing: WorldJobs.
+            Build.Add<ShovelModeManager>(levelObj);
 
             ChestManager chests = Build.Add<ChestManager>(Build.Obj("ChestManager", null, new Vector3(6f, 0f, 8f)));
+            chests.chestPrefab = Resources.Load("Prefabs/Reward Chest") as GameObject;
             chests.selbevelTransform = chestPet;
             chests.cameraTransform = chestCamera;
 
-            // No walker ghosts until their spline and spawn prefabs come (the ambient play job).
+            // Its paths and prefabs: WorldJobs.
             WalkerGhostsManager ghosts = Build.Add<WalkerGhostsManager>(Build.Obj("WalkerGhostsManager"));
-            ghosts.StartMissionIndex = 99;
             ghosts.maxNumberOfGhosts = 3;
 
             WorldUI.Create(camera);
+            WorldJobs.Create(world);
+            Costume.Create(world);
+            Missions.Create(world);
         }
 
         // A portal: tapping it loads the other scene.
@@ -120,6 +126,7 @@ namespace Host.Scenes
             GameObject portal = Build.Obj(name, null, position);
             Build.Box(portal, new Vector3(2f, 3f, 2f), new Vector3(0f, 1.5f, 0f));
             Build.Add<LoadSceneObject>(portal).sceneName = to;
+            Build.Add<TouchEnvironmentMissionHandler>(portal);
         }
     }
 }

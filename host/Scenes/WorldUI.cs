@@ -41,7 +41,7 @@ namespace Host.Scenes
         }
 
         // Likewise: "BackgroundHiding" and "BackgroundShowing" at rest.
-        static AnimatorControllerDesc BackgroundAnimator()
+        internal static AnimatorControllerDesc BackgroundAnimator()
         {
             AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "BackgroundHiding" };
             d.states.Add(Build.State("BackgroundHiding", 1f, null, true));
@@ -92,22 +92,18 @@ namespace Host.Scenes
             menu.MissionLabelDescriptions = Build.Label("MissionLabelDescriptions", menu.MissionsBtn.transform, "", new Vector3(0f, -80f, 0f)).gameObject;
             menu.CameraBtn = Button("CameraBtn", main.transform, new Vector3(560f, -300f, 0f));
             menu.GaleryBtn = Button("GaleryBtn", main.transform, new Vector3(440f, -300f, 0f));
+            Prefabs.Menus.Photo(menu.CameraBtn, root.transform);
 
             GameObject dark = Build.Obj("DarkBackGround", root.transform, Vector3.zero, null, UILayer);
             dark.AddComponent<UIPanel>().depth = 1;
             Animator background = Build.Animator(dark, BackgroundAnimator());
             Build.Add<DarkBackgroundController>(dark);
 
-            GameObject costume = Build.Obj("CostumeUI", root.transform, Vector3.zero, null, UILayer);
-            costume.AddComponent<UIPanel>();
-            costume.SetActive(false);
-
             UIController ui = Build.Add<UIController>(root);
             ui.petLevelMenu = menu;
             ui.UICamera = uiCamera;
             ui.panel = panel;
             ui.mainUI = main;
-            ui.costumeUI = costume;
             ui.background = background;
             ui.dragTrailPrefab = Resources.Load("Prefabs/Effects/DragTrail") as GameObject;
             ui.menuInSound = Build.Asset<AudioClip>("Sounds/UI/MenuIn");

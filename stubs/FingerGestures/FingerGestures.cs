@@ -63,6 +63,20 @@ public static class FingerGestures
                 data.Hit3D = hit;
                 data.GameObject = hit.collider.gameObject;
             }
+            // 2D colliders too (they lie across z): hit where the ray crosses a collider's plane.
+            Ray ray = cam.ScreenPointToRay(pos);
+            if (ray.direction.z == 0f) continue;
+            foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
+            {
+                Bounds b = c.bounds;
+                float d = (b.center.z - ray.origin.z) / ray.direction.z;
+                Vector3 p = ray.GetPoint(d);
+                if (!c.enabled || (mask & (1 << c.gameObject.layer)) == 0 || d < 0f || d >= best
+                    || p.x < b.min.x || p.x > b.max.x || p.y < b.min.y || p.y > b.max.y) continue;
+                best = d;
+                data.Hit3D = new RaycastHit();
+                data.GameObject = c.gameObject;
+            }
         }
         return data;
     }

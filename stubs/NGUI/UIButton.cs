@@ -1,4 +1,4 @@
-// Stand-in for NGUI's small components (UIButtonColor, UIButton, UIPlaySound, UIDragDropItem, UIDragScrollView, UIGrid, UIAnchor, UIAtlas): plain working replacements, not NGUI's code.
+// Stand-in for NGUI's small components (UIButtonColor, UIButton, EventDelegate, UIPlaySound, UIDragDropItem, UIDragScrollView, UIGrid, UIAnchor, UIAtlas): plain working replacements, not NGUI's code.
 using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
@@ -11,7 +11,34 @@ public class UIButtonColor : MonoBehaviour
     }
 }
 
-public class UIButton : UIButtonColor { }
+// Calls the methods its "On Click" list names (set in the inspector) when clicked while enabled.
+public class UIButton : UIButtonColor
+{
+    public System.Collections.Generic.List<EventDelegate> onClick = new System.Collections.Generic.List<EventDelegate>();
+
+    void OnClick()
+    {
+        if (isEnabled) foreach (EventDelegate d in onClick) d.Execute();
+    }
+}
+
+// A method, by name, on a target component: what an inspector "Notify" entry holds.
+[System.Serializable]
+public class EventDelegate
+{
+    public MonoBehaviour target;
+    public string methodName;
+
+    public EventDelegate() { }
+    public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
+
+    public void Execute()
+    {
+        if (target == null) return;
+        System.Reflection.MethodInfo m = target.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+        if (m != null) m.Invoke(target, null);
+    }
+}
 
 // Plays its clip through NGUITools when the object is clicked, while enabled.
 public class UIPlaySound : MonoBehaviour

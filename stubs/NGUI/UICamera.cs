@@ -33,6 +33,7 @@ public class UICamera : MonoBehaviour
         if (!Hittable(go)) return false;
         Notify(go, "OnPress", true);
         Notify(go, "OnDrag", delta);
+        Input.mousePosition += new Vector3(delta.x, delta.y, 0f);   // the pointer is let go where the drag ends
         Notify(go, "OnPress", false);
         return true;
     }

@@ -172,6 +172,7 @@ namespace UnityEngine
             if (v is Object o) { result = map.TryGetValue(o, out var m) ? m : o; return true; }
             var t = v.GetType();
             if (t.IsValueType || v is string) return true;
+            if (v is AnimationCurve curve) { result = new AnimationCurve(curve.keys); return true; }
             if (depth > 8) return false;
             if (v is Array arr)
             {

@@ -1,0 +1,109 @@
+// Prefabs/Tutorials/TutorialWorld1/2 (each world's tutorial steps, one TutorialEvent a child, in
+// the order the missions' TutorialEventIndex_OnStart/OnEnd name them) and what the steps show:
+// the illustration Prefabs/Illustrations/CampfireIllustration and the masked ghost Prefabs/enemies/MaskedGhost.
+using UnityEngine;
+using UnityEngine.Simulation;
+
+namespace Host.Prefabs
+{
+    static class Tutorials
+    {
+        const int UILayer = 5;
+
+        public static void Register()
+        {
+            Builders.Prefab("Prefabs/Tutorials/TutorialWorld1", World1);
+            Builders.Prefab("Prefabs/Tutorials/TutorialWorld2", World2);
+            Builders.Prefab("Prefabs/Illustrations/CampfireIllustration", Illustration);
+            Builders.Prefab("Prefabs/enemies/MaskedGhost", MaskedGhost);
+        }
+
+        // A step; its messages are Localization keys (a key with no row reads as itself).
+        static TutorialEvent Step(Transform parent, string name, TutorialEventType type, string prefab, bool pause, params string[] messages)
+        {
+            TutorialEvent e = Build.Add<TutorialEvent>(Build.Obj(name, parent));
+            e.Type = type;
+            e.PrefabName = prefab;
+            e.PauseTutorialAdvance = pause;
+            e.ArrayMessageKey = messages;
+            e.ArrayMessageAudio = new MessageClass.MessageAudioType[messages.Length];
+            e.DelayTime = 0.5f;
+            e.DeactivateTouchesInScene = true;
+            return e;
+        }
+
+        // 0: mission 7's end (the intro cinematic, which reports step 0's end); 1-3: mission 2's
+        // end (the campfire); 4: mission 6's start (the photo); 5-8: mission 5's end (the unmask,
+        // then the board); 9 closes the list.
+        static GameObject World1()
+        {
+            Transform t = new GameObject("TutorialWorld1").transform;
+            Step(t, "IntroCutler", TutorialEventType.Cinematic, "Cinematic_Intro_Cutler", true);
+            Step(t, "CampfireIn", TutorialEventType.ShowPrefab, "Illustrations/CampfireIllustration", false).HideUI = true;
+            Step(t, "CampfireMessage", TutorialEventType.ArrayMessage, "", false, "Zoinks! A campfire!", "Let's find a way to light it.").HideUI = true;
+            Step(t, "CampfireOut", TutorialEventType.HidePrefab, "Illustrations/CampfireIllustration", true).HideUI = true;
+            Photo(t, "Say cheese, Selbevel!");
+            Step(t, "GhostMessage", TutorialEventType.ArrayMessage, "", false, "Like, a ghost!", "Drag his mask off!");
+            Step(t, "GhostUnmask", TutorialEventType.Unmask, "MaskedGhost", false);
+            Step(t, "GhostRevealed", TutorialEventType.ArrayMessage, "", false, "It was the old miner all along!", "Let's mark it on the map.");
+            Step(t, "Map", TutorialEventType.Board, "", true);
+            Step(t, "End", TutorialEventType.Illustration, "", true);
+            return t.gameObject;
+        }
+
+        // 0: mission 5's start (the shade); 1: mission 6's start (the photo); 2 closes the list.
+        static GameObject World2()
+        {
+            Transform t = new GameObject("TutorialWorld2").transform;
+            Step(t, "ShadeMessage", TutorialEventType.ArrayMessage, "", true, "Selbevel is tired after the walk.", "Take him to the shade for a stretch.").HideUI = true;
+            Photo(t, "Smile, Selbevel!");
+            Step(t, "End", TutorialEventType.Illustration, "", true);
+            return t.gameObject;
+        }
+
+        // A photo mission's start: the main buttons go out and come back (the mission label with
+        // them), then the camera button's indicator shows.
+        static void Photo(Transform t, string message)
+        {
+            TutorialEvent photo = Step(t, "PhotoMessage", TutorialEventType.ArrayMessage, "", true, message, "Tap the camera to take a photo.");
+            photo.HideUI = true;
+            photo.ShowIndicator = true;
+            photo.IndicatorName = "CameraBtn";
+        }
+
+        // Shown on MessageManager's panel; "hide" plays its way out before it is destroyed.
+        static GameObject Illustration()
+        {
+            GameObject go = Build.Obj("CampfireIllustration", null, Vector3.zero, null, UILayer);
+            go.AddComponent<UISprite>().spriteName = "CampfireIllustration";
+            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "IllustrationShown" };
+            d.states.Add(Build.State("IllustrationShown", 1f, null, true));
+            d.states.Add(Build.State("IllustrationHide", 0.6f));
+            d.transitions.Add(Build.OnTrigger("hide", "IllustrationHide"));
+            Build.Animator(go, d);
+            return go;
+        }
+
+        // The masked ghost: its first child takes the drag that pulls the helmet off.
+        static GameObject MaskedGhost()
+        {
+            GameObject go = Build.Obj("MaskedGhost", null, Vector3.zero, null, UILayer);
+            GameObject mask = Build.Obj("GhostMask", go.transform, Vector3.zero, null, UILayer);
+            Build.Box(mask, new Vector3(300f, 300f, 1f));
+            Build.Add<UIEventsLauncher>(mask);
+            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "GhostMasked" };
+            d.states.Add(Build.State("GhostMasked", 1f, null, true));
+            d.states.Add(Build.State("GhostHelmetOut", 1f));
+            d.states.Add(Build.State("GhostHide", 0.6f));
+            d.transitions.Add(Build.OnTrigger("helmet_out", "GhostHelmetOut"));
+            d.transitions.Add(Build.OnTrigger("hide", "GhostHide"));
+            Build.Animator(go, d);
+            UIPhantomController phantom = Build.Add<UIPhantomController>(go);
+            phantom.Helmet = Build.Obj("Helmet", go.transform, new Vector3(0f, 120f, 0f), null, UILayer);
+            phantom.Helmet.AddComponent<UISprite>().spriteName = "Helmet";
+            phantom.Hand = Build.Obj("Hand", go.transform, new Vector3(0f, -120f, 0f), null, UILayer);
+            phantom.Hand.AddComponent<UISprite>().spriteName = "Hand";
+            return go;
+        }
+    }
+}

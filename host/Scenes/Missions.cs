@@ -1,0 +1,91 @@
+// The missions' parts of both worlds: the HUD's current-mission label, the places and handlers
+// that complete Missions_Environment_{world}'s missions (the portals carry their own handler),
+// the camera button's tutorial indicator and the mission sounds.
+using UnityEngine;
+using UnityEngine.Simulation;
+
+namespace Host.Scenes
+{
+    static class Missions
+    {
+        const int IgnoreRaycastLayer = 2, UILayer = 5;
+
+        // The Missions button as the other buttons, plus "Update", which refreshes the label
+        // (the RefreshLabel event, also sent when the button shows) and the counter's beat.
+        static AnimatorControllerDesc MissionsButtonAnimator()
+        {
+            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "ButtonHiding" };
+            d.states.Add(Build.State("ButtonHiding", 1f, null, true));
+            d.states.Add(Build.State("ButtonShow", 0.3f, "ButtonShowing", false, 0.15f, "RefreshLabel"));
+            d.states.Add(Build.State("ButtonShowing", 1f, null, true));
+            d.states.Add(Build.State("ButtonHide", 0.3f, "ButtonHiding"));
+            d.states.Add(Build.State("MissionLabelUpdate", 0.6f, "ButtonShowing", false, 0.3f, "RefreshLabel"));
+            d.states.Add(Build.State("MissionLabelTextBeat", 0.4f, "ButtonShowing"));
+            d.transitions.Add(Build.OnTrigger("Show", "ButtonShow"));
+            d.transitions.Add(Build.OnTrigger("Hide", "ButtonHide"));
+            d.transitions.Add(Build.OnTrigger("Update", "MissionLabelUpdate", "ButtonShowing"));
+            return d;
+        }
+
+        static AnimatorControllerDesc IndicatorAnimator()
+        {
+            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "IndicatorHidden" };
+            d.states.Add(Build.State("IndicatorHidden", 1f, null, true));
+            d.states.Add(Build.State("IndicatorShown", 1f, null, true));
+            d.transitions.Add(Build.OnTrigger("show", "IndicatorShown"));
+            d.transitions.Add(Build.OnTrigger("hide", "IndicatorHidden"));
+            return d;
+        }
+
+        // A place on the ground the pet walks into; taps go through it to the ground.
+        static GameObject Area(string name, Vector3 position)
+        {
+            GameObject go = Build.Obj(name, null, position, null, IgnoreRaycastLayer);
+            Build.Box(go, new Vector3(4f, 2f, 4f)).isTrigger = true;
+            go.AddComponent<Rigidbody>().isKinematic = true;
+            return go;
+        }
+
+        public static void Create(int world)
+        {
+            UIController ui = Object.FindObjectOfType<UIController>();
+            PetLevelMenuController menu = ui.petLevelMenu;
+            menu.MissionsBtn.GetComponent<Animator>().controllerDesc = MissionsButtonAnimator();
+            Build.Add<LabelUpdateController>(menu.MissionsBtn).label = menu.MissionLabelDescriptions.GetComponent<UILabel>();
+            Build.Add<CurrentMissionUIController>(menu.MissionLabelDescriptions);
+
+            GameObject arrow = Build.Obj("CameraBtnIndicator", ui.transform, new Vector3(560f, -180f, 0f), null, UILayer);
+            arrow.AddComponent<UISprite>().spriteName = "Indicator";
+            Animator arrowAnimator = Build.Animator(arrow, IndicatorAnimator());
+            arrow.SetActive(false);
+            IndicatorUIHandler indicator = Build.Add<IndicatorUIHandler>(Build.Obj("CameraBtnIndicatorHandler", ui.transform, Vector3.zero, null, UILayer));
+            indicator.asociatedTo = menu.CameraBtn;
+            indicator.UIIndicator = arrow;
+            indicator.indicatorAnimator = arrowAnimator;
+
+            GameObject handlers = Build.Obj("MissionHandlers");
+            MissionSound sounds = Build.Add<MissionSound>(handlers);
+            sounds.MissionSounds = new[] { new MissionSound.MissonSoundStruct { World = world, Mission = 2,
+                missionEventType = MissionSound.MissonSoundStruct.MissionEventType.OnEnd, audio = Build.Asset<AudioClip>("Sounds/Missions/Mission" + world), delay = 0.5f } };
+
+            if (world == 1)
+            {
+                // Mission 2: walk into the campfire's clearing; an arrow over it shows while it is current.
+                Build.Add<MissionColliderHandler>(Area("Campfire Clearing", new Vector3(-8f, 0f, 11f))).IndexOfMission = 2;
+                GameObject arrow3D = Build.Obj("CampfireIndicator", null, new Vector3(-8f, 3f, 11f));
+                arrow3D.AddComponent<MeshRenderer>();
+                IndicatorHandler campfire = Build.Add<IndicatorHandler>(arrow3D);
+                campfire.eventType = IndicatorHandler.EventType.Mission;
+                campfire.missionIndex = 2;
+                // Mission 5: howl on the hilltop.
+                Build.Add<AnimationInPositionMissionHandler>(Area("Hilltop", new Vector3(7f, 0f, 12f)));
+            }
+            else
+            {
+                // Mission 4: any walk; mission 5: stretch in the shade.
+                Build.Add<MissionMovementHandler>(handlers).IndexOfMission = 4;
+                Build.Add<AnimationInPositionMissionHandler>(Area("Shade", new Vector3(7f, 0f, 12f)));
+            }
+        }
+    }
+}

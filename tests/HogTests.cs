@@ -1,0 +1,79 @@
+// The hidden-object game, as a player plays it: from world 1's HOG launcher into the first map,
+// every listed object found, and back to the world.
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class HogTests : IDisposable
+{
+    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose()
+    {
+        if (Directory.Exists(data)) Directory.Delete(data, true);
+    }
+
+    static string FirstListed() { return HOGControllerUI.Instance.listSlots[0].text; }
+
+    [Fact]
+    public void FindEveryObjectAndReturnToTheWorld()
+    {
+        Session session = new Session();
+        session.Start(data);
+        session.Run("tap HOG Launcher");
+        session.Run("wait 2");
+        session.Run("click HOG1Btn");
+        session.Run("wait 1");
+        Assert.Equal("Selbevel_Doo_HiddenObjectGame_1", Application.loadedLevelName);
+
+        // The clue button opens the journal here too; closing it gives the level back.
+        session.Run("click ClueBtn");
+        session.Run("wait 2");
+        Assert.True(HOGControllerUI.Instance.journalUI.activeInHierarchy);
+        session.Run("click ButtonClose");
+        session.Run("wait 1");
+        Assert.True(HOGControllerUI.Instance.journalUI == null);
+
+        // Easy: five objects, the first three listed; each one found leaves the list.
+        int found = 0;
+        for (string name = FirstListed(); name != ""; name = FirstListed())
+        {
+            session.Run("tap " + name);
+            Assert.DoesNotContain(name, Array.ConvertAll(HOGControllerUI.Instance.listSlots, l => l.text));
+            found++;
+        }
+        Assert.Equal(5, found);
+        Assert.Equal(HOGState.Finished, HOGLevelController.Instance.State);
+
+        session.Run("wait 10");
+        Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, PetLevelManager.Instance.CurrentGameStep);
+    }
+
+    // Only listed objects can be found: three taps on a placed but unlisted one are misses, and
+    // the penalization that follows ignores taps on listed ones until it ends.
+    [Fact]
+    public void MissesPenalizeUntilThePenalizationEnds()
+    {
+        Session session = new Session();
+        session.Start(data);
+        session.Run("tap HOG Launcher");
+        session.Run("wait 2");
+        session.Run("click HOG1Btn");
+        session.Run("wait 1");
+        string[] listed = Array.ConvertAll(HOGControllerUI.Instance.listSlots, l => l.text);
+        HOGObject unlisted = Array.Find(UnityEngine.Object.FindObjectsOfType<HOGObject>(), o => Array.IndexOf(listed, o.name) < 0);
+
+        for (int i = 0; i < 3; i++) session.Run("tap " + unlisted.name);
+        Assert.True(HOGControllerUI.Instance.penalizationUI.activeSelf);
+        session.Run("tap " + listed[0]);
+        Assert.Equal(listed[0], FirstListed());
+
+        session.Run("wait 5");
+        Assert.False(HOGControllerUI.Instance.penalizationUI.activeSelf);
+        session.Run("tap " + listed[0]);
+        Assert.Equal(listed[1], FirstListed());
+    }
+}

@@ -1,0 +1,92 @@
+// The journal, the board and the reward chest, through host/ as a player would: the journal's
+// pages unlocked by mission, a page flip and the costume cards; the Map's treasure bringing the
+// chest the pet walks to and opens; a treasure found during a mini-game ending the game first.
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class JournalTests : IDisposable
+{
+    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
+    readonly Session session = new Session();
+
+    public void Dispose()
+    {
+        if (Directory.Exists(data)) Directory.Delete(data, true);
+    }
+
+    static PetLevelManager.PetGameStep Step { get { return PetLevelManager.Instance.CurrentGameStep; } }
+
+    [Fact]
+    public void JournalShowsUnlockedPagesFlipsAndShowsCostumes()
+    {
+        session.Start(data);
+        Singleton<DataManager>.Instance.SetData<int>("MissionIndex1", 3);
+        session.Run("click MissionsBtn");
+        session.Run("wait 2");
+        string last = session.Run("show");
+        session.Run("click LeftPage");
+        session.Run("wait 2");
+        string first = session.Run("show");
+        session.Run("click ButtonCostume");
+        session.Run("wait 2");
+        string costumes = session.Run("show");
+
+        // Missions 1 to 3 done: clues 1 to 3 are open, and it opens on the last spread.
+        Assert.Contains("Diary_Clue_3", last);
+        Assert.DoesNotContain("Diary_Clue_4", last);
+        Assert.Contains("Diary_Cover_1", first);
+        Assert.DoesNotContain("Diary_Clue_3", first);
+        // Cannon is unlocked at mission 2, Sheriff belongs to world 2.
+        Assert.Contains("Costume_Cannon", costumes);
+        Assert.DoesNotContain("Costume_Sheriff", costumes);
+    }
+
+    [Fact]
+    public void MapTreasureBringsTheChestThePetOpens()
+    {
+        session.Start(data);
+        bool boardOut = false, priceOut = false, opened = false;
+        EventManager.OnBoardOut += () => boardOut = true;
+        EventManager.OnPriceOut += () => priceOut = true;
+        EventManager.OnOpenChest += () => opened = true;
+        session.Run("click MissionsBtn");
+        session.Run("wait 2");
+        session.Run("click ButtonMap");
+        session.Run("wait 1");
+        string output = session.Run("click Tile3");
+
+        Assert.True(boardOut);
+        Assert.Contains("Lanzando cofre", output);
+        Assert.NotNull(GameObject.Find("Reward Chest(Clone)"));
+        session.Run("wait 8");
+        Assert.True(priceOut);
+        Assert.True(opened);
+        Assert.Null(GameObject.Find("Reward Chest(Clone)"));
+        Assert.Null(GameObject.Find("Board1(Clone)"));
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
+        Assert.NotNull(GameObject.Find("JournalUI(Clone)"));
+    }
+
+    [Fact]
+    public void TreasureDuringAMiniGameEndsItFirst()
+    {
+        session.Start(data);
+        session.Run("wait 3");
+        session.Run("tap Barrels Launcher");
+        session.Run("wait 6");
+        Assert.Equal(PetLevelManager.PetGameStep.BarrelsMG, Step);
+
+        // The board opened as a tutorial's Board step opens it.
+        UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/Board1"));
+        EventManager.TriggerOnBoardIn(true);
+        session.Run("wait 0.5");
+        session.Run("click Tile3");
+        session.Run("wait 16");
+
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
+        Assert.Null(GameObject.Find("Reward Chest(Clone)"));
+    }
+}

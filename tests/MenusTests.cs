@@ -1,0 +1,121 @@
+// The menus, as a player uses them: the options (pause, sound toggles, language, reset), the
+// credits (scrolling, terms page, the credits mission), a photo (and its mission), the gallery.
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class MenusTests : IDisposable
+{
+    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
+    readonly Session session = new Session();
+
+    public void Dispose()
+    {
+        if (Directory.Exists(data)) Directory.Delete(data, true);
+    }
+
+    static DataManager Save { get { return Singleton<DataManager>.Instance; } }
+
+    [Fact]
+    public void OptionsPauseMuteRelabelAndReset()
+    {
+        session.Start(data);
+        session.Run("click InfoBtn");
+        session.Run("click SettingsBtn");
+        session.Run("wait 1");
+        Assert.Equal(0f, Time.timeScale);
+        session.Run("click LanguageNextBtn");
+        Assert.Contains("label LabelMuteMusic: Musique", session.Run("show"));
+        session.Run("click SfxOnBtn");
+        session.Run("click MusicOnBtn");
+        session.Run("click QuitOptionsBtn");
+        session.Run("wait 1");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(SoundManager.Instance.muteSfx && SoundManager.Instance.muteMusic);
+        Assert.Equal("French", Save.GetData("Language", ""));
+        Assert.True(Save.GetData("MuteSfx", false));
+
+        session.Run("click InfoBtn");
+        session.Run("click SettingsBtn");
+        session.Run("wait 1");
+        session.Run("click ResetBtn");
+        session.Run("wait 1");
+        session.Run("click ResetYesBtn");
+        Assert.Equal("SplashScene", Application.loadedLevelName);
+        session.Run("wait 10");
+        Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
+        Assert.False(Save.GetData("MuteSfx", true));
+        Assert.Equal("NULL", Save.GetData("Language", ""));
+    }
+
+    [Fact]
+    public void CreditsScrollOpenTermsAndCompleteTheirMission()
+    {
+        session.Start(data);
+        // The credits mission is world 1's mission 90: the list is filled up to it.
+        MissionManager missions = Singleton<MissionManager>.Instance;
+        while (missions.Missions.Count < 92)
+            missions.Missions.Add(new Mission { Index = missions.Missions.Count, Group = 90, Target_Counter = 1, TutorialEventIndex_OnStart = -1, TutorialEventIndex_OnEnd = -1 });
+        missions.CurrentMissionIndex = 90;
+
+        session.Run("click InfoBtn");
+        session.Run("click WebBtn");
+        session.Run("wait 4");
+        string terms = session.Run("click TermsBtn");
+
+        Assert.Equal(91, missions.CurrentMissionIndex);
+        Assert.True(GameObject.Find("CreditsPanel(Clone)").transform.localPosition.y > 50f);
+        string page = Path.Combine(data, "terms.html");
+        Assert.Contains("[Etcetera] showCustomWebView file://" + page, terms);
+        Assert.Contains("Terms of use", File.ReadAllText(page));
+    }
+
+    [Fact]
+    public void CameraButtonSavesPhotoAndThumbnailForThePhotoMission()
+    {
+        session.Start(data);
+        // World 1's mission 6: a photo of the pet.
+        Singleton<MissionManager>.Instance.CurrentMissionIndex = 6;
+        session.Run("click CameraBtn");
+        Assert.NotNull(GameObject.Find("Flash"));
+        session.Run("wait 1");
+
+        Assert.Equal(7, Singleton<MissionManager>.Instance.CurrentMissionIndex);
+        Assert.Null(GameObject.Find("Flash"));
+        Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "ScreenShot0.png")));
+        Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "Thumbnail0.png")));
+    }
+
+    [Fact]
+    public void GaleryPagesOpensOneAndDeletesAll()
+    {
+        session.Start(data);
+        // 13 saved photos: a full page and one more.
+        byte[] png = new Texture2D(180, 101).EncodeToPNG();
+        string folder = Path.Combine(data, "Selbevel-Doo");
+        for (int i = 0; i < 13; i++)
+        {
+            File.WriteAllBytes(Path.Combine(folder, "ScreenShot" + i + ".png"), png);
+            File.WriteAllBytes(Path.Combine(folder, "Thumbnail" + i + ".png"), png);
+        }
+        session.Run("click YoutubeBtn");
+        session.Run("wait 2");
+        Assert.Contains("label PageLabel: 2 / 2", session.Run("show"));
+        session.Run("click PreviousBtn");
+        Assert.Contains("label PageLabel: 1 / 2", session.Run("show"));
+        session.Run("click GaleryThumbnail(Clone)");
+        UIGaleryController galery = UIController.Instance.galeryUI.GetComponent<UIGaleryController>();
+        Assert.NotNull(galery.showingPicture);
+        session.Run("click PhotoCloseBtn");
+
+        session.Run("click DeleteAllBtn");
+        session.Run("wait 1");
+        session.Run("click DeleteYesBtn");
+        session.Run("wait 1");
+
+        Assert.Empty(Directory.GetFiles(folder));
+        Assert.Contains("label EmptyLabel: No photos yet", session.Run("show"));
+    }
+}

@@ -1,0 +1,175 @@
+// Missions and tutorials, through host/'s session as a player would: each kind of mission
+// completes from its input and the HUD shows the next, progress comes back in a new run, and a
+// tutorial's messages block the world until a tap on the guide moves them on.
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class MissionsTests : IDisposable
+{
+    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose()
+    {
+        if (Directory.Exists(data)) Directory.Delete(data, true);
+    }
+
+    static MissionManager Missions { get { return Singleton<MissionManager>.Instance; } }
+
+    // Starts the game with the save at that world's mission (a first run writes it).
+    Session Start(int world = 1, int mission = 0)
+    {
+        Session session = new Session();
+        session.Start(data);
+        if (mission == 0 && world == 1) return session;
+        Singleton<DataManager>.Instance.SetData<int>("LastWorld", world);
+        Singleton<DataManager>.Instance.SetData<int>("MissionIndex" + world, mission);
+        session.Run("quit");
+        session = new Session();
+        session.Start(data);
+        return session;
+    }
+
+    [Fact]
+    public void EachKindCompletesFromItsInputAndTheHudShowsTheNext()
+    {
+        Session s = Start();
+        Assert.Contains("label MissionLabelDescriptions: Tap Selbevel on the head", s.Run("show"));
+
+        s.Run("tap Selbevel Doo New 5");
+        s.Run("wait 2");
+        s.Run("tap HeadFront");
+        s.Run("wait 1");
+        Assert.Contains("label MissionDescription: Tap Selbevel on the head", s.Run("show"));
+        Assert.Contains("label MissionLabelDescriptions: Wait until Selbevel howls", s.Run("show"));
+
+        s.Run("wait 25");
+        Assert.Equal(2, Missions.CurrentMissionIndex);
+        s.Run("tap Campfire Clearing");   // the first tap leaves the petting mode
+        s.Run("wait 2");
+        s.Run("tap Campfire Clearing");
+        s.Run("wait 4");
+        // Its end tutorial: an illustration and two messages, a tap on the guide for each.
+        Assert.Contains("label ShaggyMessage: Zoinks! A campfire!", s.Run("show"));
+        Assert.NotNull(GameObject.Find("CampfireIllustration(Clone)"));
+        Assert.DoesNotContain("SetDestination", s.Run("tap Ground"));
+        s.Run("click ShaggyUI");
+        Assert.Contains("label ShaggyMessage: Let's find a way to light it.", s.Run("show"));
+        s.Run("click ShaggyUI");
+        s.Run("wait 2");
+        Assert.True(InputManager.Instance.isEnableTouches);
+        Assert.Null(GameObject.Find("CampfireIllustration(Clone)"));
+        Assert.Contains("label MissionLabelDescriptions: Find the way to the Wild West", s.Run("show"));
+
+        s.Run("tap Portal To WildWest");
+        s.Run("wait 1");
+        Assert.Equal(4, Singleton<DataManager>.Instance.GetData<int>("MissionIndex1", 0));
+    }
+
+    // Its end tutorial is the unmask, then the board; the next mission's start tutorial follows.
+    [Fact]
+    public void InPositionThenTheUnmaskTheBoardAndAStartTutorialWhoseTapReleasesTheWorld()
+    {
+        Session s = Start(1, 5);
+        s.Run("tap Hilltop");
+        s.Run("wait 25");
+        Assert.True(Missions.Missions[5].Completed);
+        Assert.Contains("label ShaggyMessage: Like, a ghost!", s.Run("show"));
+        s.Run("click ShaggyUI");
+        s.Run("click ShaggyUI");
+        s.Run("wait 1");
+        Assert.Contains("can't be clicked", s.Run("click ShaggyUI"));   // the ghost holds the input
+        s.Run("drag GhostMask 0 150");
+        s.Run("wait 2");
+        Assert.False(GameObject.Find("Helmet"));
+        Assert.Contains("label ShaggyMessage: It was the old miner all along!", s.Run("show"));
+        s.Run("click ShaggyUI");
+        s.Run("click ShaggyUI");
+        s.Run("wait 2");
+        Assert.Null(GameObject.Find("MaskedGhost(Clone)"));
+        Assert.DoesNotContain("no active object", s.Run("click BoardCloseBtn"));
+        s.Run("wait 2");
+
+        Assert.Equal(6, Missions.CurrentMissionIndex);
+        Assert.Contains("label ShaggyMessage: Say cheese, Selbevel!", s.Run("show"));
+        Assert.False(InputManager.Instance.isEnableTouches);
+        s.Run("click ShaggyUI");
+        Assert.Contains("label ShaggyMessage: Tap the camera to take a photo.", s.Run("show"));
+        s.Run("click ShaggyUI");
+        s.Run("wait 1");
+        Assert.True(InputManager.Instance.isEnableTouches);
+        Assert.True(GameObject.Find("CameraBtnIndicator").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("IndicatorShown"));
+        Assert.Contains("label MissionLabelDescriptions: Take a photo of Selbevel", s.Run("show"));
+    }
+
+    // The counted mission's progress is saved as it grows; its end tutorial is the cinematic.
+    [Fact]
+    public void CountedProgressSurvivesANewStartAndACinematicEndsItsTutorial()
+    {
+        Session s = Start(1, 7);
+        s.Run("tap Selbevel Doo New 5");
+        s.Run("wait 2");
+        s.Run("tap Ctrl_Pecho");
+        s.Run("wait 2");
+        s.Run("tap Ctrl_Pecho");
+        Assert.Contains("label MissionLabelDescriptions: Tap Selbevel's chest three times (2/3)", s.Run("show"));
+        s.Run("quit");
+
+        s = new Session();
+        s.Start(data);
+        Assert.Equal(2, Missions.CurrentMission.Progress_Counter);
+        s.Run("tap Selbevel Doo New 5");
+        s.Run("wait 2");
+        s.Run("tap Ctrl_Pecho");
+        s.Run("wait 1");
+        Assert.True(Missions.CurrentMission.Completed);
+        Assert.Contains("step: CinematicMG", s.Run("show"));
+        Assert.False(InputManager.Instance.isEnableTouches);
+        s.Run("wait 7");
+        Assert.Contains("step: MovingAround", s.Run("show"));
+        Assert.True(InputManager.Instance.isEnableTouches);
+    }
+
+    // World 2: any walk (the one into the world too) completes its walk mission.
+    [Fact]
+    public void World2WalkMissionCompletesOnArrival()
+    {
+        Session s = Start(2, 4);
+        s.Run("wait 1");
+        Assert.Equal(5, Missions.CurrentMissionIndex);
+        Assert.Contains("label ShaggyMessage: Selbevel is tired after the walk.", s.Run("show"));
+    }
+
+    // MissionsCreator writes its MissionBehaviour children to Resources/Data, where MissionManager loads them.
+    [Fact]
+    public void MissionsCreatorWritesAFileMissionManagerLoads()
+    {
+        Session s = Start();
+        string name = "Missions_Test_" + Guid.NewGuid().ToString("N"), cwd = Directory.GetCurrentDirectory();
+        MissionsCreator creator = new GameObject("Creator").AddComponent<MissionsCreator>();
+        creator.FileName = name;
+        MissionBehaviour m = new GameObject("Mission_0").AddComponent<MissionBehaviour>();
+        m.transform.parent = creator.transform;
+        m.Type = MissionType.TouchEnvironment;
+        m.Target_Name = GameObject.Find("Portal To WildWest");
+        m.Description = "Touch the portal";
+        m.TutorialEventIndex_OnStart = m.TutorialEventIndex_OnEnd = -1;
+        try
+        {
+            Directory.SetCurrentDirectory(Session.RepoRoot());
+            creator.CreateMissionsFile();
+            Missions.LoadJSONMissions(name);
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(cwd);
+            File.Delete(Path.Combine(Session.RepoRoot(), "Assets", "Resources", "Data", name + ".json"));
+        }
+        Mission loaded = Missions.CurrentMission;
+        Assert.Equal("Touch the portal", loaded.Description);
+        s.Run("tap Portal To WildWest");
+        Assert.True(loaded.Completed);
+    }
+}

@@ -1,0 +1,150 @@
+// World 2's mini-games played through host/ as a player would: each from its launcher to a win
+// (the reward, Continue and the way back), and a gameover with Replay and the back button.
+using System;
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class World2GamesTests : IDisposable
+{
+    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
+    readonly Session session = new Session();
+
+    public void Dispose()
+    {
+        if (Directory.Exists(data)) Directory.Delete(data, true);
+    }
+
+    static int Snacks { get { return Singleton<DataManager>.Instance.GetData<int>("NumSnacks", 0); } }
+    static PetLevelManager.PetGameStep Step { get { return PetLevelManager.Instance.CurrentGameStep; } }
+
+    // Starts in world 2 at its mission 3 ("Win the shooting gallery") and taps the game's launcher.
+    void Launch(string game)
+    {
+        session.Start(data);
+        Singleton<DataManager>.Instance.SetData<int>("LastWorld", 2);
+        Singleton<DataManager>.Instance.SetData<int>("MissionIndex2", 3);
+        session.Start(data);
+        session.Run("wait 3");
+        session.Run("tap " + game + " Launcher");
+    }
+
+    // Runs the game in steps of 0.1 s, letting the player act on each, until the label shows.
+    string PlayUntil(string label, float seconds, Action act)
+    {
+        for (float t = 0f; t < seconds; t += 0.1f)
+        {
+            string shown = session.Run("show");
+            if (shown.Contains(label)) return shown;
+            act();
+            session.Run("wait 0.1");
+        }
+        return session.Run("show");
+    }
+
+    // The win popup shows the Easy reward, which was added to the snacks; Continue goes back.
+    void WinAndContinue(string shown, int snacksBefore)
+    {
+        Assert.Contains("label Reward: 50", shown);
+        Assert.True(Snacks >= snacksBefore + 50, "snacks " + snacksBefore + " -> " + Snacks);
+        session.Run("click ContinueBtn");
+        session.Run("wait 6");
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
+    }
+
+    [Fact]
+    public void ShootingTapEnemiesUntilTheTimeEndsWinsAndCompletesTheMission()
+    {
+        Launch("Shooting");
+        int before = Snacks;
+        string shown = PlayUntil("label WinTitle", 40f, () =>
+        {
+            if (UnityEngine.Object.FindObjectsOfType<ShootingTargetBehaviour>().Any(t => t.side == ShootingTargetBehaviour.Side.Enemy))
+                session.Run("tap EnemyTarget(Clone)");
+        });
+        Assert.Equal(3, PetLevelManager.Instance.shootingState.Controller.LifeCounter);
+        WinAndContinue(shown, before);
+        Assert.True(Singleton<MissionManager>.Instance.CurrentMissionIndex > 3);
+    }
+
+    [Fact]
+    public void CactusTapThePetsCactusAfterEachShuffleWins()
+    {
+        Launch("Cactus");
+        int before = Snacks;
+        CactusController cactus = PetLevelManager.Instance.cactusState.Controller;
+        string shown = PlayUntil("label WinTitle", 60f, () =>
+        {
+            if (cactus.CactusMiniGameCurrentState == CactusController.CactusMiniGameState.Wait)
+                session.Run("tap " + cactus.Navigation.cactuses.First(c => c.IsThis).name);
+        });
+        Assert.Equal(3, cactus.StepCounter);
+        WinAndContinue(shown, before);
+    }
+
+    // Each hole plugged through its button gives a snack.
+    [Fact]
+    public void PumpWaterPumpAndPlugTheHolesUntilTheTankIsFull()
+    {
+        Launch("Pump");
+        int before = Snacks, plugged = 0;
+        string shown = PlayUntil("label WinTitle", 60f, () =>
+        {
+            foreach (StopperBehaviour stopper in PumpBehaviour.Instance.stoppers)
+                if (stopper.State == StopperBehaviour.StopperState.Off)
+                {
+                    plugged++;
+                    session.Run("click " + stopper.mySpriteUI.name);
+                }
+            session.Run("drag PumpHandle 0 -20");
+        });
+        Assert.True(plugged > 0);
+        WinAndContinue(shown, before + plugged);
+    }
+
+    // The pet sits, picks a shoe, and throws it where the slingshot is pulled: 30 px rings the
+    // near stick, 40 px the far one.
+    [Fact]
+    public void HorseshoeRingingBothSticksWins()
+    {
+        Launch("Horseshoe");
+        int before = Snacks;
+        PlayUntil("label HorseshoeCounter", 15f, () => { });
+        session.Run("wait 1.5");
+        session.Run("drag SlingshotBtn -30 -30");
+        session.Run("wait 2");
+        session.Run("drag SlingshotBtn -40 -40");
+        string shown = PlayUntil("label WinTitle", 5f, () => { });
+        Assert.Equal(13, PetLevelManager.Instance.horseshoeState.Controller.HorseshoesRemainingCounter);
+        WinAndContinue(shown, before);
+    }
+
+    // Every shoe falls short: when the last one lands the shoes are wasted and the game is over.
+    [Fact]
+    public void HorseshoeOutOfShoesIsGameover()
+    {
+        Launch("Horseshoe");
+        PlayUntil("label HorseshoeCounter", 15f, () => { });
+        string shown = PlayUntil("label GameOverTitle", 60f, () => { session.Run("wait 2.4"); session.Run("drag SlingshotBtn -20 -20"); });
+        Assert.Contains("label GameOverTitle", shown);
+        Assert.Equal(0, PetLevelManager.Instance.horseshoeState.Controller.HorseshoesRemainingCounter);
+    }
+
+    [Fact]
+    public void ShootingLettingEnemiesGoEndsInGameoverThenReplayAndBack()
+    {
+        Launch("Shooting");
+        string shown = PlayUntil("label GameOverTitle", 40f, () => { });
+        Assert.Contains("label GameOverTitle", shown);
+        Assert.Equal(0, PetLevelManager.Instance.shootingState.Controller.LifeCounter);
+        session.Run("click ReplayBtn");
+        session.Run("wait 8");
+        Assert.Equal(PetLevelManager.PetGameStep.ShootingMG, Step);
+        Assert.Equal(3, PetLevelManager.Instance.shootingState.Controller.LifeCounter);
+        session.Run("click BackBtn");
+        session.Run("wait 6");
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
+    }
+}
