@@ -139,14 +139,19 @@ namespace UnityEngine.Simulation
         }
         internal static void RegisterComponent(Component c) { comps.Add(c); }
 
-        internal static void BeginDefer() { deferDepth++; }
+        // Awakening waits until the outermost build or Instantiate is done; then only the objects
+        // made since its BeginDefer wake, so an Instantiate inside an Awake does not wake the rest
+        // of a scene that is still waking, as in Unity.
+        static readonly Stack<int> deferStarts = new Stack<int>();
+        internal static void BeginDefer() { deferDepth++; deferStarts.Push(pending.Count); }
         internal static void EndDefer()
         {
+            int start = deferStarts.Pop();
             if (--deferDepth > 0) return;
-            while (pending.Count > 0)
+            var mine = pending.GetRange(start, pending.Count - start);
+            pending.RemoveRange(start, mine.Count);
+            foreach (var go in mine)
             {
-                var go = pending[0];
-                pending.RemoveAt(0);
                 go.pendingAwake = false;
                 if (!go.destroyed && go.activeInHierarchy) go.AwakeComponents();
             }
@@ -448,7 +453,7 @@ namespace UnityEngine.Simulation
         public static void Reset()
         {
             foreach (var go in objects) { foreach (var c in go.components) c.destroyed = true; go.destroyed = true; }
-            objects.Clear(); comps.Clear(); pending.Clear(); routines.Clear(); invokes.Clear();
+            objects.Clear(); comps.Clear(); pending.Clear(); deferStarts.Clear(); routines.Clear(); invokes.Clear();
             destroys.Clear(); asyncOps.Clear(); assets.Clear();
             deferDepth = 0; prefabDepth = 0; inEndOfFrame = false; pendingLevel = null; fixedAccum = 0;
             loadedLevelName = ""; loadedLevel = 0;
