@@ -96,6 +96,51 @@ namespace Host
             return new AnimatorTransitionDesc { boolName = name, boolValue = value, to = to, from = from };
         }
 
+        // Adds an event to the named state.
+        public static void Event(AnimatorControllerDesc d, string state, float time, string function, object parameter = null)
+        {
+            d.states.Find(s => s.name == state).events.Add(new AnimationEventDesc { time = time, function = function, parameter = parameter });
+        }
+
+        // Rests looping in `rest`; `trigger` plays `state`.
+        public static AnimatorControllerDesc Controller(string rest, string trigger, AnimatorStateDesc state)
+        {
+            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = rest };
+            d.states.Add(State(rest, 1f, null, true));
+            d.states.Add(state);
+            d.transitions.Add(OnTrigger(trigger, state.name));
+            return d;
+        }
+
+        // Rests in `rest`; goTrigger plays `going` into `other`, backTrigger plays `returning` back into `rest`.
+        public static AnimatorControllerDesc TwoWay(string rest, string going, string other, string returning, float length, string goTrigger = "Show", string backTrigger = "Hide")
+        {
+            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = rest };
+            d.states.Add(State(rest, 1f, null, true));
+            d.states.Add(State(going, length, other));
+            d.states.Add(State(other, 1f, null, true));
+            d.states.Add(State(returning, length, rest));
+            d.transitions.Add(OnTrigger(goTrigger, going));
+            d.transitions.Add(OnTrigger(backTrigger, returning));
+            return d;
+        }
+
+        // NGUI buttons rest hidden in "ButtonHiding" and shown in "ButtonShowing"; "Show" and
+        // "Hide" play "ButtonShow" and "ButtonHide" between them.
+        public static AnimatorControllerDesc ButtonAnimator()
+        {
+            return TwoWay("ButtonHiding", "ButtonShow", "ButtonShowing", "ButtonHide", 0.3f);
+        }
+
+        // An AnimatorController over an Animator with no described states: triggers and bools are kept.
+        public static AnimatorController Animated(GameObject go)
+        {
+            go.AddComponent<Animator>();
+            AnimatorController a = Add<AnimatorController>(go);
+            a.myAnimator = go.GetComponent<Animator>();
+            return a;
+        }
+
         // Art comes back from Resources as a blank placeholder named after its path.
         public static T Asset<T>(string path) where T : UnityEngine.Object
         {

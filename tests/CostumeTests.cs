@@ -1,38 +1,25 @@
 // The costume dress-up and the cinematic, through host/'s session as a player would: a card is
 // bought with snacks, its gesture drawn puts the costume on, the back arrow and a tap outside
 // leave; a card dearer than the snacks held is refused; a cinematic ends back in the world.
-using System;
-using System.IO;
-using Host;
 using Xunit;
 
-public class CostumeTests : IDisposable
+public class CostumeTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose()
+    // Starts (from the save given) and opens the costumes.
+    void Costumes(params (string key, int value)[] saved)
     {
-        if (Directory.Exists(data)) Directory.Delete(data, true);
-    }
-
-    Session Costumes()
-    {
-        Session session = new Session();
-        session.Start(data);
-        session.Run("wait 3");
-        session.Run("tap Costume Launcher");
+        Launch("Costume", saved);
         session.Run("wait 5");
-        return session;
     }
 
     [Fact]
     public void BoughtCardsGestureDressesThePetAndTapOutsideLeaves()
     {
-        Session session = Costumes();
+        Costumes();
         // The first costume's snacks are topped up to its price, 10.
         session.Run("click Gypsy_1");
-        Assert.Equal(0, Singleton<DataManager>.Instance.GetData<int>("NumSnacks", -1));
-        Assert.True(Singleton<DataManager>.Instance.GetData<bool>("CostumeGypsy_1", false));
+        Assert.Equal(0, Save.GetData<int>("NumSnacks", -1));
+        Assert.True(Save.GetData<bool>("CostumeGypsy_1", false));
 
         string drawn = session.Run("draw Gesture_Gypsy") + session.Run("wait 5");
         Assert.Contains("LOAD COSTUME Gypsy", drawn);
@@ -42,32 +29,26 @@ public class CostumeTests : IDisposable
         Assert.Contains("UNLOAD COSTUME Gypsy(Clone)", back);
         session.Run("tap Costume Launcher");
         session.Run("wait 4");
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, PetLevelManager.Instance.CurrentGameStep);
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
     }
 
     [Fact]
     public void CardDearerThanTheSnacksIsRefused()
     {
-        Session first = new Session();
-        first.Start(data);
-        Singleton<DataManager>.Instance.SetData<int>("MissionIndex1", 2);
-        first.Run("quit");
-
-        Session session = Costumes();
+        Costumes(("MissionIndex1", 2));
         bool refused = false;
         EventManager.OnSelbevelRefuses += () => refused = true;
         session.Run("click Cannon_1");
 
         Assert.True(refused);
-        Assert.False(Singleton<DataManager>.Instance.GetData<bool>("CostumeCannon_1", false));
-        Assert.Equal(0, Singleton<DataManager>.Instance.GetData<int>("NumSnacks", -1));
+        Assert.False(Save.GetData<bool>("CostumeCannon_1", false));
+        Assert.Equal(0, Save.GetData<int>("NumSnacks", -1));
     }
 
     [Fact]
     public void CinematicEndsAndHandsOnToTheWorld()
     {
-        Session session = new Session();
-        session.Start(data);
+        Start();
         int ended = -1;
         EventManager.OnCinematicEnd += i => ended = i;
         // What a tutorial step of type Cinematic does.
@@ -76,7 +57,7 @@ public class CostumeTests : IDisposable
 
         Assert.Contains("Playing Cutler_Walk for actor: Cutler", output);
         Assert.Equal(0, ended);
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, PetLevelManager.Instance.CurrentGameStep);
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
         Assert.True(UnityEngine.Camera.main.enabled);
     }
 }

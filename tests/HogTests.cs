@@ -1,31 +1,27 @@
 // The hidden-object game, as a player plays it: from world 1's HOG launcher into the first map,
 // every listed object found, and back to the world.
 using System;
-using System.IO;
-using Host;
 using UnityEngine;
 using Xunit;
 
-public class HogTests : IDisposable
+public class HogTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose()
-    {
-        if (Directory.Exists(data)) Directory.Delete(data, true);
-    }
-
     static string FirstListed() { return HOGControllerUI.Instance.listSlots[0].text; }
 
-    [Fact]
-    public void FindEveryObjectAndReturnToTheWorld()
+    // From world 1's HOG launcher into the first map.
+    void FirstMap()
     {
-        Session session = new Session();
-        session.Start(data);
+        Start();
         session.Run("tap HOG Launcher");
         session.Run("wait 2");
         session.Run("click HOG1Btn");
         session.Run("wait 1");
+    }
+
+    [Fact]
+    public void FindEveryObjectAndReturnToTheWorld()
+    {
+        FirstMap();
         Assert.Equal("Selbevel_Doo_HiddenObjectGame_1", Application.loadedLevelName);
 
         // The clue button opens the journal here too; closing it gives the level back.
@@ -49,7 +45,7 @@ public class HogTests : IDisposable
 
         session.Run("wait 10");
         Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, PetLevelManager.Instance.CurrentGameStep);
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
     }
 
     // Only listed objects can be found: three taps on a placed but unlisted one are misses, and
@@ -57,12 +53,7 @@ public class HogTests : IDisposable
     [Fact]
     public void MissesPenalizeUntilThePenalizationEnds()
     {
-        Session session = new Session();
-        session.Start(data);
-        session.Run("tap HOG Launcher");
-        session.Run("wait 2");
-        session.Run("click HOG1Btn");
-        session.Run("wait 1");
+        FirstMap();
         string[] listed = Array.ConvertAll(HOGControllerUI.Instance.listSlots, l => l.text);
         HOGObject unlisted = Array.Find(UnityEngine.Object.FindObjectsOfType<HOGObject>(), o => Array.IndexOf(listed, o.name) < 0);
 

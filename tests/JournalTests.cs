@@ -1,29 +1,16 @@
 // The journal, the board and the reward chest, through host/ as a player would: the journal's
 // pages unlocked by mission, a page flip and the costume cards; the Map's treasure bringing the
 // chest the pet walks to and opens; a treasure found during a mini-game ending the game first.
-using System;
-using System.IO;
-using Host;
 using UnityEngine;
 using Xunit;
 
-public class JournalTests : IDisposable
+public class JournalTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
-    readonly Session session = new Session();
-
-    public void Dispose()
-    {
-        if (Directory.Exists(data)) Directory.Delete(data, true);
-    }
-
-    static PetLevelManager.PetGameStep Step { get { return PetLevelManager.Instance.CurrentGameStep; } }
-
     [Fact]
     public void JournalShowsUnlockedPagesFlipsAndShowsCostumes()
     {
-        session.Start(data);
-        Singleton<DataManager>.Instance.SetData<int>("MissionIndex1", 3);
+        Start();
+        Save.SetData<int>("MissionIndex1", 3);
         session.Run("click MissionsBtn");
         session.Run("wait 2");
         string last = session.Run("show");
@@ -47,7 +34,7 @@ public class JournalTests : IDisposable
     [Fact]
     public void MapTreasureBringsTheChestThePetOpens()
     {
-        session.Start(data);
+        Start();
         bool boardOut = false, priceOut = false, opened = false;
         EventManager.OnBoardOut += () => boardOut = true;
         EventManager.OnPriceOut += () => priceOut = true;
@@ -73,9 +60,7 @@ public class JournalTests : IDisposable
     [Fact]
     public void TreasureDuringAMiniGameEndsItFirst()
     {
-        session.Start(data);
-        session.Run("wait 3");
-        session.Run("tap Barrels Launcher");
+        Launch("Barrels");
         session.Run("wait 6");
         Assert.Equal(PetLevelManager.PetGameStep.BarrelsMG, Step);
 

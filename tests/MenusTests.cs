@@ -1,27 +1,15 @@
 // The menus, as a player uses them: the options (pause, sound toggles, language, reset), the
 // credits (scrolling, terms page, the credits mission), a photo (and its mission), the gallery.
-using System;
 using System.IO;
-using Host;
 using UnityEngine;
 using Xunit;
 
-public class MenusTests : IDisposable
+public class MenusTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
-    readonly Session session = new Session();
-
-    public void Dispose()
-    {
-        if (Directory.Exists(data)) Directory.Delete(data, true);
-    }
-
-    static DataManager Save { get { return Singleton<DataManager>.Instance; } }
-
     [Fact]
     public void OptionsPauseMuteRelabelAndReset()
     {
-        session.Start(data);
+        Start();
         session.Run("click InfoBtn");
         session.Run("click SettingsBtn");
         session.Run("wait 1");
@@ -53,9 +41,9 @@ public class MenusTests : IDisposable
     [Fact]
     public void CreditsScrollOpenTermsAndCompleteTheirMission()
     {
-        session.Start(data);
+        Start();
         // The credits mission is world 1's mission 90: the list is filled up to it.
-        MissionManager missions = Singleton<MissionManager>.Instance;
+        MissionManager missions = Missions;
         while (missions.Missions.Count < 92)
             missions.Missions.Add(new Mission { Index = missions.Missions.Count, Group = 90, Target_Counter = 1, TutorialEventIndex_OnStart = -1, TutorialEventIndex_OnEnd = -1 });
         missions.CurrentMissionIndex = 90;
@@ -75,14 +63,14 @@ public class MenusTests : IDisposable
     [Fact]
     public void CameraButtonSavesPhotoAndThumbnailForThePhotoMission()
     {
-        session.Start(data);
+        Start();
         // World 1's mission 6: a photo of the pet.
-        Singleton<MissionManager>.Instance.CurrentMissionIndex = 6;
+        Missions.CurrentMissionIndex = 6;
         session.Run("click CameraBtn");
         Assert.NotNull(GameObject.Find("Flash"));
         session.Run("wait 1");
 
-        Assert.Equal(7, Singleton<MissionManager>.Instance.CurrentMissionIndex);
+        Assert.Equal(7, Missions.CurrentMissionIndex);
         Assert.Null(GameObject.Find("Flash"));
         Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "ScreenShot0.png")));
         Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "Thumbnail0.png")));
@@ -91,7 +79,7 @@ public class MenusTests : IDisposable
     [Fact]
     public void GaleryPagesOpensOneAndDeletesAll()
     {
-        session.Start(data);
+        Start();
         // 13 saved photos: a full page and one more.
         byte[] png = new Texture2D(180, 101).EncodeToPNG();
         string folder = Path.Combine(data, "Selbevel-Doo");

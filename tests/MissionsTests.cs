@@ -7,30 +7,10 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-public class MissionsTests : IDisposable
+public class MissionsTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose()
-    {
-        if (Directory.Exists(data)) Directory.Delete(data, true);
-    }
-
-    static MissionManager Missions { get { return Singleton<MissionManager>.Instance; } }
-
     // Starts the game with the save at that world's mission (a first run writes it).
-    Session Start(int world = 1, int mission = 0)
-    {
-        Session session = new Session();
-        session.Start(data);
-        if (mission == 0 && world == 1) return session;
-        Singleton<DataManager>.Instance.SetData<int>("LastWorld", world);
-        Singleton<DataManager>.Instance.SetData<int>("MissionIndex" + world, mission);
-        session.Run("quit");
-        session = new Session();
-        session.Start(data);
-        return session;
-    }
+    Session Start(int world, int mission) { return Start(("LastWorld", world), ("MissionIndex" + world, mission)); }
 
     [Fact]
     public void EachKindCompletesFromItsInputAndTheHudShowsTheNext()
@@ -65,7 +45,7 @@ public class MissionsTests : IDisposable
 
         s.Run("tap Portal To WildWest");
         s.Run("wait 1");
-        Assert.Equal(4, Singleton<DataManager>.Instance.GetData<int>("MissionIndex1", 0));
+        Assert.Equal(4, Save.GetData<int>("MissionIndex1", 0));
     }
 
     // Its end tutorial is the unmask, then the board; the next mission's start tutorial follows.
@@ -117,8 +97,7 @@ public class MissionsTests : IDisposable
         Assert.Contains("label MissionLabelDescriptions: Tap Selbevel's chest three times (2/3)", s.Run("show"));
         s.Run("quit");
 
-        s = new Session();
-        s.Start(data);
+        s = Start();
         Assert.Equal(2, Missions.CurrentMission.Progress_Counter);
         s.Run("tap Selbevel Doo New 5");
         s.Run("wait 2");

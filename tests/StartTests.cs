@@ -1,31 +1,18 @@
 // The start, through host/'s session as a player would: world 1 comes up in MovingAround, a tap
 // on the ground walks the pet there, and entering world 2 is remembered for the next start.
-using System;
-using System.IO;
-using Host;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class StartTests : IDisposable
+public class StartTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose()
-    {
-        if (Directory.Exists(data)) Directory.Delete(data, true);
-    }
-
     [Fact]
     public void StartReachesWorld1InMovingAround()
     {
-        Session session = new Session();
-        session.Start(data);
+        Start();
         string shown = session.Run("show");
 
         Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, PetLevelManager.Instance.CurrentGameStep);
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
         Assert.Contains("scene: Selbevel_Doo_Enviroment_3", shown);
         Assert.Contains("step: MovingAround", shown);
     }
@@ -33,38 +20,33 @@ public class StartTests : IDisposable
     [Fact]
     public void TapOnGroundBringsThePetThere()
     {
-        Session session = new Session();
-        session.Start(data);
+        Start();
         // Where the tap on the ground lands: its collider's centre seen from the camera.
         Vector3 screen = Camera.main.WorldToScreenPoint(GameObject.Find("Ground").collider.bounds.center);
         RaycastHit hit;
         Assert.True(Physics.Raycast(Camera.main.ScreenPointToRay(screen), out hit));
         Transform pet = GameObject.FindWithTag("Player").transform;
-        Assert.True(Flat(pet.position - hit.point) > 2f);
+        Assert.True(Flat(pet.position, hit.point) > 2f);
 
         string output = session.Run("tap Ground");
         session.Run("wait 4");
 
         Assert.Contains("SetDestination", output);
-        Assert.True(Flat(pet.position - hit.point) < 0.5f, "pet at " + pet.position + ", tapped " + hit.point);
+        Assert.True(Flat(pet.position, hit.point) < 0.5f, "pet at " + pet.position + ", tapped " + hit.point);
     }
 
     [Fact]
     public void StartAfterWorld2WasEnteredLoadsWorld2()
     {
-        Session first = new Session();
-        first.Start(data);
-        first.Run("tap Portal To WildWest");
-        first.Run("wait 1");
+        Start();
+        session.Run("tap Portal To WildWest");
+        session.Run("wait 1");
         Assert.Equal("Selbevel_Doo_WildWest", Application.loadedLevelName);
-        first.Run("quit");
+        session.Run("quit");
 
-        Session second = new Session();
-        second.Start(data);
+        Start();
 
         Assert.Equal("Selbevel_Doo_WildWest", Application.loadedLevelName);
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, PetLevelManager.Instance.CurrentGameStep);
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
     }
-
-    static float Flat(Vector3 v) { return new Vector2(v.x, v.z).magnitude; }
 }

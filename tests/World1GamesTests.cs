@@ -1,51 +1,17 @@
 // World 1's mini-games played through host/ as a player would: each from its launcher to a win
 // (the reward, Continue and the way back), and a gameover with Quit.
-using System;
 using System.Collections.Generic;
-using System.IO;
-using Host;
 using UnityEngine;
 using Xunit;
 
-public class World1GamesTests : IDisposable
+public class World1GamesTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
-    readonly Session session = new Session();
-
-    public void Dispose()
+    // The win popup shows the Easy reward of 10, which was added to the snacks; Continue goes back.
+    void WinAndContinue(string shown, int snacksBefore)
     {
-        if (Directory.Exists(data)) Directory.Delete(data, true);
-    }
-
-    static int Snacks { get { return Singleton<DataManager>.Instance.GetData<int>("NumSnacks", 0); } }
-    static PetLevelManager.PetGameStep Step { get { return PetLevelManager.Instance.CurrentGameStep; } }
-
-    // Starts world 1 and taps the game's launcher (launchers wait 3 s after the world loads).
-    void Launch(string game)
-    {
-        session.Start(data);
-        session.Run("wait 3");
-        session.Run("tap " + game + " Launcher");
-    }
-
-    // Runs the game in steps of 0.1 s, letting the player act on each, until its popup is up.
-    string PlayUntil(string popupLabel, float seconds, Action act)
-    {
-        for (float t = 0f; t < seconds; t += 0.1f)
-        {
-            string shown = session.Run("show");
-            if (shown.Contains(popupLabel)) return shown;
-            act();
-            session.Run("wait 0.1");
-        }
-        return session.Run("show");
-    }
-
-    void ContinueBackToWorld(string button)
-    {
-        session.Run("click " + button);
-        session.Run("wait 6");
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
+        Assert.Contains("label Reward: 10", shown);
+        Assert.Equal(snacksBefore + 10, Snacks);
+        BackToWorld("ContinueBtn");
     }
 
     [Fact]
@@ -67,21 +33,16 @@ public class World1GamesTests : IDisposable
                     session.Run("tap " + b.name);
         });
 
-        Assert.Contains("label Reward: 10", shown);
-        Assert.Equal(before + 10, Snacks);
-        ContinueBackToWorld("ContinueBtn");
+        WinAndContinue(shown, before);
     }
 
     [Fact]
     public void LightingFireSparksAndBlowsToAWinThatCompletesTheFireMission()
     {
         // The save is at mission 4, "Light the campfire" (a Game mission of type Fire).
-        session.Start(data);
-        Singleton<DataManager>.Instance.SetData<int>("MissionIndex1", 4);
-        session.Run("quit");
-        Launch("LightingFire");
+        Launch("LightingFire", ("MissionIndex1", 4));
         int before = Snacks, accomplished = 0;
-        Singleton<MissionManager>.Instance.OnMissionAccomplished += e => accomplished++;
+        Missions.OnMissionAccomplished += e => accomplished++;
         string[] swipes = { "ArrowUp", "0 200", "ArrowDown", "0 -200", "ArrowLeft", "-200 0", "ArrowRight", "200 0" };
         string shown = PlayUntil("label WinTitle", 60f, () =>
         {
@@ -99,7 +60,7 @@ public class World1GamesTests : IDisposable
         Assert.Contains("label Reward: 10", shown);
         Assert.Equal(before + 22, Snacks);
         Assert.Equal(0, accomplished);
-        ContinueBackToWorld("ContinueBtn");
+        BackToWorld("ContinueBtn");
         Assert.Equal(1, accomplished);
     }
 
@@ -116,9 +77,7 @@ public class World1GamesTests : IDisposable
         });
 
         // No difficulty set: world 1 at an early mission plays the Easy round and reward.
-        Assert.Contains("label Reward: 10", shown);
-        Assert.Equal(before + 10, Snacks);
-        ContinueBackToWorld("ContinueBtn");
+        WinAndContinue(shown, before);
     }
 
     [Fact]
@@ -154,7 +113,7 @@ public class World1GamesTests : IDisposable
 
         Assert.DoesNotContain("label WinTitle", shown);
         Assert.Equal(BarrelsController.BarrelsState.gameover, PetLevelManager.Instance.barrelsGameState.Controller.BarrelsCurrentState);
-        ContinueBackToWorld("QuitBtn");
+        BackToWorld("QuitBtn");
         Assert.Equal(before, Snacks);
     }
 }

@@ -1,47 +1,18 @@
 // World 2's mini-games played through host/ as a player would: each from its launcher to a win
 // (the reward, Continue and the way back), and a gameover with Replay and the back button.
-using System;
-using System.IO;
 using System.Linq;
-using Host;
 using UnityEngine;
 using Xunit;
 
-public class World2GamesTests : IDisposable
+public class World2GamesTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
-    readonly Session session = new Session();
-
-    public void Dispose()
-    {
-        if (Directory.Exists(data)) Directory.Delete(data, true);
-    }
-
-    static int Snacks { get { return Singleton<DataManager>.Instance.GetData<int>("NumSnacks", 0); } }
-    static PetLevelManager.PetGameStep Step { get { return PetLevelManager.Instance.CurrentGameStep; } }
-
     // Starts in world 2 at its mission 3 ("Win the shooting gallery") and taps the game's launcher.
     void Launch(string game)
     {
         session.Start(data);
-        Singleton<DataManager>.Instance.SetData<int>("LastWorld", 2);
-        Singleton<DataManager>.Instance.SetData<int>("MissionIndex2", 3);
-        session.Start(data);
-        session.Run("wait 3");
-        session.Run("tap " + game + " Launcher");
-    }
-
-    // Runs the game in steps of 0.1 s, letting the player act on each, until the label shows.
-    string PlayUntil(string label, float seconds, Action act)
-    {
-        for (float t = 0f; t < seconds; t += 0.1f)
-        {
-            string shown = session.Run("show");
-            if (shown.Contains(label)) return shown;
-            act();
-            session.Run("wait 0.1");
-        }
-        return session.Run("show");
+        Save.SetData<int>("LastWorld", 2);
+        Save.SetData<int>("MissionIndex2", 3);
+        base.Launch(game);
     }
 
     // The win popup shows the Easy reward, which was added to the snacks; Continue goes back.
@@ -49,9 +20,7 @@ public class World2GamesTests : IDisposable
     {
         Assert.Contains("label Reward: 50", shown);
         Assert.True(Snacks >= snacksBefore + 50, "snacks " + snacksBefore + " -> " + Snacks);
-        session.Run("click ContinueBtn");
-        session.Run("wait 6");
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
+        BackToWorld("ContinueBtn");
     }
 
     [Fact]
@@ -66,7 +35,7 @@ public class World2GamesTests : IDisposable
         });
         Assert.Equal(3, PetLevelManager.Instance.shootingState.Controller.LifeCounter);
         WinAndContinue(shown, before);
-        Assert.True(Singleton<MissionManager>.Instance.CurrentMissionIndex > 3);
+        Assert.True(Missions.CurrentMissionIndex > 3);
     }
 
     [Fact]
@@ -143,8 +112,6 @@ public class World2GamesTests : IDisposable
         session.Run("wait 8");
         Assert.Equal(PetLevelManager.PetGameStep.ShootingMG, Step);
         Assert.Equal(3, PetLevelManager.Instance.shootingState.Controller.LifeCounter);
-        session.Run("click BackBtn");
-        session.Run("wait 6");
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
+        BackToWorld("BackBtn");
     }
 }

@@ -1,44 +1,18 @@
 // The world jobs, played through host/'s session: petting, a prop, into a mini-game and back,
 // snacks, digging, ambient play and world travel.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using Host;
 using UnityEngine;
 using Xunit;
 
-public class WorldJobsTests : IDisposable
+public class WorldJobsTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "selbevel-test-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose()
-    {
-        if (Directory.Exists(data)) Directory.Delete(data, true);
-    }
-
-    // A first run leaves these values in the save; the game then starts again from it.
-    Session Start(params (string key, int value)[] saved)
-    {
-        Session session = new Session();
-        session.Start(data);
-        if (saved.Length == 0) return session;
-        foreach (var (key, value) in saved) Singleton<DataManager>.Instance.SetData<int>(key, value);
-        session.Run("quit");
-        session = new Session();
-        session.Start(data);
-        return session;
-    }
-
     static string PetState() { return GameObject.FindWithTag("Player").GetComponent<Animator>().GetCurrentAnimationClipState(0)[0].clip.name; }
-    static int Snacks() { return Singleton<DataManager>.Instance.GetData<int>("NumSnacks", 0); }
-    static PetLevelManager.PetGameStep Step() { return PetLevelManager.Instance.CurrentGameStep; }
-    static float Flat(Vector3 a, Vector3 b) { return new Vector2(a.x - b.x, a.z - b.z).magnitude; }
 
     [Fact]
     public void PettingPlaysTheAnimationsMappedToTheBodyZones()
     {
-        Session session = Start();
+        Start();
         List<string> played = new List<string>();
         EventManager.OnTouchSelbevelAnimation += a => played.Add(a.inputType + " " + a.animationName);
         MovingAroundController pet = PetLevelManager.Instance.movingAroundState.Controller;
@@ -66,7 +40,7 @@ public class WorldJobsTests : IDisposable
     [Fact]
     public void TappingAPropPlaysItAndReturnsToRoaming()
     {
-        Session session = Start();
+        Start();
         List<PetLevelManager.PetGameStep> steps = new List<PetLevelManager.PetGameStep>();
         EventManager.OnTransitionEnded += e => steps.Add(e.nextStep);
         int stops = 0;
@@ -78,47 +52,45 @@ public class WorldJobsTests : IDisposable
         Assert.True(Flat(GameObject.FindWithTag("Player").transform.position, GameObject.Find("WellSelbevelTransform").transform.position) < 0.2f);
         session.Run("wait 3");
         Assert.Equal(new[] { PetLevelManager.PetGameStep.TouchObject, PetLevelManager.PetGameStep.MovingAround }, steps.Distinct());
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step());
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
     }
 
     [Fact]
     public void LauncherLeadsIntoTheMiniGameAndBackBtnOut()
     {
-        Session session = Start();
+        Start();
         session.Run("wait 3");
         session.Run("tap Selbevel Doo New 5");
         session.Run("wait 2");
         session.Run("tap WhackAGhost Launcher");   // refused while the pet is petted
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step());
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
         session.Run("tap FrontQuad");
         session.Run("wait 3");
 
         session.Run("tap WhackAGhost Launcher");
-        Assert.Equal(PetLevelManager.PetGameStep.MovingToMG, Step());
+        Assert.Equal(PetLevelManager.PetGameStep.MovingToMG, Step);
         session.Run("wait 5");
-        Assert.Equal(PetLevelManager.PetGameStep.WhackAGhostMG, Step());
+        Assert.Equal(PetLevelManager.PetGameStep.WhackAGhostMG, Step);
         Assert.True(Flat(GameObject.FindWithTag("Player").transform.position, GameObject.Find("WhackAGhostSelbevelTransform").transform.position) < 0.2f);
         Assert.True((Camera.main.transform.position - GameObject.Find("WhackAGhostCameraTransform").transform.position).magnitude < 0.1f);
-        session.Run("click BackBtn");
-        session.Run("wait 6");
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step());
+        BackToWorld("BackBtn");
     }
 
     [Fact]
     public void ThrownSnackIsChasedAndEaten()
     {
-        Session session = Start();
+        Start();
         session.Run("click SnackBtn");              // no snacks: the pet refuses
         Assert.Equal("Noneo", PetState());
         Assert.Equal(SelbevelSnackLaunchManager.SnackLaunchState.Stop, SelbevelSnackLaunchManager.Instance.State);
 
-        session = Start(("NumSnacks", 2));
+        Start(("NumSnacks", 2));
         int eaten = 0;
         EventManager.OnSnackEaten += e => eaten++;
         session.Run("click SnackBtn");
         Assert.Equal(SelbevelSnackLaunchManager.SnackLaunchState.Start, SelbevelSnackLaunchManager.Instance.State);
         Assert.Contains("label SnackCounter: x1", session.Run("drag SelbevelSnack(Clone) 0 150") + session.Run("show"));
-        Assert.Equal(1, Snacks());
+        Assert.Equal(1, Snacks);
         session.Run("wait 6");
         Assert.Equal(1, eaten);
         Assert.Equal(SelbevelSnackLaunchManager.SnackLaunchState.Stop, SelbevelSnackLaunchManager.Instance.State);
@@ -128,7 +100,7 @@ public class WorldJobsTests : IDisposable
     public void DiggingAMoundGivesSnacksAndTheBall()
     {
         // World 2: mounds come by time; its ball is dug up at mission 1.
-        Session session = Start(("LastWorld", 2));
+        Start(("LastWorld", 2));
         int digs = 0;
         EventManager.OnDig += () => digs++;
         session.Run("tap Selbevel Doo New 5");
@@ -142,20 +114,20 @@ public class WorldJobsTests : IDisposable
         session.Run("wait 6");
 
         Assert.Equal(1, digs);
-        Assert.InRange(Snacks(), 1, 3);
+        Assert.InRange(Snacks, 1, 3);
         Assert.NotNull(GameObject.Find("Ball"));
     }
 
     [Fact]
     public void GhostsBallAndScarySceneryPlayWithThePet()
     {
-        Session session = Start(("LastWorld", 2), ("MissionIndex2", 1));
+        Start(("LastWorld", 2), ("MissionIndex2", 1));
         List<EnvironmentActorController.ScaryLevel> scares = new List<EnvironmentActorController.ScaryLevel>();
         EventManager.OnScare += e => scares.Add(e.level);
 
         session.Run("wait 6");                        // the first walker ghost comes
         session.Run("tap GhostWalker");
-        Assert.Equal(1, Snacks());
+        Assert.Equal(1, Snacks);
         Vector3 ball = GameObject.Find("Ball").transform.position;
         session.Run("tap Ball");
         session.Run("wait 1");
@@ -169,13 +141,13 @@ public class WorldJobsTests : IDisposable
     [Fact]
     public void PortalsTravelBetweenTheWorlds()
     {
-        Session session = Start();
+        Start();
         session.Run("tap Portal To WildWest");
         session.Run("wait 1");
         Assert.Equal("Selbevel_Doo_WildWest", Application.loadedLevelName);
         session.Run("tap Portal To Enviroment");
         session.Run("wait 1");
         Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step());
+        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
     }
 }

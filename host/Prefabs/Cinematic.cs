@@ -11,18 +11,8 @@ namespace Host.Prefabs
     {
         public static void Register()
         {
-            Builders.Prefab(Scenes.World.StatePrefabs + "CinematicState", State);
+            Builders.Prefab(Scenes.World.StatePrefabs + "CinematicState", () => PetStates.Create<CinematicMiniGame, CinematicMiniGameController, CinematicMiniGameVisualSetUp, CinematicMiniGameUIController>("CinematicState"));
             Builders.Prefab("Prefabs/Cinematic/Cinematic_Intro_Cutler", IntroCutler);
-        }
-
-        static GameObject State()
-        {
-            GameObject go = new GameObject("CinematicState");
-            Build.Add<CinematicMiniGame>(go);
-            Build.Add<CinematicMiniGameController>(go);
-            Build.Add<CinematicMiniGameVisualSetUp>(go);
-            Build.Add<CinematicMiniGameUIController>(go);
-            return go;
         }
 
         static AnimationClip Clip(string name, float length, params object[] events)

@@ -65,51 +65,20 @@ namespace Host.Prefabs
             return go;
         }
 
-        // Buttons rest hidden and show on "Show", as the main menu's do.
-        static AnimatorControllerDesc ButtonAnimator()
-        {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "ButtonHiding" };
-            d.states.Add(Build.State("ButtonHiding", 1f, null, true));
-            d.states.Add(Build.State("ButtonShow", 0.3f, "ButtonShowing"));
-            d.states.Add(Build.State("ButtonShowing", 1f, null, true));
-            d.states.Add(Build.State("ButtonHide", 0.3f, "ButtonHiding"));
-            d.transitions.Add(Build.OnTrigger("Show", "ButtonShow"));
-            d.transitions.Add(Build.OnTrigger("Hide", "ButtonHide"));
-            return d;
-        }
-
-        // The curtain closes on "Close" and opens on "Open", its sounds on the way.
-        static AnimatorControllerDesc CurtainAnimator()
-        {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Telon - Abierto" };
-            d.states.Add(Build.State("Telon - Abierto", 1f, null, true));
-            d.states.Add(Build.State("Telon - Cerrandose", 1f, "Telon - Cerrado", false, 0f, "Closing"));
-            d.states.Add(Build.State("Telon - Cerrado", 1f, null, true));
-            d.states.Add(Build.State("Telon - Abriendose", 1f, "Telon - Abierto", false, 0f, "Opening"));
-            d.transitions.Add(Build.OnTrigger("Close", "Telon - Cerrandose"));
-            d.transitions.Add(Build.OnTrigger("Open", "Telon - Abriendose"));
-            return d;
-        }
-
         static GameObject UI()
         {
-            GameObject go = Build.Obj("CostumeUI", null, Vector3.zero, null, UILayer);
-            go.AddComponent<UIPanel>();
+            GameObject go = Prefabs.UI.Panel("CostumeUI");
             CostumeReferenceUI refs = Build.Add<CostumeReferenceUI>(go);
-            refs.backButton = Button("BackBtn", go.transform, new Vector3(-560f, 300f, 0f));
-            Build.Animator(refs.backButton, ButtonAnimator());
-            refs.cameraButton = Button("CostumeCameraBtn", go.transform, new Vector3(560f, -300f, 0f));
-            GameObject flash = Build.Obj("Flash", go.transform, Vector3.zero, null, UILayer);
-            flash.AddComponent<UI2DSprite>().SetDimensions(Screen.width, Screen.height);
-            flash.SetActive(false);
-            ScreenShotCapturer capturer = Build.Add<ScreenShotCapturer>(refs.cameraButton);
-            capturer.flash = flash;
-            capturer.flashSound = Build.Asset<AudioClip>("Sounds/UI/CameraFlash");
+            // Buttons rest hidden and show on "Show", as the main menu's do.
+            refs.backButton = Prefabs.UI.Button("BackBtn", go.transform, new Vector3(-560f, 300f, 0f));
+            Build.Animator(refs.backButton, Build.ButtonAnimator());
+            refs.cameraButton = Prefabs.UI.Button("CostumeCameraBtn", go.transform, new Vector3(560f, -300f, 0f));
+            Menus.Photo(refs.cameraButton, go.transform);
             refs.tennisHitCamera = Build.Obj("TennisHitCamera", go.transform, Vector3.zero, null, UILayer);
             refs.tennisHitCamera.AddComponent<UI2DSprite>();
             refs.tennisHitCamera.SetActive(false);
             GameObject curtain = Build.Obj("Curtain", go.transform, Vector3.zero, null, UILayer);
-            Build.Animator(curtain, CurtainAnimator());
+            Build.Animator(curtain, MiniGameUI.Curtain(1f, 0f));
             CurtainAnimatorController curtainController = Build.Add<CurtainAnimatorController>(curtain);
             curtainController.openSound = Build.Asset<AudioClip>("Sounds/Costume/CurtainOpen");
             curtainController.closeSound = Build.Asset<AudioClip>("Sounds/Costume/CurtainClose");
@@ -118,13 +87,6 @@ namespace Host.Prefabs
             Build.Obj("Hand", refs.tutorial.transform, Vector3.zero, null, UILayer).AddComponent<Animator>();
             Build.Obj("Background", refs.tutorial.transform, Vector3.zero, null, UILayer).AddComponent<UI2DSprite>();
             return go;
-        }
-
-        static GameObject Button(string name, Transform parent, Vector3 position)
-        {
-            GameObject b = Prefabs.UI.Button(name, parent);
-            b.transform.localPosition = position;
-            return b;
         }
 
         // A card lies face up in "Card"; unpaid it is played into "CardReverse" and turned by
@@ -177,11 +139,7 @@ namespace Host.Prefabs
         {
             GameObject go = new GameObject(name);
             List<object> all = new List<object>(events) { 3.5f, "CloseCurtain" };
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Idle" };
-            d.states.Add(Build.State("Idle", 1f, null, true));
-            d.states.Add(Build.State(name, 4f, "Idle", false, all.ToArray()));
-            d.transitions.Add(Build.OnTrigger(name, name));
-            Build.Animator(go, d);
+            Build.Animator(go, Build.Controller("Idle", name, Build.State(name, 4f, "Idle", false, all.ToArray())));
             go.AddComponent<AudioSource>().clip = Build.Asset<AudioClip>("Sounds/Costume/" + name);
             T controller = Build.Add<T>(go);
             GameObject child = Build.Obj(part, go.transform, new Vector3(0f, 1f, 0.5f));

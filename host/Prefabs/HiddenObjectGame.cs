@@ -31,8 +31,7 @@ namespace Host.Prefabs
 
         static GameObject Menu()
         {
-            GameObject go = Build.Obj(UIReferences.hog, null, Vector3.zero, null, UILayer);
-            go.AddComponent<UIPanel>();
+            GameObject go = UI.Panel(UIReferences.hog);
             UIHOGMenuController menu = Build.Add<UIHOGMenuController>(go);
             menu.anim = go.AddComponent<Animator>();
             menu.HOGBtn1 = MapButton("HOG1Btn", go.transform, 1, -150f);

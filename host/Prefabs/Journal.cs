@@ -15,19 +15,6 @@ namespace Host.Prefabs
             Builders.Prefab("Prefabs/UI/JournalUI", JournalUI);
         }
 
-        // Rests hidden; "Show" plays "JournalShowing" (the pages are built once it ends), "Hide" plays "JournalHide".
-        static AnimatorControllerDesc JournalAnimator()
-        {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "JournalHidden" };
-            d.states.Add(Build.State("JournalHidden", 1f, null, true));
-            d.states.Add(Build.State("JournalShowing", 0.4f, "JournalShown"));
-            d.states.Add(Build.State("JournalShown", 1f, null, true));
-            d.states.Add(Build.State("JournalHide", 0.4f, "JournalHidden"));
-            d.transitions.Add(Build.OnTrigger("Show", "JournalShowing"));
-            d.transitions.Add(Build.OnTrigger("Hide", "JournalHide"));
-            return d;
-        }
-
         static GameObject Button(string name, Transform parent)
         {
             GameObject b = UI.Button(name, parent);
@@ -100,9 +87,9 @@ namespace Host.Prefabs
 
         static GameObject JournalUI()
         {
-            GameObject go = Build.Obj("JournalUI", null, Vector3.zero, null, UILayer);
-            go.AddComponent<UIPanel>();
-            Build.Animator(go, JournalAnimator());
+            GameObject go = UI.Panel("JournalUI");
+            // Rests hidden; "Show" plays "JournalShowing" (the pages are built once it ends), "Hide" plays "JournalHide".
+            Build.Animator(go, Build.TwoWay("JournalHidden", "JournalShowing", "JournalShown", "JournalHide", 0.4f));
             JournalUIController j = Build.Add<JournalUIController>(go);
             j.PageMoveTime = 0.3f;
             j.AlphaTime = 0.3f;

@@ -35,30 +35,13 @@ namespace Host.Prefabs
         static void Guide(Transform parent)
         {
             GameObject shaggy = Build.Obj("ShaggyUI", parent, new Vector3(-400f, -200f, 0f), null, UILayer);
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "ShaggyHidden" };
-            d.states.Add(Build.State("ShaggyHidden", 1f, null, true));
-            d.states.Add(Build.State("ShaggyShow", 0.5f, "ShaggyShowing", false, 0.5f, "ShowEnded"));
-            d.states.Add(Build.State("ShaggyShowing", 1f, null, true));
-            d.states.Add(Build.State("ShaggyHide", 0.5f, "ShaggyHidden", false, 0.5f, "HideEnded"));
-            d.transitions.Add(Build.OnTrigger("Show", "ShaggyShow"));
-            d.transitions.Add(Build.OnTrigger("Hide", "ShaggyHide"));
+            AnimatorControllerDesc d = Build.TwoWay("ShaggyHidden", "ShaggyShow", "ShaggyShowing", "ShaggyHide", 0.5f);
+            Build.Event(d, "ShaggyShow", 0.5f, "ShowEnded");
+            Build.Event(d, "ShaggyHide", 0.5f, "HideEnded");
             Build.Animator(shaggy, d);
             Build.Box(shaggy, new Vector3(1200f, 400f, 1f));
             Build.Add<UIEventsLauncher>(shaggy);
             Build.Add<UIShaggyController>(shaggy).messageLabel = Build.Label("ShaggyMessage", shaggy.transform, "");
-        }
-
-        // The banner slides in on "show" and out on "hide"; it is hidden at rest.
-        static AnimatorControllerDesc BannerAnimator()
-        {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "NotificationHidden" };
-            d.states.Add(Build.State("NotificationHidden", 1f, null, true));
-            d.states.Add(Build.State("NotificationIn", 0.5f, "NotificationShown"));
-            d.states.Add(Build.State("NotificationShown", 1f, null, true));
-            d.states.Add(Build.State("NotificationOut", 0.5f, "NotificationHidden"));
-            d.transitions.Add(Build.OnTrigger("show", "NotificationIn"));
-            d.transitions.Add(Build.OnTrigger("hide", "NotificationOut"));
-            return d;
         }
 
         static GameObject NotificationManager()
@@ -67,7 +50,8 @@ namespace Host.Prefabs
             go.AddComponent<AudioSource>().clip = Build.Asset<AudioClip>("Sounds/UI/Notification");
             NotificationManager notifications = Build.Add<NotificationManager>(go);
             notifications.NotificationMission = Build.Obj("NotificationMission", go.transform, Vector3.zero, null, UILayer);
-            Build.Animator(notifications.NotificationMission, BannerAnimator());
+            // The banner slides in on "show" and out on "hide"; it is hidden at rest.
+            Build.Animator(notifications.NotificationMission, Build.TwoWay("NotificationHidden", "NotificationIn", "NotificationShown", "NotificationOut", 0.5f, "show", "hide"));
             notifications.lblMissionDescription = Build.Label("MissionDescription", notifications.NotificationMission.transform, "");
             notifications.timeInScreen = 3f;
             notifications.missionCompleteSound = Build.Asset<AudioClip>("Sounds/UI/MissionComplete");

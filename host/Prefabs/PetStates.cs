@@ -11,31 +11,39 @@ namespace Host.Prefabs
         {
             Builders.Prefab(Scenes.World.StatePrefabs + "MovingAroundState", MovingAround);
             Builders.Prefab(Scenes.World.StatePrefabs + "MovingToMGState", MovingToMG);
-            Builders.Prefab(Scenes.World.StatePrefabs + "TouchObjectState", TouchObject);
+            Builders.Prefab(Scenes.World.StatePrefabs + "TouchObjectState", () => Create<TouchObjectMiniGame, TouchObjectController, TouchObjectVisualSetUp, TouchObjectUIController>("TouchObjectState"));
+        }
+
+        // A game step's state: its mini-game, controller, visual set-up and UI controller.
+        public static GameObject Create<TGame, TController, TVisual, TUI>(string name)
+            where TGame : Component where TController : Component where TVisual : Component where TUI : Component
+        {
+            GameObject go = new GameObject(name);
+            Build.Add<TGame>(go);
+            Build.Add<TController>(go);
+            Build.Add<TVisual>(go);
+            Build.Add<TUI>(go);
+            return go;
         }
 
         static GameObject MovingAround()
         {
-            GameObject go = new GameObject("MovingAroundState");
-            Build.Add<MovingAroundMiniGame>(go);
-            MovingAroundController controller = Build.Add<MovingAroundController>(go);
+            GameObject go = Create<MovingAroundMiniGame, MovingAroundController, MovingAroundVisualSetUp, MovingAroundUIController>("MovingAroundState");
+            MovingAroundController controller = go.GetComponent<MovingAroundController>();
             controller.zoomFovByDistance = AnimationCurve.Linear(0f, 40f, 10f, 30f);
             controller.currentPose = Pose.StandUp;
             controller.animationsData = WorldJobs.Petting();
-            Build.Add<MovingAroundVisualSetUp>(go);
-            Build.Add<MovingAroundUIController>(go);
             Build.Add<MovingAroundParameters>(go);
             return go;
         }
 
         static GameObject MovingToMG()
         {
-            GameObject go = new GameObject("MovingToMGState");
-            Build.Add<MovingToMiniGame>(go);
-            MovingToMiniGameController controller = Build.Add<MovingToMiniGameController>(go);
+            GameObject go = Create<MovingToMiniGame, MovingToMiniGameController, MovingToMiniGameVisualSetUp, MovingToMiniGameUIController>("MovingToMGState");
+            MovingToMiniGameController controller = go.GetComponent<MovingToMiniGameController>();
             controller.transitionSpeed = 0.5f;
             controller.movementCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-            MovingToMiniGameVisualSetUp visual = Build.Add<MovingToMiniGameVisualSetUp>(go);
+            MovingToMiniGameVisualSetUp visual = go.GetComponent<MovingToMiniGameVisualSetUp>();
             visual.MusicBarrelsPath = "Music/MusicBarrels";
             visual.MusicFindPath = "Music/MusicFind";
             visual.MusicFirePath = "Music/MusicFire";
@@ -45,17 +53,6 @@ namespace Host.Prefabs
             visual.MusicShootPath = "Music/MusicShoot";
             visual.MusicCactusPath = "Music/MusicCactus";
             visual.MusicHorseshoePath = "Music/MusicHorseshoe";
-            Build.Add<MovingToMiniGameUIController>(go);
-            return go;
-        }
-
-        static GameObject TouchObject()
-        {
-            GameObject go = new GameObject("TouchObjectState");
-            Build.Add<TouchObjectMiniGame>(go);
-            Build.Add<TouchObjectController>(go);
-            Build.Add<TouchObjectVisualSetUp>(go);
-            Build.Add<TouchObjectUIController>(go);
             return go;
         }
     }

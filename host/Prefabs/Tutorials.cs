@@ -76,11 +76,7 @@ namespace Host.Prefabs
         {
             GameObject go = Build.Obj("CampfireIllustration", null, Vector3.zero, null, UILayer);
             go.AddComponent<UISprite>().spriteName = "CampfireIllustration";
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "IllustrationShown" };
-            d.states.Add(Build.State("IllustrationShown", 1f, null, true));
-            d.states.Add(Build.State("IllustrationHide", 0.6f));
-            d.transitions.Add(Build.OnTrigger("hide", "IllustrationHide"));
-            Build.Animator(go, d);
+            Build.Animator(go, Build.Controller("IllustrationShown", "hide", Build.State("IllustrationHide", 0.6f)));
             return go;
         }
 
@@ -91,11 +87,8 @@ namespace Host.Prefabs
             GameObject mask = Build.Obj("GhostMask", go.transform, Vector3.zero, null, UILayer);
             Build.Box(mask, new Vector3(300f, 300f, 1f));
             Build.Add<UIEventsLauncher>(mask);
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "GhostMasked" };
-            d.states.Add(Build.State("GhostMasked", 1f, null, true));
-            d.states.Add(Build.State("GhostHelmetOut", 1f));
+            AnimatorControllerDesc d = Build.Controller("GhostMasked", "helmet_out", Build.State("GhostHelmetOut", 1f));
             d.states.Add(Build.State("GhostHide", 0.6f));
-            d.transitions.Add(Build.OnTrigger("helmet_out", "GhostHelmetOut"));
             d.transitions.Add(Build.OnTrigger("hide", "GhostHide"));
             Build.Animator(go, d);
             UIPhantomController phantom = Build.Add<UIPhantomController>(go);

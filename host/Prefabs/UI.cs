@@ -15,10 +15,18 @@ namespace Host.Prefabs
             Builders.Prefab("Prefabs/Effects/DragTrail", DragTrail);
         }
 
-        // A clickable NGUI button: collider plus the forwarder to InputManager.
-        public static GameObject Button(string name, Transform parent)
+        // A UI prefab's root: its panel on the UI layer.
+        public static GameObject Panel(string name)
         {
-            GameObject b = Build.Obj(name, parent, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj(name, null, Vector3.zero, null, UILayer);
+            go.AddComponent<UIPanel>();
+            return go;
+        }
+
+        // A clickable NGUI button: collider plus the forwarder to InputManager.
+        public static GameObject Button(string name, Transform parent, Vector3 position = default(Vector3))
+        {
+            GameObject b = Build.Obj(name, parent, position, null, UILayer);
             Build.Box(b, new Vector3(100f, 100f, 1f));
             Build.Add<UIEventsLauncher>(b);
             b.AddComponent<UISprite>().spriteName = name;

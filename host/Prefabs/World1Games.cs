@@ -10,6 +10,7 @@ namespace Host.Prefabs
     {
         const int UILayer = 5;
         public const string Pieces = "Prefabs/World1Games/";
+        const string WinTitle = "Well done!";
 
         public static void Register()
         {
@@ -34,146 +35,58 @@ namespace Host.Prefabs
             Builders.Prefab(Pieces + "SelbevelStickFound", () => Animated("SelbevelStickFound", "Anim", "Lose"));
         }
 
-        static AudioClip Sound(string name) { return Build.Asset<AudioClip>("Sounds/MiniGames/" + name); }
+        static AudioClip Sound(string name) { return MiniGameUI.Sound(name); }
 
         // ---- states ----
 
         static GameObject BarrelsState()
         {
-            GameObject go = new GameObject("BarrelsState");
-            Build.Add<BarrelsMiniGame>(go);
-            Build.Add<BarrelsController>(go).BarrelsSound = Sound("Barrels");
-            Build.Add<BarrelsVisualSetUp>(go);
-            Build.Add<BarrelsUIController>(go).barrelTNT = Resources.Load(Pieces + "BarrelTNT") as GameObject;
+            GameObject go = PetStates.Create<BarrelsMiniGame, BarrelsController, BarrelsVisualSetUp, BarrelsUIController>("BarrelsState");
+            go.GetComponent<BarrelsController>().BarrelsSound = Sound("Barrels");
+            go.GetComponent<BarrelsUIController>().barrelTNT = Resources.Load(Pieces + "BarrelTNT") as GameObject;
             Build.Add<BarrelsParameters>(go);
             return go;
         }
 
         static GameObject LightingFireState()
         {
-            GameObject go = new GameObject("LightingFireState");
-            Build.Add<LightingFireMiniGame>(go);
-            LightingFireController controller = Build.Add<LightingFireController>(go);
+            GameObject go = PetStates.Create<LightingFireMiniGame, LightingFireController, LightingFireVisualSetUp, LightingFireUIController>("LightingFireState");
+            LightingFireController controller = go.GetComponent<LightingFireController>();
             controller.LogroOne = Sound("LogroOne");
             controller.LogroTwo = Sound("LogroTwo");
             controller.LogroThree = Sound("LogroThree");
-            Build.Add<LightingFireVisualSetUp>(go);
-            Build.Add<LightingFireUIController>(go);
             Build.Add<LightingFireParameters>(go);
             return go;
         }
 
         static GameObject WhackAGhostState()
         {
-            GameObject go = new GameObject("WhackAGhostState");
-            Build.Add<WhackAGhostMiniGame>(go);
-            Build.Add<WhackAGhostController>(go);
-            WhackAGhostVisualSetUp visual = Build.Add<WhackAGhostVisualSetUp>(go);
+            GameObject go = PetStates.Create<WhackAGhostMiniGame, WhackAGhostController, WhackAGhostVisualSetUp, WhackAGhostUIController>("WhackAGhostState");
+            WhackAGhostVisualSetUp visual = go.GetComponent<WhackAGhostVisualSetUp>();
             visual.darkGradient = Build.Asset<Texture2D>("Gradients/DarkGradient1");
             visual.ggghostsSounds = new[] { Sound("Ghosts1"), Sound("Ghosts2") };
             visual.scaredRunaway = Sound("ScaredRunaway");
-            Build.Add<WhackAGhostUIController>(go);
             Build.Add<WhackAGhostParameters>(go).survivalTime = 20f;
             return go;
         }
 
         static GameObject FindingSelbevelState()
         {
-            GameObject go = new GameObject("FindingSelbevelState");
-            Build.Add<FindingSelbevelMiniGame>(go);
-            Build.Add<FindingSelbevelController>(go).ghostFinderPrefab = Resources.Load(Pieces + "GhostFinder") as GameObject;
-            Build.Add<FindingSelbevelVisualSetUp>(go).darkGradient = Build.Asset<Texture2D>("Gradients/DarkGradient1");
-            Build.Add<FindingSelbevelUIController>(go);
+            GameObject go = PetStates.Create<FindingSelbevelMiniGame, FindingSelbevelController, FindingSelbevelVisualSetUp, FindingSelbevelUIController>("FindingSelbevelState");
+            go.GetComponent<FindingSelbevelController>().ghostFinderPrefab = Resources.Load(Pieces + "GhostFinder") as GameObject;
+            go.GetComponent<FindingSelbevelVisualSetUp>().darkGradient = Build.Asset<Texture2D>("Gradients/DarkGradient1");
             Build.Add<FindingSelbevelParameters>(go);
             return go;
         }
 
-        // ---- shared UI parts ----
-
-        // A popup rests in "Win_In" then "Win_Idle"; "Win_Out" plays on its trigger and its
-        // event closes the popup (PopUpController.AnimationFinished).
-        static AnimatorControllerDesc PopupAnimator()
-        {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Win_In" };
-            d.states.Add(Build.State("Win_In", 0.5f, "Win_Idle"));
-            d.states.Add(Build.State("Win_Idle", 1f, null, true));
-            AnimatorStateDesc outState = Build.State("Win_Out", 0.5f);
-            outState.events.Add(new AnimationEventDesc { time = 0.45f, function = "AnimationFinished", parameter = "Win_Out" });
-            d.states.Add(outState);
-            d.transitions.Add(Build.OnTrigger("Win_Out", "Win_Out"));
-            return d;
-        }
-
-        // The win popup (title, reward, ContinueBtn) or the gameover one (title, ReplayBtn, QuitBtn).
-        static GameObject Popup(bool win)
-        {
-            GameObject go = Build.Obj(win ? "WinUI" : "GameOverUI", null, Vector3.zero, null, UILayer);
-            Build.Animator(go, PopupAnimator());
-            PopUpController popup = Build.Add<PopUpController>(go);
-            popup.delayedSounds = new[] { Sound(win ? "WinVoice" : "LoseVoice") };
-            Build.Label(win ? "WinTitle" : "GameOverTitle", go.transform, win ? "Well done!" : "Game over", new Vector3(0f, 80f, 0f));
-            if (win)
-            {
-                popup.OnEnableSound = Sound("Win");
-                popup.rewardLabel = Build.Label("Reward", go.transform, "", new Vector3(0f, 20f, 0f));
-                UI.Button("ContinueBtn", go.transform).transform.localPosition = new Vector3(0f, -80f, 0f);
-            }
-            else
-            {
-                popup.OnEnableSound = Sound("Lose");
-                UI.Button("ReplayBtn", go.transform).transform.localPosition = new Vector3(-80f, -80f, 0f);
-                UI.Button("QuitBtn", go.transform).transform.localPosition = new Vector3(80f, -80f, 0f);
-            }
-            return go;
-        }
-
-        // The back button rests shown; "Hide" and "Show" move it between "ButtonHiding" and "ButtonShowing".
-        static Animator BackBtn(Transform parent)
-        {
-            GameObject b = UI.Button("BackBtn", parent);
-            b.transform.localPosition = new Vector3(-560f, 300f, 0f);
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "ButtonShowing" };
-            d.states.Add(Build.State("ButtonShowing", 1f, null, true));
-            d.states.Add(Build.State("ButtonHide", 0.3f, "ButtonHiding"));
-            d.states.Add(Build.State("ButtonHiding", 1f, null, true));
-            d.states.Add(Build.State("ButtonShow", 0.3f, "ButtonShowing"));
-            d.transitions.Add(Build.OnTrigger("Hide", "ButtonHide"));
-            d.transitions.Add(Build.OnTrigger("Show", "ButtonShow"));
-            return Build.Animator(b, d);
-        }
-
-        // 3, 2, 1, Go! (inactive until the game's getReady shows it).
-        static GameObject CountDown(string name, Transform parent)
-        {
-            GameObject go = Build.Obj(name, parent, Vector3.zero, null, UILayer);
-            CountDownController countDown = Build.Add<CountDownController>(go);
-            string[] texts = { "3", "2", "1", "Go!" };
-            countDown.labels = new GameObject[texts.Length];
-            for (int i = 0; i < texts.Length; i++)
-                countDown.labels[i] = Build.Label("Count" + texts[i], go.transform, texts[i]).gameObject;
-            countDown.timeFrames = new[] { 1f, 1f, 1f, 0.5f };
-            go.SetActive(false);
-            return go;
-        }
-
-        static TimerController Timer(Transform parent)
-        {
-            GameObject go = Build.Obj("Timer", parent, new Vector3(0f, 300f, 0f), null, UILayer);
-            TimerController timer = Build.Add<TimerController>(go);
-            timer.label = Build.Label("TimerLabel", go.transform, "");
-            return timer;
-        }
+        // ---- UI parts ----
 
         // A hint arrow: "Ok" plays its highlight, whose event reports "arrown_righ02" ended.
         static GameObject Arrow(string name, Transform parent, string text)
         {
             GameObject go = Build.Obj(name, parent, Vector3.zero, null, UILayer);
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "arrown_righ01" };
-            d.states.Add(Build.State("arrown_righ01", 1f, null, true));
-            AnimatorStateDesc ok = Build.State("arrown_righ03", 0.6f);
-            ok.events.Add(new AnimationEventDesc { time = 0.55f, function = "AnimationFinished", parameter = "arrown_righ02" });
-            d.states.Add(ok);
-            d.transitions.Add(Build.OnTrigger("Ok", "arrown_righ03"));
+            AnimatorControllerDesc d = Build.Controller("arrown_righ01", "Ok", Build.State("arrown_righ03", 0.6f));
+            Build.Event(d, "arrown_righ03", 0.55f, "AnimationFinished", "arrown_righ02");
             Build.Animator(go, d);
             Build.Add<AnimatorController>(go);
             Build.Add<AnimationEventLauncher>(go);
@@ -182,48 +95,34 @@ namespace Host.Prefabs
             return go;
         }
 
-        static GameObject Root(string name)
-        {
-            GameObject go = Build.Obj(name, null, Vector3.zero, null, UILayer);
-            go.AddComponent<UIPanel>();
-            return go;
-        }
-
-        static GameObject Group(string name, Transform parent, bool active = true)
-        {
-            GameObject go = Build.Obj(name, parent, Vector3.zero, null, UILayer);
-            go.SetActive(active);
-            return go;
-        }
-
         // ---- UIs ----
 
         static GameObject BarrelsUI()
         {
-            GameObject go = Root("BarrelsUI");
+            GameObject go = UI.Panel("BarrelsUI");
             BarrelsReferenceUI ui = Build.Add<BarrelsReferenceUI>(go);
             ui.panel = go.GetComponent<UIPanel>();
-            ui.getReadyUI = CountDown("GetReady", go.transform);
-            ui.minigameUI = Group("MinigameUI", go.transform, false);
-            ui.timer = Timer(ui.minigameUI.transform);
-            GameObject tap = Group("TapLabel", go.transform, false);
+            ui.getReadyUI = MiniGameUI.CountDown("GetReady", go.transform);
+            ui.minigameUI = MiniGameUI.Group("MinigameUI", go.transform, false);
+            ui.timer = MiniGameUI.Timer(ui.minigameUI.transform);
+            GameObject tap = MiniGameUI.Group("TapLabel", go.transform, false);
             ui.tapLabel = Build.Add<RenderOverObject>(tap);
             ui.tapLabel.uiSprite = tap.AddComponent<UISprite>();
             ui.tapLabel.screenOffset = new Vector3(0f, -0.1f, 0f);
             Build.Label("TapText", tap.transform, "Tap the TNT!");
-            ui.BackButton = BackBtn(go.transform);
+            ui.BackButton = MiniGameUI.BackBtn(go.transform);
             ui.arrowUpPrefab = Arrow("ArrowUp", null, "Jump!");
             ui.arrowDownPrefab = Arrow("ArrowDown", null, "Duck!");
             ui.arrowUpPrefab.AddComponent<BarrelArrowHelper>();
             ui.arrowDownPrefab.AddComponent<BarrelArrowHelper>();
-            ui.winUIprefab = Popup(true);
-            ui.gameoverUIprefab = Popup(false);
+            ui.winUIprefab = MiniGameUI.Popup(true, WinTitle);
+            ui.gameoverUIprefab = MiniGameUI.Popup(false);
             return go;
         }
 
         static GameObject LightingFireUI()
         {
-            GameObject go = Root("LightingFireUI");
+            GameObject go = UI.Panel("LightingFireUI");
             LightingFireReferenceUI ui = Build.Add<LightingFireReferenceUI>(go);
             ui.progressBarBackg = Build.Obj("ProgressBarBackground", go.transform, new Vector3(0f, -300f, 0f), null, UILayer);
             ui.progressBarBackg.AddComponent<BoxCollider2D>().size = new Vector2(400f, 40f);
@@ -232,7 +131,7 @@ namespace Host.Prefabs
             ui.particleBlow = Build.Obj("ParticleBlow", go.transform, Vector3.zero, null, UILayer).AddComponent<ParticleSystem>();
             GameObject tap = Build.Obj("TapLabel", go.transform, new Vector3(0f, -220f, 0f), null, UILayer);
             ui.tapLabel = tap.AddComponent<UISprite>();
-            ui.backButton = BackBtn(go.transform).gameObject;
+            ui.backButton = MiniGameUI.BackBtn(go.transform).gameObject;
             ui.arrowUp = Arrow("ArrowUp", go.transform, "Blow: swipe up");
             ui.arrowDown = Arrow("ArrowDown", go.transform, "Blow: swipe down");
             ui.arrowLeft = Arrow("ArrowLeft", go.transform, "Blow: swipe left");
@@ -245,59 +144,46 @@ namespace Host.Prefabs
             ui.greenDots = new GameObject[3];
             for (int i = 0; i < 3; i++)
                 ui.greenDots[i] = Build.Obj("GreenDot" + i, go.transform, new Vector3(-40f + 40f * i, -260f, 0f), null, UILayer);
-            ui.countDown = CountDown("CountDown", go.transform);
-            ui.timerSprite = Group("TimerSprite", go.transform);
-            ui.timer = Timer(ui.timerSprite.transform);
-            ui.winUIprefab = Popup(true);
-            ui.gameoverUIprefab = Popup(false);
+            ui.countDown = MiniGameUI.CountDown("CountDown", go.transform);
+            ui.timerSprite = MiniGameUI.Group("TimerSprite", go.transform);
+            ui.timer = MiniGameUI.Timer(ui.timerSprite.transform);
+            ui.winUIprefab = MiniGameUI.Popup(true, WinTitle);
+            ui.gameoverUIprefab = MiniGameUI.Popup(false);
             return go;
         }
 
         static GameObject WhackAGhostUI()
         {
-            GameObject go = Root("WhackAGhostUI");
+            GameObject go = UI.Panel("WhackAGhostUI");
             WhackAGhostReferenceUI ui = Build.Add<WhackAGhostReferenceUI>(go);
-            ui.getReadyUI = CountDown("GetReady", go.transform);
-            ui.minigameUI = Group("MinigameUI", go.transform, false);
-            ui.timer = Timer(ui.minigameUI.transform);
-            ui.BackButton = BackBtn(go.transform);
-            ui.winUIprefab = Popup(true);
-            ui.gameoverUIprefab = Popup(false);
+            ui.getReadyUI = MiniGameUI.CountDown("GetReady", go.transform);
+            ui.minigameUI = MiniGameUI.Group("MinigameUI", go.transform, false);
+            ui.timer = MiniGameUI.Timer(ui.minigameUI.transform);
+            ui.BackButton = MiniGameUI.BackBtn(go.transform);
+            ui.winUIprefab = MiniGameUI.Popup(true, WinTitle);
+            ui.gameoverUIprefab = MiniGameUI.Popup(false);
             return go;
-        }
-
-        // The curtain ("Telon") closes over the scene while the pet hides and opens for the search;
-        // its opening event starts the round (CurtainFindingAnimatorController.Opening).
-        static AnimatorControllerDesc CurtainAnimator()
-        {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Telon - Abierto" };
-            d.states.Add(Build.State("Telon - Abierto", 1f, null, true));
-            d.states.Add(Build.State("Telon - Cerrandose", 0.8f, "Telon - Cerrado", false, 0f, "Closing"));
-            d.states.Add(Build.State("Telon - Cerrado", 1f, null, true));
-            d.states.Add(Build.State("Telon - Abriendose", 0.8f, "Telon - Abierto", false, 0.7f, "Opening"));
-            d.transitions.Add(Build.OnTrigger("Close", "Telon - Cerrandose"));
-            d.transitions.Add(Build.OnTrigger("Open", "Telon - Abriendose"));
-            return d;
         }
 
         static GameObject FindingSelbevelUI()
         {
-            GameObject go = Root("FindingSelbevelUI");
+            GameObject go = UI.Panel("FindingSelbevelUI");
             FindingSelbevelReferenceUI ui = Build.Add<FindingSelbevelReferenceUI>(go);
-            ui.curtain = Group("Curtain", go.transform, false);
+            ui.curtain = MiniGameUI.Group("Curtain", go.transform, false);
             ui.curtain.AddComponent<UISprite>().spriteName = "Curtain";
             GameObject telon = Build.Obj("Telon", go.transform, Vector3.zero, null, UILayer);
-            Build.Animator(telon, CurtainAnimator());
+            // Closes while the pet hides; its opening event starts the round (CurtainFindingAnimatorController.Opening).
+            Build.Animator(telon, MiniGameUI.Curtain(0.8f, 0.7f));
             CurtainFindingAnimatorController curtain = Build.Add<CurtainFindingAnimatorController>(telon);
             curtain.openSound = Sound("CurtainOpen");
             curtain.closeSound = Sound("CurtainClose");
             ui.curtainAnimator = curtain;
-            ui.countDown = CountDown("CountDown", go.transform);
-            ui.backButton = BackBtn(go.transform).gameObject;
+            ui.countDown = MiniGameUI.CountDown("CountDown", go.transform);
+            ui.backButton = MiniGameUI.BackBtn(go.transform).gameObject;
             ui.OpenCurtain = curtain.openSound;
             ui.CloseCurtain = curtain.closeSound;
-            ui.winUIprefab = Popup(true);
-            ui.gameoverUIprefab = Popup(false);
+            ui.winUIprefab = MiniGameUI.Popup(true, WinTitle);
+            ui.gameoverUIprefab = MiniGameUI.Popup(false);
             return go;
         }
 
@@ -308,11 +194,7 @@ namespace Host.Prefabs
         {
             GameObject go = new GameObject(name);
             Build.Box(go, Vector3.one);
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Rolling" };
-            d.states.Add(Build.State("Rolling", 1f, null, true));
-            d.states.Add(Build.State("Explode", 0.5f));
-            d.transitions.Add(Build.OnTrigger("Explode", "Explode"));
-            Build.Animator(go, d);
+            Build.Animator(go, Build.Controller("Rolling", "Explode", Build.State("Explode", 0.5f)));
             Build.Add<BarrelBehaviour>(go).myType = type;
             return go;
         }
@@ -322,11 +204,7 @@ namespace Host.Prefabs
         {
             GameObject go = new GameObject(name);
             go.AddComponent<SphereCollider>().radius = 0.5f;
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Flying" };
-            d.states.Add(Build.State("Flying", 1f, null, true));
-            d.states.Add(Build.State("Dead", 0.5f));
-            d.transitions.Add(Build.OnTrigger("Die", "Dead"));
-            Build.Animator(go, d);
+            Build.Animator(go, Build.Controller("Flying", "Die", Build.State("Dead", 0.5f)));
             GhostBehaviour ghost = Build.Add<GhostBehaviour>(go);
             ghost.animController = Build.Add<AnimatorController>(go);
             ghost.soundAppear = Sound("GhostAppear");
@@ -346,12 +224,8 @@ namespace Host.Prefabs
         static GameObject Animated(string name, string show, string lose = null)
         {
             GameObject go = new GameObject(name);
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Rest" };
-            d.states.Add(Build.State("Rest", 1f, null, true));
-            AnimatorStateDesc s = Build.State(show, 1f);
-            s.events.Add(new AnimationEventDesc { time = 0.95f, function = "AnimationFinished", parameter = show });
-            d.states.Add(s);
-            d.transitions.Add(Build.OnTrigger("Show", show));
+            AnimatorControllerDesc d = Build.Controller("Rest", "Show", Build.State(show, 1f));
+            Build.Event(d, show, 0.95f, "AnimationFinished", show);
             if (lose != null)
             {
                 d.states.Add(Build.State(lose, 1f));

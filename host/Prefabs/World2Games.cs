@@ -2,7 +2,6 @@
 // (Prefabs/UI/<Game>UI: countdown, timer or counters, win and gameover popups, back button) and
 // the pieces the scene's spawners instantiate (targets, stoppers, horseshoes, sticks, the slingshot).
 using UnityEngine;
-using UnityEngine.Simulation;
 
 namespace Host.Prefabs
 {
@@ -10,6 +9,7 @@ namespace Host.Prefabs
     {
         const int UILayer = 5;
         public const string Pieces = "Prefabs/World2Games/";
+        const string WinTitle = "You win!";
 
         public static void Register()
         {
@@ -29,152 +29,61 @@ namespace Host.Prefabs
             Builders.Prefab(Pieces + "Stick", Stick);
         }
 
-        static AudioClip Sound(string name) { return Build.Asset<AudioClip>("Sounds/MiniGames/" + name); }
+        static AudioClip Sound(string name) { return MiniGameUI.Sound(name); }
         static AudioClip[] Sounds(params string[] names) { return System.Array.ConvertAll(names, Sound); }
-
-        // An AnimatorController over an Animator with no described states: triggers and bools are kept.
-        static AnimatorController Animated(GameObject go)
-        {
-            go.AddComponent<Animator>();
-            AnimatorController a = Build.Add<AnimatorController>(go);
-            a.myAnimator = go.GetComponent<Animator>();
-            return a;
-        }
 
         // ---- states ----
 
         static GameObject ShootingState()
         {
-            GameObject go = new GameObject("ShootingState");
-            Build.Add<ShootingMiniGame>(go);
-            ShootingMiniGameController controller = Build.Add<ShootingMiniGameController>(go);
+            GameObject go = PetStates.Create<ShootingMiniGame, ShootingMiniGameController, ShootingMiniGameVisualSetUp, ShootingMiniGameUIController>("ShootingState");
+            ShootingMiniGameController controller = go.GetComponent<ShootingMiniGameController>();
             controller.successSound = Sound("ShootSuccess");
             controller.failSound = Sound("ShootFail");
             controller.failScreams = Sounds("Scream1", "Scream2");
-            Build.Add<ShootingMiniGameVisualSetUp>(go).selbevelSlingshotPrefab = Resources.Load(Pieces + "SelbevelSlingshot") as GameObject;
-            Build.Add<ShootingMiniGameUIController>(go);
+            go.GetComponent<ShootingMiniGameVisualSetUp>().selbevelSlingshotPrefab = Resources.Load(Pieces + "SelbevelSlingshot") as GameObject;
             return go;
         }
 
         static GameObject CactusState()
         {
-            GameObject go = new GameObject("CactusState");
-            Build.Add<CactusMiniGame>(go);
-            CactusController controller = Build.Add<CactusController>(go);
+            GameObject go = PetStates.Create<CactusMiniGame, CactusController, CactusVisualSetUp, CactusUIController>("CactusState");
+            CactusController controller = go.GetComponent<CactusController>();
             // Each entry is a round and picks one of the navigation's swap configs (slow, medium, fast).
             controller.easySeries = new[] { 0, 0, 1 };
             controller.normalSeries = new[] { 0, 1, 1, 2 };
             controller.hardSeries = new[] { 1, 1, 2, 2, 2 };
             controller.timeShowing = 1.5f;
             controller.timeUntilShuffling = 1f;
-            CactusVisualSetUp visual = Build.Add<CactusVisualSetUp>(go);
+            CactusVisualSetUp visual = go.GetComponent<CactusVisualSetUp>();
             visual.successSounds = Sounds("CactusSuccess");
             visual.failSounds = Sounds("CactusFail");
-            Build.Add<CactusUIController>(go);
             return go;
         }
 
         static GameObject PumpWaterState()
         {
-            GameObject go = new GameObject("PumpWaterState");
-            Build.Add<PumpWaterMiniGame>(go);
-            Build.Add<PumpWaterController>(go);
-            PumpWaterVisualSetUp visual = Build.Add<PumpWaterVisualSetUp>(go);
+            GameObject go = PetStates.Create<PumpWaterMiniGame, PumpWaterController, PumpWaterVisualSetUp, PumpWaterUIController>("PumpWaterState");
+            PumpWaterVisualSetUp visual = go.GetComponent<PumpWaterVisualSetUp>();
             visual.speedCurve = AnimationCurve.Linear(-100f, 3f, 100f, 3f);
             visual.pumpSound = Sound("Pump");
             visual.panicSounds = Sounds("Panic1", "Panic2");
-            Build.Add<PumpWaterUIController>(go);
             Build.Add<PumpWaterParameters>(go);
             return go;
         }
 
         static GameObject HorseshoeState()
         {
-            GameObject go = new GameObject("HorseshoeState");
-            Build.Add<HorseshoeMiniGame>(go);
-            HorseshoeController controller = Build.Add<HorseshoeController>(go);
+            GameObject go = PetStates.Create<HorseshoeMiniGame, HorseshoeController, HorseshoeVisualSetUp, HorseshoeUIController>("HorseshoeState");
+            HorseshoeController controller = go.GetComponent<HorseshoeController>();
             controller.horseshoePrefab = Resources.Load(Pieces + "Horseshoe") as GameObject;
             controller.successSounds = Sounds("HorseshoeRing");
             controller.failSounds = Sounds("HorseshoeMiss");
-            Build.Add<HorseshoeVisualSetUp>(go);
-            Build.Add<HorseshoeUIController>(go);
             Build.Add<HorseshoeParameters>(go);
             return go;
         }
 
-        // ---- shared UI parts ----
-
-        // A popup plays "Win_In" and rests in "Win_Idle"; "Win_Out" plays on its trigger and its
-        // event closes the popup (PopUpController.AnimationFinished).
-        static AnimatorControllerDesc PopupAnimator()
-        {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Win_In" };
-            d.states.Add(Build.State("Win_In", 0.5f, "Win_Idle"));
-            d.states.Add(Build.State("Win_Idle", 1f, null, true));
-            AnimatorStateDesc outState = Build.State("Win_Out", 0.5f);
-            outState.events.Add(new AnimationEventDesc { time = 0.45f, function = "AnimationFinished", parameter = "Win_Out" });
-            d.states.Add(outState);
-            d.transitions.Add(Build.OnTrigger("Win_Out", "Win_Out"));
-            return d;
-        }
-
-        // The win popup (title, reward, ContinueBtn) or the gameover one (title, ReplayBtn, QuitBtn).
-        static GameObject Popup(bool win)
-        {
-            GameObject go = Build.Obj(win ? "WinUI" : "GameOverUI", null, Vector3.zero, null, UILayer);
-            Build.Animator(go, PopupAnimator());
-            PopUpController popup = Build.Add<PopUpController>(go);
-            popup.OnEnableSound = Sound(win ? "Win" : "Lose");
-            popup.delayedSounds = Sounds(win ? "WinVoice" : "LoseVoice");
-            Build.Label(win ? "WinTitle" : "GameOverTitle", go.transform, win ? "You win!" : "Game over", new Vector3(0f, 80f, 0f));
-            if (win)
-            {
-                popup.rewardLabel = Build.Label("Reward", go.transform, "", new Vector3(0f, 20f, 0f));
-                UI.Button("ContinueBtn", go.transform).transform.localPosition = new Vector3(0f, -80f, 0f);
-            }
-            else
-            {
-                UI.Button("ReplayBtn", go.transform).transform.localPosition = new Vector3(-80f, -80f, 0f);
-                UI.Button("QuitBtn", go.transform).transform.localPosition = new Vector3(80f, -80f, 0f);
-            }
-            return go;
-        }
-
-        // The back button rests shown; "Hide" and "Show" move it between "ButtonHiding" and "ButtonShowing".
-        static Animator BackBtn(Transform parent)
-        {
-            GameObject b = UI.Button("BackBtn", parent);
-            b.transform.localPosition = new Vector3(-560f, 300f, 0f);
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "ButtonShowing" };
-            d.states.Add(Build.State("ButtonShowing", 1f, null, true));
-            d.states.Add(Build.State("ButtonHide", 0.3f, "ButtonHiding"));
-            d.states.Add(Build.State("ButtonHiding", 1f, null, true));
-            d.states.Add(Build.State("ButtonShow", 0.3f, "ButtonShowing"));
-            d.transitions.Add(Build.OnTrigger("Hide", "ButtonHide"));
-            d.transitions.Add(Build.OnTrigger("Show", "ButtonShow"));
-            return Build.Animator(b, d);
-        }
-
-        // 3, 2, 1, Go! Its end raises OnCountDownFinished.
-        static GameObject CountDown(Transform parent, bool active)
-        {
-            GameObject go = Build.Obj("GetReady", parent, Vector3.zero, null, UILayer);
-            CountDownController countDown = Build.Add<CountDownController>(go);
-            string[] texts = { "3", "2", "1", "Go!" };
-            countDown.labels = new GameObject[texts.Length];
-            for (int i = 0; i < texts.Length; i++)
-                countDown.labels[i] = Build.Label("Count" + texts[i], go.transform, texts[i]).gameObject;
-            countDown.timeFrames = new[] { 1f, 1f, 1f, 0.5f };
-            go.SetActive(active);
-            return go;
-        }
-
-        static GameObject Group(string name, Transform parent, bool active = true)
-        {
-            GameObject go = Build.Obj(name, parent, Vector3.zero, null, UILayer);
-            go.SetActive(active);
-            return go;
-        }
+        // ---- UI parts ----
 
         static GameObject[] Icons(string name, Transform parent, int count)
         {
@@ -187,48 +96,40 @@ namespace Host.Prefabs
             return icons;
         }
 
-        static GameObject Root(string name)
-        {
-            GameObject go = Build.Obj(name, null, Vector3.zero, null, UILayer);
-            go.AddComponent<UIPanel>();
-            return go;
-        }
-
         // ---- UIs ----
 
         static GameObject ShootingUI()
         {
-            GameObject go = Root("ShootingUI");
+            GameObject go = UI.Panel("ShootingUI");
             ShootingReferenceUI ui = Build.Add<ShootingReferenceUI>(go);
-            ui.getReadyUI = CountDown(go.transform, false);
-            ui.minigameUI = Group("MinigameUI", go.transform, false);
-            ui.timer = Build.Add<TimerController>(Build.Obj("Timer", ui.minigameUI.transform, new Vector3(0f, 300f, 0f), null, UILayer));
-            ui.timer.label = Build.Label("TimerLabel", ui.timer.transform, "");
-            ui.lifeCount = Group("LifeCount", go.transform, false);
+            ui.getReadyUI = MiniGameUI.CountDown("GetReady", go.transform);
+            ui.minigameUI = MiniGameUI.Group("MinigameUI", go.transform, false);
+            ui.timer = MiniGameUI.Timer(ui.minigameUI.transform);
+            ui.lifeCount = MiniGameUI.Group("LifeCount", go.transform, false);
             ui.lifes = Icons("Life", ui.lifeCount.transform, 3);
             ui.noLifes = Icons("NoLife", ui.lifeCount.transform, 3);
-            ui.BackButton = BackBtn(go.transform);
+            ui.BackButton = MiniGameUI.BackBtn(go.transform);
             ui.goodPrefab = Build.Obj("GoodHit", null, Vector3.zero, null, UILayer);
             ui.goodPrefab.AddComponent<ParticleSystem>();
             ui.badPrefab = Build.Obj("BadHit", null, Vector3.zero, null, UILayer);
             ui.badPrefab.AddComponent<ParticleSystem>();
-            ui.winUIprefab = Popup(true);
-            ui.gameoverUIprefab = Popup(false);
+            ui.winUIprefab = MiniGameUI.Popup(true, WinTitle);
+            ui.gameoverUIprefab = MiniGameUI.Popup(false);
             return go;
         }
 
         static GameObject CactusUI()
         {
-            GameObject go = Root("CactusUI");
+            GameObject go = UI.Panel("CactusUI");
             CactusReferenceUI ui = Build.Add<CactusReferenceUI>(go);
-            ui.getReadyUI = CountDown(go.transform, false);
-            ui.triesCounter = Group("TriesCounter", go.transform, false);
+            ui.getReadyUI = MiniGameUI.CountDown("GetReady", go.transform);
+            ui.triesCounter = MiniGameUI.Group("TriesCounter", go.transform, false);
             ui.RemainingCactuses = Icons("RemainingCactus", ui.triesCounter.transform, 5);
             ui.FailedCactuses = Icons("FailedCactus", ui.triesCounter.transform, 5);
             ui.DoneCactuses = Icons("DoneCactus", ui.triesCounter.transform, 5);
-            ui.BackButton = BackBtn(go.transform);
-            ui.winUIprefab = Popup(true);
-            ui.gameoverUIprefab = Popup(false);
+            ui.BackButton = MiniGameUI.BackBtn(go.transform);
+            ui.winUIprefab = MiniGameUI.Popup(true, WinTitle);
+            ui.gameoverUIprefab = MiniGameUI.Popup(false);
             return go;
         }
 
@@ -237,9 +138,9 @@ namespace Host.Prefabs
         // runs as the HUD comes up.
         static GameObject PumpWaterUI()
         {
-            GameObject go = Root("PumpWaterUI");
+            GameObject go = UI.Panel("PumpWaterUI");
             PumpWaterReferenceUI ui = Build.Add<PumpWaterReferenceUI>(go);
-            CountDown(go.transform, true);
+            MiniGameUI.CountDown("GetReady", go.transform, true);
             ui.progressBarBackg = Build.Obj("ProgressBarBackground", go.transform, new Vector3(500f, 0f, 0f), null, UILayer);
             ui.progressBar = Build.Obj("ProgressBar", ui.progressBarBackg.transform, Vector3.zero, null, UILayer).AddComponent<UISprite>();
             ui.progressBarRock = Build.Obj("ProgressBarRock", ui.progressBarBackg.transform, Vector3.zero, null, UILayer);
@@ -248,9 +149,9 @@ namespace Host.Prefabs
             ui.particleBrilloTransform = ui.particleBrillo.transform;
             ui.minHeight = Build.Obj("MinHeight", ui.progressBarBackg.transform, new Vector3(0f, -200f, 0f), null, UILayer).transform;
             ui.maxHeight = Build.Obj("MaxHeight", ui.progressBarBackg.transform, new Vector3(0f, 200f, 0f), null, UILayer).transform;
-            UI.Button("PumpHandle", go.transform).transform.localPosition = new Vector3(0f, -200f, 0f);
-            ui.handHelper = Group("HandHelper", go.transform, false);
-            ui.BackButton = BackBtn(go.transform);
+            UI.Button("PumpHandle", go.transform, new Vector3(0f, -200f, 0f));
+            ui.handHelper = MiniGameUI.Group("HandHelper", go.transform, false);
+            ui.BackButton = MiniGameUI.BackBtn(go.transform);
             ui.stopperUIs = new RenderOverObject[4];
             for (int i = 0; i < ui.stopperUIs.Length; i++)
             {
@@ -261,29 +162,28 @@ namespace Host.Prefabs
                 stopperUI.loopTween = b.AddComponent<TweenScale>();
                 stopperUI.entryTween = b.AddComponent<TweenScale>();
             }
-            ui.winUIprefab = Popup(true);
-            ui.gameoverUIprefab = Popup(false);
+            ui.winUIprefab = MiniGameUI.Popup(true, WinTitle);
+            ui.gameoverUIprefab = MiniGameUI.Popup(false);
             return go;
         }
 
         // The slingshot (SlingshotBtn) is pulled back and let go; the counter shows the shoes left.
         static GameObject HorseshoeUI()
         {
-            GameObject go = Root("HorseshoeUI");
+            GameObject go = UI.Panel("HorseshoeUI");
             HorseshoeReferenceUI ui = Build.Add<HorseshoeReferenceUI>(go);
-            ui.getReadyUI = CountDown(go.transform, false);
-            ui.counter = Group("Counter", go.transform, false);
+            ui.getReadyUI = MiniGameUI.CountDown("GetReady", go.transform);
+            ui.counter = MiniGameUI.Group("Counter", go.transform, false);
             ui.counterLabel = Build.Label("HorseshoeCounter", ui.counter.transform, "");
-            ui.handTutorial = Group("HandTutorial", go.transform, false);
-            ui.BackButton = BackBtn(go.transform);
-            GameObject sling = UI.Button("SlingshotBtn", go.transform);
-            sling.transform.localPosition = new Vector3(300f, -200f, 0f);
+            ui.handTutorial = MiniGameUI.Group("HandTutorial", go.transform, false);
+            ui.BackButton = MiniGameUI.BackBtn(go.transform);
+            GameObject sling = UI.Button("SlingshotBtn", go.transform, new Vector3(300f, -200f, 0f));
             SlingshotUI slingshot = Build.Add<SlingshotUI>(sling);
             slingshot.aimingLoop = sling.AddComponent<AudioSource>();
             slingshot.aimingLoop.clip = Sound("Aiming");
             slingshot.pitchCurve = AnimationCurve.Linear(0f, 1f, 1f, 2f);
-            ui.winUIprefab = Popup(true);
-            ui.gameoverUIprefab = Popup(false);
+            ui.winUIprefab = MiniGameUI.Popup(true, WinTitle);
+            ui.gameoverUIprefab = MiniGameUI.Popup(false);
             return go;
         }
 
@@ -306,7 +206,7 @@ namespace Host.Prefabs
         static GameObject SelbevelSlingshot()
         {
             GameObject go = new GameObject("SelbevelSlingshot");
-            Animated(go);
+            Build.Animated(go);
             go.AddComponent<RootMotion.FinalIK.LookAtIK>();
             return go;
         }
@@ -315,7 +215,7 @@ namespace Host.Prefabs
         {
             GameObject go = new GameObject("Stopper");
             StopperBehaviour stopper = Build.Add<StopperBehaviour>(go);
-            stopper.animController = Animated(go);
+            stopper.animController = Build.Animated(go);
             stopper.sphereCollider = go.AddComponent<SphereCollider>();
             stopper.sphereCollider.radius = 0.3f;
             stopper.waterFlooding = Build.Obj("WaterFlooding", go.transform).AddComponent<ParticleSystem>();
@@ -332,7 +232,7 @@ namespace Host.Prefabs
             shoe.cacheRigidbody = go.AddComponent<Rigidbody>();
             shoe.cacheRigidbody.isKinematic = true;
             go.AddComponent<SphereCollider>().radius = 0.05f;
-            shoe.cacheAnimator = Animated(go);
+            shoe.cacheAnimator = Build.Animated(go);
             shoe.trail = go.AddComponent<TrailRenderer>();
             shoe.spinningTrigger = "Spin";
             shoe.spinningAnimation = "Girar";
@@ -345,7 +245,7 @@ namespace Host.Prefabs
         {
             GameObject go = new GameObject("Stick");
             StickBehaviour stick = Build.Add<StickBehaviour>(go);
-            stick.animController = Animated(go);
+            stick.animController = Build.Animated(go);
             stick.myCollider = Build.Box(go, new Vector3(0.4f, 0.5f, 0.4f), new Vector3(0f, 0.25f, 0f));
             stick.successParticle = Build.Obj("Success", go.transform).AddComponent<ParticleSystem>();
             stick.outTrigger = "Out";

@@ -3,7 +3,6 @@
 // ghost (world 1) and mummy (world 2) that appear while the pet idles.
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Simulation;
 
 namespace Host.Prefabs
 {
@@ -85,11 +84,7 @@ namespace Host.Prefabs
         {
             GameObject go = new GameObject("GhostWalker");
             Build.Box(go, new Vector3(1f, 2f, 1f), new Vector3(0f, 1f, 0f));
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Walk" };
-            d.states.Add(Build.State("Walk", 1f, null, true));
-            d.states.Add(Build.State("Dead", 1f, null, true));
-            d.transitions.Add(Build.OnTrigger("Die", "Dead"));
-            Build.Animator(go, d);
+            Build.Animator(go, Build.Controller("Walk", "Die", Build.State("Dead", 1f, null, true)));
             GhostWalker ghost = Build.Add<GhostWalker>(go);
             ghost.myAnimatorController = Build.Add<AnimatorController>(go);
             ghost.myRenderer = Build.Obj("GhostMesh", go.transform, new Vector3(0f, 1f, 0f)).AddComponent<MeshRenderer>();
@@ -116,11 +111,7 @@ namespace Host.Prefabs
         static GameObject Scarer(string name)
         {
             GameObject go = new GameObject(name);
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Float" };
-            d.states.Add(Build.State("Float", 1f, null, true));
-            d.states.Add(Build.State("Boo", 1f, "Float"));
-            d.transitions.Add(Build.OnTrigger("Scare", "Boo"));
-            Build.Animator(go, d);
+            Build.Animator(go, Build.Controller("Float", "Scare", Build.State("Boo", 1f, "Float")));
             GhostScarer scarer = Build.Add<GhostScarer>(go);
             scarer.myAnimatorController = Build.Add<AnimatorController>(go);
             scarer.myRenderer = Build.Obj("Mesh", go.transform, new Vector3(0f, 1f, 0f)).AddComponent<MeshRenderer>();

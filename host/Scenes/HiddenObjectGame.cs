@@ -67,19 +67,12 @@ namespace Host.Scenes
 
         static HOGControllerUI CreateUI()
         {
-            // Far above the level, so no ray from the main camera reaches the UI's colliders.
-            GameObject root = Build.Obj("HOGUI Root", null, new Vector3(0f, 1000f, 0f), null, UILayer);
-            UIPanel panel = root.AddComponent<UIPanel>();
-            GameObject cam = Build.Obj("Camera", root.transform, Vector3.zero, null, UILayer);
-            Camera uiCamera = cam.AddComponent<Camera>();
-            uiCamera.orthographic = true;
-            uiCamera.orthographicSize = 1f;
-            uiCamera.cullingMask = 1 << UILayer;
-            cam.AddComponent<UICamera>();
+            Camera uiCamera = WorldUI.Root("HOGUI Root");
+            Transform root = uiCamera.transform.parent;
 
             // The HUD, laid out by HOGHud_Layout: the list window ("Backgroud": a slot a listed
             // object, and the progress bar), the clue and back buttons.
-            GameObject main = Build.Obj("MainUI", root.transform, Vector3.zero, null, UILayer);
+            GameObject main = Build.Obj("MainUI", root, Vector3.zero, null, UILayer);
             main.AddComponent<UIPanel>();
             GameObject window = Build.Obj("Backgroud", main.transform, Vector3.zero, null, UILayer);
             window.AddComponent<UI2DSprite>().SetDimensions(600, 160);
@@ -90,29 +83,24 @@ namespace Host.Scenes
                 slots[i] = Build.Label("ObjectLabel" + (i + 1), slot, "");
             }
             UI2DSprite progress = Build.Obj("ProgressBar", window.transform, new Vector3(0f, -60f, 0f), null, UILayer).AddComponent<UI2DSprite>();
-            GameObject clue = Prefabs.UI.Button("ClueBtn", main.transform);
-            clue.transform.localPosition = new Vector3(560f, -300f, 0f);
-            GameObject back = Prefabs.UI.Button("BackBtn", main.transform);
-            back.transform.localPosition = new Vector3(-560f, 300f, 0f);
+            GameObject clue = Prefabs.UI.Button("ClueBtn", main.transform, new Vector3(560f, -300f, 0f));
+            GameObject back = Prefabs.UI.Button("BackBtn", main.transform, new Vector3(-560f, 300f, 0f));
             back.AddComponent<Animator>();
             Build.Add<BackBtnColliderDisabler>(back);
 
-            GameObject penalization = Build.Obj("PenalizationUI", root.transform, Vector3.zero, null, UILayer);
+            GameObject penalization = Build.Obj("PenalizationUI", root, Vector3.zero, null, UILayer);
             penalization.SetActive(false);
-            GameObject win = Build.Obj("WinUI", root.transform, Vector3.zero, null, UILayer);
+            GameObject win = Build.Obj("WinUI", root, Vector3.zero, null, UILayer);
             win.SetActive(false);
             HOGHud_Layout layout = Build.Add<HOGHud_Layout>(main);
             layout.mainUITransform = main.transform;
             layout.penalizationUIParent = penalization.transform;
 
-            GameObject dark = Build.Obj("DarkBackGround", root.transform, Vector3.zero, null, UILayer);
-            dark.AddComponent<UIPanel>().depth = 1;
-            Build.Animator(dark, WorldUI.BackgroundAnimator());
-            Build.Add<DarkBackgroundController>(dark);
+            GameObject dark = WorldUI.DarkBackground(root).gameObject;
 
-            HOGControllerUI ui = Build.Add<HOGControllerUI>(root);
+            HOGControllerUI ui = Build.Add<HOGControllerUI>(root.gameObject);
             ui.uiCamera = uiCamera;
-            ui.panel = panel;
+            ui.panel = root.GetComponent<UIPanel>();
             ui.darkBackground = dark;
             ui.penalizationUI = penalization;
             ui.winUI = win;
@@ -124,7 +112,7 @@ namespace Host.Scenes
             ui.menuOutSound = Build.Asset<AudioClip>("Sounds/UI/MenuOut");
             // Scaled as NGUI's root is for a screen 720 pixels high, so the list slots are seen
             // where they are (the found objects' sparks fly to them).
-            root.transform.localScale = Vector3.one * (2f / 720f);
+            root.localScale = Vector3.one * (2f / 720f);
             return ui;
         }
     }

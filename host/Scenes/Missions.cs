@@ -14,26 +14,11 @@ namespace Host.Scenes
         // (the RefreshLabel event, also sent when the button shows) and the counter's beat.
         static AnimatorControllerDesc MissionsButtonAnimator()
         {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "ButtonHiding" };
-            d.states.Add(Build.State("ButtonHiding", 1f, null, true));
-            d.states.Add(Build.State("ButtonShow", 0.3f, "ButtonShowing", false, 0.15f, "RefreshLabel"));
-            d.states.Add(Build.State("ButtonShowing", 1f, null, true));
-            d.states.Add(Build.State("ButtonHide", 0.3f, "ButtonHiding"));
+            AnimatorControllerDesc d = Build.ButtonAnimator();
+            Build.Event(d, "ButtonShow", 0.15f, "RefreshLabel");
             d.states.Add(Build.State("MissionLabelUpdate", 0.6f, "ButtonShowing", false, 0.3f, "RefreshLabel"));
             d.states.Add(Build.State("MissionLabelTextBeat", 0.4f, "ButtonShowing"));
-            d.transitions.Add(Build.OnTrigger("Show", "ButtonShow"));
-            d.transitions.Add(Build.OnTrigger("Hide", "ButtonHide"));
             d.transitions.Add(Build.OnTrigger("Update", "MissionLabelUpdate", "ButtonShowing"));
-            return d;
-        }
-
-        static AnimatorControllerDesc IndicatorAnimator()
-        {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "IndicatorHidden" };
-            d.states.Add(Build.State("IndicatorHidden", 1f, null, true));
-            d.states.Add(Build.State("IndicatorShown", 1f, null, true));
-            d.transitions.Add(Build.OnTrigger("show", "IndicatorShown"));
-            d.transitions.Add(Build.OnTrigger("hide", "IndicatorHidden"));
             return d;
         }
 
@@ -56,7 +41,9 @@ namespace Host.Scenes
 
             GameObject arrow = Build.Obj("CameraBtnIndicator", ui.transform, new Vector3(560f, -180f, 0f), null, UILayer);
             arrow.AddComponent<UISprite>().spriteName = "Indicator";
-            Animator arrowAnimator = Build.Animator(arrow, IndicatorAnimator());
+            AnimatorControllerDesc d = Build.Controller("IndicatorHidden", "show", Build.State("IndicatorShown", 1f, null, true));
+            d.transitions.Add(Build.OnTrigger("hide", "IndicatorHidden"));
+            Animator arrowAnimator = Build.Animator(arrow, d);
             arrow.SetActive(false);
             IndicatorUIHandler indicator = Build.Add<IndicatorUIHandler>(Build.Obj("CameraBtnIndicatorHandler", ui.transform, Vector3.zero, null, UILayer));
             indicator.asociatedTo = menu.CameraBtn;

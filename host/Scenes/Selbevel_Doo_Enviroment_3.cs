@@ -9,11 +9,7 @@ namespace Host.Scenes
 
         public static void Create()
         {
-            World.Create(1, Name);
-            World.GameSpots("Barrels", -16f, 10f);
-            World.GameSpots("LightingFire", -8f, 14f);
-            World.GameSpots("WhackAGhost", 8f, 14f);
-            World.GameSpots("FindingSelbevel", 16f, 10f);
+            World.Create(1, Name, "Barrels", "LightingFire", "WhackAGhost", "FindingSelbevel");
             Build.Spot("FindingSelbevelHideTransform", null, new Vector3(18f, 5f, 14f));
             World.Portal("Portal To WildWest", LoadSceneObject.SceneName.WORLD2, new Vector3(-12f, 0f, 14f));
             World1Games.Create();

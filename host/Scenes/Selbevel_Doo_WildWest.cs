@@ -9,12 +9,8 @@ namespace Host.Scenes
 
         public static void Create()
         {
-            World.Create(2, Name);
-            World.GameSpots("Shooting", -16f, 10f);
+            World.Create(2, Name, "Shooting", "Cactus", "Pump", "Horseshoe");
             Build.Spot("ShootingCameraTransform2", null, new Vector3(-16f, 5f, 2f), 25f);
-            World.GameSpots("Cactus", -8f, 14f);
-            World.GameSpots("Pump", 8f, 14f);
-            World.GameSpots("Horseshoe", 16f, 10f);
             Build.Spot("HorseshoeThrowTransform", null, new Vector3(16f, 1f, 9f), 0f, 180f);
             World.Portal("Portal To Enviroment", LoadSceneObject.SceneName.WORLD1, new Vector3(-12f, 0f, 14f));
             World2Games.Create();

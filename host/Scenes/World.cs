@@ -14,14 +14,15 @@ namespace Host.Scenes
 
         // A game's spots: where the pet stands (<prefix>SelbevelTransform) and where the camera
         // looks from (<prefix>CameraTransform), the camera 10 back and 4 up, pitched down.
-        public static void GameSpots(string prefix, float x, float z)
+        static void GameSpots(string prefix, float x, float z)
         {
             Build.Spot(prefix + "SelbevelTransform", null, new Vector3(x, 5f, z), 0f, 180f);
             Build.Spot(prefix + "CameraTransform", null, new Vector3(x, 4f, z - 10f), 20f);
         }
 
-        // world: 1 or 2. The scene files add their games' spots and their portal.
-        public static void Create(int world, string sceneName)
+        // world: 1 or 2; games: the prefixes of its four games' spots, left to right along the
+        // back. The scene files add their other spots and their portal.
+        public static void Create(int world, string sceneName, params string[] games)
         {
             // The walkable ground (top at y 0), the floor things land on just over it (out of the
             // way of taps: SelbevelSnackBehaviour and HorseshoeBehaviour wait for a hit on it), and the
@@ -118,6 +119,19 @@ namespace Host.Scenes
             WorldJobs.Create(world);
             Costume.Create(world);
             Missions.Create(world);
+            GameSpots(games[0], -16f, 10f);
+            GameSpots(games[1], -8f, 14f);
+            GameSpots(games[2], 8f, 14f);
+            GameSpots(games[3], 16f, 10f);
+        }
+
+        // A tap on it starts its game step.
+        public static GameObject Launcher(string name, PetLevelManager.PetGameStep state, Vector3 position)
+        {
+            GameObject go = Build.Obj(name, null, position);
+            Build.Box(go, new Vector3(1.5f, 2f, 1.5f), new Vector3(0f, 1f, 0f));
+            Build.Add<MinigameLauncher>(go).state = state;
+            return go;
         }
 
         // A portal: tapping it loads the other scene.

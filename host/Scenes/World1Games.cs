@@ -11,20 +11,13 @@ namespace Host.Scenes
     {
         static GameObject Piece(string name) { return Resources.Load(Prefabs.World1Games.Pieces + name) as GameObject; }
 
-        static void Launcher(string name, PetLevelManager.PetGameStep state, Vector3 position)
-        {
-            GameObject go = Build.Obj(name, null, position);
-            Build.Box(go, new Vector3(1.5f, 2f, 1.5f), new Vector3(0f, 1f, 0f));
-            Build.Add<MinigameLauncher>(go).state = state;
-        }
-
         // Launchers stand in front of the games, out of the way of their taps.
         public static void Create()
         {
-            Launcher("Barrels Launcher", PetLevelManager.PetGameStep.BarrelsMG, new Vector3(-11f, 0f, 6f));
-            Launcher("LightingFire Launcher", PetLevelManager.PetGameStep.LightingFireMG, new Vector3(-7f, 0f, 6f));
-            Launcher("WhackAGhost Launcher", PetLevelManager.PetGameStep.WhackAGhostMG, new Vector3(3f, 0f, 10f));
-            Launcher("FindingSelbevel Launcher", PetLevelManager.PetGameStep.FindingSelbevelMG, new Vector3(10f, 0f, 6f));
+            World.Launcher("Barrels Launcher", PetLevelManager.PetGameStep.BarrelsMG, new Vector3(-11f, 0f, 6f));
+            World.Launcher("LightingFire Launcher", PetLevelManager.PetGameStep.LightingFireMG, new Vector3(-7f, 0f, 6f));
+            World.Launcher("WhackAGhost Launcher", PetLevelManager.PetGameStep.WhackAGhostMG, new Vector3(3f, 0f, 10f));
+            World.Launcher("FindingSelbevel Launcher", PetLevelManager.PetGameStep.FindingSelbevelMG, new Vector3(10f, 0f, 6f));
             Barrels();
             LightingFire();
             WhackAGhost();

@@ -10,30 +10,15 @@ namespace Host.Scenes
     static class World2Games
     {
         static GameObject Piece(string name) { return Resources.Load(Prefabs.World2Games.Pieces + name) as GameObject; }
-        static AudioClip Sound(string name) { return Build.Asset<AudioClip>("Sounds/MiniGames/" + name); }
-
-        static AnimatorController Animated(GameObject go)
-        {
-            go.AddComponent<Animator>();
-            AnimatorController a = Build.Add<AnimatorController>(go);
-            a.myAnimator = go.GetComponent<Animator>();
-            return a;
-        }
-
-        static void Launcher(string name, PetLevelManager.PetGameStep state, Vector3 position)
-        {
-            GameObject go = Build.Obj(name, null, position);
-            Build.Box(go, new Vector3(1.5f, 2f, 1.5f), new Vector3(0f, 1f, 0f));
-            Build.Add<MinigameLauncher>(go).state = state;
-        }
+        static AudioClip Sound(string name) { return Prefabs.MiniGameUI.Sound(name); }
 
         // Launchers stand in front of the games, in the roaming camera's sight.
         public static void Create()
         {
-            Launcher("Shooting Launcher", PetLevelManager.PetGameStep.ShootingMG, new Vector3(-10f, 0f, 5f));
-            Launcher("Cactus Launcher", PetLevelManager.PetGameStep.CactusMG, new Vector3(-6f, 0f, 6f));
-            Launcher("Pump Launcher", PetLevelManager.PetGameStep.PumpWaterMG, new Vector3(5.5f, 0f, 5f));
-            Launcher("Horseshoe Launcher", PetLevelManager.PetGameStep.HorseshoeMG, new Vector3(10f, 0f, 6f));
+            World.Launcher("Shooting Launcher", PetLevelManager.PetGameStep.ShootingMG, new Vector3(-10f, 0f, 5f));
+            World.Launcher("Cactus Launcher", PetLevelManager.PetGameStep.CactusMG, new Vector3(-6f, 0f, 6f));
+            World.Launcher("Pump Launcher", PetLevelManager.PetGameStep.PumpWaterMG, new Vector3(5.5f, 0f, 5f));
+            World.Launcher("Horseshoe Launcher", PetLevelManager.PetGameStep.HorseshoeMG, new Vector3(10f, 0f, 6f));
             Shooting();
             Cactus();
             Pump();
@@ -70,7 +55,7 @@ namespace Host.Scenes
                 points[i] = Build.Add<ShootingSpawnPoint>(p);
                 points[i].pivot = p.transform;
                 points[i].lifetime = 2.5f;
-                points[i].animController = Animated(p);
+                points[i].animController = Build.Animated(p);
                 points[i].animationBool = "Up";
                 points[i].destroyDelayAfterExit = 0.3f;
             }
@@ -92,7 +77,7 @@ namespace Host.Scenes
                 CactusGameBehaviour cactus = Build.Add<CactusGameBehaviour>(c);
                 cactus.currentPosition = i;
                 cactus.navigation = navigation;
-                cactus.animController = Animated(c);
+                cactus.animController = Build.Animated(c);
                 cactus.mover = Build.Add<SplineMover>(c);
                 cactus.face = Build.Obj("Face", c.transform, new Vector3(0f, 1.5f, -0.5f));
                 cactus.dustParticles = Build.Obj("Dust", c.transform).AddComponent<ParticleSystem>();
@@ -137,7 +122,7 @@ namespace Host.Scenes
                 PumpDifficulty("Hard", 2000f, 0.4f, 0.6f, Row(2f, 2), Row(6f, 2), Row(10f, 2), Row(13f, 2)),
                 PumpDifficulty("Easy", 1000f, 0.5f, 0.3f, Row(4f, 1), Row(10f, 1), Row(16f, 1)),
             };
-            pump.pumpAnimatorController = Animated(go);
+            pump.pumpAnimatorController = Build.Animated(go);
             pump.waterFlow = Build.Obj("WaterFlow", go.transform, new Vector3(1.5f, 0.5f, 0f)).AddComponent<ParticleSystem>();
             pump.waterFlowSound = Sound("WaterFlow");
         }

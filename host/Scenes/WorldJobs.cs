@@ -122,11 +122,8 @@ namespace Host.Scenes
         {
             GameObject go = Build.Obj(name, null, position);
             Build.Box(go, new Vector3(1f, 2f, 1f), new Vector3(0f, 1f, 0f));
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Idle" };
-            d.states.Add(Build.State("Idle", 1f, null, true));
-            d.states.Add(Build.State(name + " Tap", 1f, "Idle"));
+            AnimatorControllerDesc d = Build.Controller("Idle", "Tap", Build.State(name + " Tap", 1f, "Idle"));
             d.states.Add(Build.State(name + " MultiTap", 1f, "Idle"));
-            d.transitions.Add(Build.OnTrigger("Tap", name + " Tap"));
             d.transitions.Add(Build.OnTrigger("Tap2", name + " MultiTap"));
             Build.Animator(go, d);
             EnvironmentActorController actor = Build.Add<EnvironmentActorController>(go);

@@ -9,54 +9,45 @@ namespace Host.Scenes
     {
         const int UILayer = 5;
 
-        // NGUI buttons rest hidden in "ButtonHiding" and shown in "ButtonShowing"; "Show" and
-        // "Hide" play "ButtonShow" and "ButtonHide" between them. The info button's
-        // "ShowButtons" and "HideButtons" open and close its sub-menu.
-        static AnimatorControllerDesc ButtonAnimator(bool info = false)
+        // A UI root with its panel, far above the world (so no ray from the main camera reaches
+        // its colliders), and its camera (returned), which sees the UI layer only.
+        internal static Camera Root(string name)
         {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "ButtonHiding" };
-            d.states.Add(Build.State("ButtonHiding", 1f, null, true));
-            d.states.Add(Build.State("ButtonShow", 0.3f, "ButtonShowing"));
-            d.states.Add(Build.State("ButtonShowing", 1f, null, true));
-            d.states.Add(Build.State("ButtonHide", 0.3f, "ButtonHiding"));
-            d.transitions.Add(Build.OnTrigger("Show", "ButtonShow"));
-            d.transitions.Add(Build.OnTrigger("Hide", "ButtonHide"));
+            GameObject root = Build.Obj(name, null, new Vector3(0f, 1000f, 0f), null, UILayer);
+            root.AddComponent<UIPanel>();
+            GameObject cam = Build.Obj("Camera", root.transform, Vector3.zero, null, UILayer);
+            Camera uiCamera = cam.AddComponent<Camera>();
+            uiCamera.orthographic = true;
+            uiCamera.orthographicSize = 1f;
+            uiCamera.cullingMask = 1 << UILayer;
+            cam.AddComponent<UICamera>();
+            return uiCamera;
+        }
+
+        // The dark background rests hidden in "BackgroundHiding"; "Show" and "Hide" play
+        // "BackgroundShow" and "BackgroundHide".
+        internal static Animator DarkBackground(Transform root)
+        {
+            GameObject dark = Build.Obj("DarkBackGround", root, Vector3.zero, null, UILayer);
+            dark.AddComponent<UIPanel>().depth = 1;
+            Animator background = Build.Animator(dark, Build.TwoWay("BackgroundHiding", "BackgroundShow", "BackgroundShowing", "BackgroundHide", 0.3f));
+            Build.Add<DarkBackgroundController>(dark);
+            return background;
+        }
+
+        // A button with the buttons' animator (Build.ButtonAnimator); the info button's
+        // "ShowButtons" and "HideButtons" open and close its sub-menu.
+        static GameObject Button(string name, Transform parent, Vector3 position, bool info = false)
+        {
+            GameObject b = Build.Obj(name, parent, position, null, UILayer);
+            AnimatorControllerDesc d = Build.ButtonAnimator();
             if (info)
             {
                 d.states.Add(Build.State("ButtonsOpen", 1f, null, true));
                 d.transitions.Add(Build.OnTrigger("ShowButtons", "ButtonsOpen", "ButtonShowing"));
                 d.transitions.Add(Build.OnTrigger("HideButtons", "ButtonShowing", "ButtonsOpen"));
             }
-            return d;
-        }
-
-        static AnimatorControllerDesc SnackGlowAnimator()
-        {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "SnackPassive" };
-            d.states.Add(Build.State("SnackPassive", 1f, null, true));
-            d.states.Add(Build.State("SnackUssing", 1f, null, true));
-            d.transitions.Add(Build.OnTrigger("Ussing", "SnackUssing"));
-            d.transitions.Add(Build.OnTrigger("Passive", "SnackPassive"));
-            return d;
-        }
-
-        // Likewise: "BackgroundHiding" and "BackgroundShowing" at rest.
-        internal static AnimatorControllerDesc BackgroundAnimator()
-        {
-            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "BackgroundHiding" };
-            d.states.Add(Build.State("BackgroundHiding", 1f, null, true));
-            d.states.Add(Build.State("BackgroundShow", 0.3f, "BackgroundShowing"));
-            d.states.Add(Build.State("BackgroundShowing", 1f, null, true));
-            d.states.Add(Build.State("BackgroundHide", 0.3f, "BackgroundHiding"));
-            d.transitions.Add(Build.OnTrigger("Show", "BackgroundShow"));
-            d.transitions.Add(Build.OnTrigger("Hide", "BackgroundHide"));
-            return d;
-        }
-
-        static GameObject Button(string name, Transform parent, Vector3 position, bool info = false)
-        {
-            GameObject b = Build.Obj(name, parent, position, null, UILayer);
-            Build.Animator(b, ButtonAnimator(info));
+            Build.Animator(b, d);
             Build.Box(b, new Vector3(100f, 100f, 1f));
             Build.Add<UIEventsLauncher>(b);
             b.AddComponent<UISprite>().spriteName = name;
@@ -65,18 +56,10 @@ namespace Host.Scenes
 
         public static UIController Create(Camera camera3D)
         {
-            // Far above the world, so no ray from the main camera reaches the menu's colliders.
-            GameObject root = Build.Obj("UI Root", null, new Vector3(0f, 1000f, 0f), null, UILayer);
-            UIPanel panel = root.AddComponent<UIPanel>();
+            Camera uiCamera = Root("UI Root");
+            Transform root = uiCamera.transform.parent;
 
-            GameObject cam = Build.Obj("Camera", root.transform, Vector3.zero, null, UILayer);
-            Camera uiCamera = cam.AddComponent<Camera>();
-            uiCamera.orthographic = true;
-            uiCamera.orthographicSize = 1f;
-            uiCamera.cullingMask = 1 << UILayer;
-            cam.AddComponent<UICamera>();
-
-            GameObject main = Build.Obj("MainUI", root.transform, Vector3.zero, null, UILayer);
+            GameObject main = Build.Obj("MainUI", root, Vector3.zero, null, UILayer);
             main.AddComponent<UIPanel>();
             PetLevelMenuController menu = Build.Add<PetLevelMenuController>(main);
             menu.YoutubeBtn = Button("YoutubeBtn", main.transform, new Vector3(-560f, 300f, 0f));
@@ -85,24 +68,23 @@ namespace Host.Scenes
             menu.SettingsBtn = Button("SettingsBtn", menu.InfoBtn.transform, new Vector3(0f, -220f, 0f));
             menu.SnackBtn = Button("SnackBtn", main.transform, new Vector3(-560f, -300f, 0f));
             GameObject glow = Build.Obj("SnackGlow", menu.SnackBtn.transform, Vector3.zero, null, UILayer);
-            Build.Animator(glow, SnackGlowAnimator());
+            AnimatorControllerDesc glowing = Build.Controller("SnackPassive", "Ussing", Build.State("SnackUssing", 1f, null, true));
+            glowing.transitions.Add(Build.OnTrigger("Passive", "SnackPassive"));
+            Build.Animator(glow, glowing);
             UILabel snackCount = Build.Label("SnackCounter", menu.SnackBtn.transform, "x0", new Vector3(60f, 0f, 0f));
             menu.MissionsBtn = Button("MissionsBtn", main.transform, new Vector3(0f, 300f, 0f));
             menu.MissionsBtn.AddComponent<UIPlaySound>();
             menu.MissionLabelDescriptions = Build.Label("MissionLabelDescriptions", menu.MissionsBtn.transform, "", new Vector3(0f, -80f, 0f)).gameObject;
             menu.CameraBtn = Button("CameraBtn", main.transform, new Vector3(560f, -300f, 0f));
             menu.GaleryBtn = Button("GaleryBtn", main.transform, new Vector3(440f, -300f, 0f));
-            Prefabs.Menus.Photo(menu.CameraBtn, root.transform);
+            Prefabs.Menus.Photo(menu.CameraBtn, root);
 
-            GameObject dark = Build.Obj("DarkBackGround", root.transform, Vector3.zero, null, UILayer);
-            dark.AddComponent<UIPanel>().depth = 1;
-            Animator background = Build.Animator(dark, BackgroundAnimator());
-            Build.Add<DarkBackgroundController>(dark);
+            Animator background = DarkBackground(root);
 
-            UIController ui = Build.Add<UIController>(root);
+            UIController ui = Build.Add<UIController>(root.gameObject);
             ui.petLevelMenu = menu;
             ui.UICamera = uiCamera;
-            ui.panel = panel;
+            ui.panel = root.GetComponent<UIPanel>();
             ui.mainUI = main;
             ui.background = background;
             ui.dragTrailPrefab = Resources.Load("Prefabs/Effects/DragTrail") as GameObject;
@@ -111,9 +93,9 @@ namespace Host.Scenes
 
             GameObject snacks = Build.Obj("SnackManager", null, Vector3.zero);
             SnackManager snackManager = Build.Add<SnackManager>(snacks);
-            snackManager.cameraUI = cam.GetComponent<UICamera>();
+            snackManager.cameraUI = uiCamera.GetComponent<UICamera>();
             snackManager.camera3D = camera3D;
-            snackManager.SnackParent = Build.Obj("SnackParent", root.transform, Vector3.zero, null, UILayer).transform;
+            snackManager.SnackParent = Build.Obj("SnackParent", root, Vector3.zero, null, UILayer).transform;
             snackManager.SnackCounterPrefab = Resources.Load("Prefabs/UI/SnackCounter") as GameObject;
             snackManager.LabelToView = snackCount;
             snackManager.selbevelSnackSounds = new[] { Build.Asset<AudioClip>("Sounds/Selbevel/Snack1"), Build.Asset<AudioClip>("Sounds/Selbevel/Snack2") };

@@ -169,6 +169,7 @@ namespace UnityEngine
                 }
             var s = stateDesc;
             if (s == null) return;
+            if (s.colliderEnabled.HasValue && collider != null) collider.enabled = s.colliderEnabled.Value;
             float d = dt * speed;
             if (d <= 0f) return;
             float prev = stateTime;
