@@ -74,6 +74,10 @@ public class MenusTests : GameTest
         Assert.Null(GameObject.Find("Flash"));
         Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "ScreenShot0.png")));
         Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "Thumbnail0.png")));
+        // The button takes the next photo too.
+        session.Run("click CameraBtn");
+        session.Run("wait 1");
+        Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "ScreenShot1.png")));
     }
 
     [Fact]

@@ -41,6 +41,8 @@ namespace Host.Scenes
         {
             GameObject b = Build.Obj(name, parent, position, null, UILayer);
             AnimatorControllerDesc d = Build.ButtonAnimator();
+            // The shown button's clip holds its collider on; DisableAllButtons stops the animator with it.
+            d.states.Find(s => s.name == "ButtonShowing").colliderEnabled = true;
             if (info)
             {
                 d.states.Add(Build.State("ButtonsOpen", 1f, null, true));
