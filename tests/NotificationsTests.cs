@@ -23,7 +23,7 @@ public class NotificationsTests : GameTest
     public void AddonsLoadFromTheirFile()
     {
         Start();
-        DataAddon addon = Assert.Single(Singleton<AddonsManager>.Instance.Addons);
+        DataAddon addon = Assert.Single(GameObject.Find("AddonsManager").GetComponent<AddonsManager>().Addons);
         Assert.Equal("addon_0", addon.addonName);
         Assert.Equal(AddonPosition.Head, addon.position);
         Assert.Equal(AddonCategory.Hat, addon.category);

@@ -63,6 +63,8 @@ namespace Host.Scenes
 
             // Local notifications, on an object always active (its test notifications on: a debug build).
             Build.Add<NotificationsManager>(Build.Obj("NotificationsManager")).testMode = true;
+            // The addons the pet can wear, read from Resources/Addons/addons as it comes alive.
+            Build.Add<AddonsManager>(Build.Obj("AddonsManager"));
 
             LevelConfig config = Build.Add<LevelConfig>(Build.Obj("LevelConfig"));
             config.name = sceneName;
