@@ -16,14 +16,15 @@ public class MenusTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         session.Run("click LanguageNextBtn");
         Assert.Contains("label LabelMuteMusic: Musique", session.Run("show"));
+        // The music slider's knob dragged to the left mutes the music.
+        session.Run("drag MusicSliderKnob -300 0");
         session.Run("click SfxOnBtn");
-        session.Run("click MusicOnBtn");
         session.Run("click QuitOptionsBtn");
         session.Run("wait 1");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(SoundManager.Instance.muteSfx && SoundManager.Instance.muteMusic);
         Assert.Equal("French", Save.GetData("Language", ""));
-        Assert.True(Save.GetData("MuteSfx", false));
+        Assert.True(Save.GetData("MuteSfx", false) && Save.GetData("MuteMusic", false));
 
         session.Run("click InfoBtn");
         session.Run("click SettingsBtn");

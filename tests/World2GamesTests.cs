@@ -82,9 +82,9 @@ public class World2GamesTests : GameTest
         int before = Snacks;
         PlayUntil("label HorseshoeCounter", 15f, () => { });
         session.Run("wait 1.5");
-        session.Run("drag SlingshotBtn -30 -30");
+        session.Run("drag SlingshotBtn -37.5 -37.5");
         session.Run("wait 2");
-        session.Run("drag SlingshotBtn -40 -40");
+        session.Run("drag SlingshotBtn -50 -50");
         string shown = PlayUntil("label WinTitle", 5f, () => { });
         Assert.Equal(13, PetLevelManager.Instance.horseshoeState.Controller.HorseshoesRemainingCounter);
         WinAndContinue(shown, before);

@@ -15,6 +15,8 @@ namespace Host.Scenes
         {
             GameObject root = Build.Obj(name, null, new Vector3(0f, 1000f, 0f), null, UILayer);
             root.AddComponent<UIPanel>();
+            // As NGUI's UIRoot: a pixel of the UI is 2 / screen height, the ortho camera's view.
+            root.transform.localScale = Vector3.one * (2f / Screen.height);
             GameObject cam = Build.Obj("Camera", root.transform, Vector3.zero, null, UILayer);
             Camera uiCamera = cam.AddComponent<Camera>();
             uiCamera.orthographic = true;

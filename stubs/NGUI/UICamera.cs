@@ -28,12 +28,21 @@ public class UICamera : MonoBehaviour
         return true;
     }
 
-    public static bool SimulateDrag(GameObject go, Vector2 delta)
+    public static bool SimulateDrag(GameObject go, Vector2 delta, int steps = 5)
     {
         if (!Hittable(go)) return false;
+        // The pointer presses on the object (as the UI camera sees it), moves by delta over a few
+        // frames with an OnDrag for each move, and is let go there.
+        UICamera ui = FindObjectOfType<UICamera>();
+        Camera cam = ui != null ? ui.cachedCamera : Camera.main;
+        Input.mousePosition = cam.WorldToScreenPoint(go.collider.bounds.center);
         Notify(go, "OnPress", true);
-        Notify(go, "OnDrag", delta);
-        Input.mousePosition += new Vector3(delta.x, delta.y, 0f);   // the pointer is let go where the drag ends
+        for (int i = 0; i < steps; i++)
+        {
+            UnityEngine.Simulation.Runtime.Step();
+            Input.mousePosition += new Vector3(delta.x, delta.y, 0f) / steps;
+            Notify(go, "OnDrag", delta / steps);
+        }
         Notify(go, "OnPress", false);
         return true;
     }
