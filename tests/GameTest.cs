@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using Host;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,14 +25,19 @@ public abstract class GameTest : IDisposable
     protected static PetLevelManager.PetGameStep Step { get { return PetLevelManager.Instance.CurrentGameStep; } }
     protected static float Flat(Vector3 a, Vector3 b) { return new Vector2(a.x - b.x, a.z - b.z).magnitude; }
 
-    // Starts the game. Values given are left in the save by a first run; the game then starts again from it.
+    // Starts the game. Values given are written to the save first, over the bundled one, as a
+    // returning player's device holds it.
     protected Session Start(params (string key, int value)[] saved)
     {
+        if (saved.Length > 0)
+        {
+            JObject save = JObject.Parse(File.ReadAllText(Path.Combine(Session.RepoRoot(), "Assets", "Resources", "Data", "InternalData.json")));
+            foreach (var (key, value) in saved) save[key] = value;
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "InternalData.json"), save.ToString());
+        }
         session.Start(data);
-        if (saved.Length == 0) return session;
-        foreach (var (key, value) in saved) Save.SetData<int>(key, value);
-        session.Run("quit");
-        return Start();
+        return session;
     }
 
     // Starts as Start does and taps the game's launcher (launchers wait 3 s after the world loads).

@@ -8,10 +8,10 @@ public class HogTests : GameTest
 {
     static string FirstListed() { return HOGControllerUI.Instance.listSlots[0].text; }
 
-    // From world 1's HOG launcher into the first map.
+    // From world 1's HOG launcher (shown once mission 5 is behind) into the first map.
     void FirstMap()
     {
-        Start();
+        Start(("MissionIndex1", 6));
         session.Run("tap HOG Launcher");
         session.Run("wait 2");
         session.Run("click HOG1Btn");
@@ -66,5 +66,22 @@ public class HogTests : GameTest
         Assert.False(HOGControllerUI.Instance.penalizationUI.activeSelf);
         session.Run("tap " + listed[0]);
         Assert.Equal(listed[1], FirstListed());
+    }
+
+    // From mission 60 on, world 1's menu offers the second map too.
+    [Fact]
+    public void SecondMapFromMission60()
+    {
+        Start(("MissionIndex1", 60));
+        session.Run("wait 1");
+        session.Run("click ShaggyUI");   // mission 60's start message
+        session.Run("wait 1");
+        session.Run("tap HOG Launcher");
+        session.Run("wait 2");
+        Assert.Contains("label HOG2BtnLabel", session.Run("show"));
+        session.Run("click HOG2Btn");
+        session.Run("wait 1");
+
+        Assert.Equal("Selbevel_Doo_HiddenObjectGame_2", Application.loadedLevelName);
     }
 }

@@ -11,7 +11,7 @@ public class JournalTests : GameTest
     {
         Start();
         Save.SetData<int>("MissionIndex1", 3);
-        session.Run("click MissionsBtn");
+        session.Run("click Missions");
         session.Run("wait 2");
         string last = session.Run("show");
         session.Run("click LeftPage");
@@ -39,7 +39,7 @@ public class JournalTests : GameTest
         EventManager.OnBoardOut += () => boardOut = true;
         EventManager.OnPriceOut += () => priceOut = true;
         EventManager.OnOpenChest += () => opened = true;
-        session.Run("click MissionsBtn");
+        session.Run("click Missions");
         session.Run("wait 2");
         session.Run("click ButtonMap");
         session.Run("wait 1");

@@ -42,14 +42,16 @@ public class MenusTests : GameTest
     [Fact]
     public void CreditsScrollOpenTermsAndCompleteTheirMission()
     {
-        Start();
-        // The credits mission is world 1's mission 90: the list is filled up to it.
+        // The credits mission is world 1's mission 90.
+        Start(("MissionIndex1", 90));
         MissionManager missions = Missions;
-        while (missions.Missions.Count < 92)
-            missions.Missions.Add(new Mission { Index = missions.Missions.Count, Group = 90, Target_Counter = 1, TutorialEventIndex_OnStart = -1, TutorialEventIndex_OnEnd = -1 });
-        missions.CurrentMissionIndex = 90;
 
+        // The info button at mission 90 tells where to go first.
         session.Run("click InfoBtn");
+        session.Run("wait 1");
+        Assert.Contains("label ShaggyMessage: Tap the web button", session.Run("show"));
+        session.Run("click ShaggyUI");
+        session.Run("wait 1");
         session.Run("click WebBtn");
         session.Run("wait 4");
         string terms = session.Run("click TermsBtn");
@@ -64,14 +66,13 @@ public class MenusTests : GameTest
     [Fact]
     public void CameraButtonSavesPhotoAndThumbnailForThePhotoMission()
     {
-        Start();
-        // World 1's mission 6: a photo of the pet.
-        Missions.CurrentMissionIndex = 6;
+        // World 1's mission 13: a photo of the pet.
+        Start(("MissionIndex1", 13));
         session.Run("click CameraBtn");
         Assert.NotNull(GameObject.Find("Flash"));
         session.Run("wait 1");
 
-        Assert.Equal(7, Missions.CurrentMissionIndex);
+        Assert.Equal(14, Missions.CurrentMissionIndex);
         Assert.Null(GameObject.Find("Flash"));
         Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "ScreenShot0.png")));
         Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "Thumbnail0.png")));

@@ -48,14 +48,18 @@ public class MissionsTests : GameTest
         Assert.Equal(4, Save.GetData<int>("MissionIndex1", 0));
     }
 
-    // Its end tutorial is the unmask, then the board; the next mission's start tutorial follows.
+    // Its end tutorial is the unmask, then the journal's prompt (step 7): opening the journal
+    // brings step 8, whose end gives the label back, and closing it step 9, the board; the board
+    // closing at mission 5 shows the hidden-object game.
     [Fact]
-    public void InPositionThenTheUnmaskTheBoardAndAStartTutorialWhoseTapReleasesTheWorld()
+    public void InPositionThenTheUnmaskAndTheJournalTutorials()
     {
-        Session s = Start(1, 5);
+        Session s = Start(1, 4);
+        Assert.False(GameObject.Find("HOG Launcher").collider.enabled);
         s.Run("tap Hilltop");
         s.Run("wait 25");
-        Assert.True(Missions.Missions[5].Completed);
+        Assert.True(Missions.Missions[4].Completed);
+        Assert.Null(GameObject.Find("MissionLabelDescriptions"));
         Assert.Contains("label ShaggyMessage: Like, a ghost!", s.Run("show"));
         s.Run("click ShaggyUI");
         s.Run("click ShaggyUI");
@@ -66,29 +70,55 @@ public class MissionsTests : GameTest
         Assert.False(GameObject.Find("Helmet"));
         Assert.Contains("label ShaggyMessage: It was the old miner all along!", s.Run("show"));
         s.Run("click ShaggyUI");
+        s.Run("wait 3");
+        Assert.Contains("label ShaggyMessage: Let's write it down in the journal.", s.Run("show"));
+        s.Run("click ShaggyUI");
         s.Run("click ShaggyUI");
         s.Run("wait 2");
         Assert.Null(GameObject.Find("MaskedGhost(Clone)"));
+        Assert.Equal(5, Missions.CurrentMissionIndex);
+
+        s.Run("click Missions");
+        s.Run("wait 3");
+        Assert.Contains("label ShaggyMessage: The journal keeps every clue you find.", s.Run("show"));
+        s.Run("click ShaggyUI");
+        s.Run("click ShaggyUI");
+        s.Run("wait 1");
+        Assert.NotNull(GameObject.Find("MissionLabelDescriptions"));
+        s.Run("click ButtonClose");
+        s.Run("wait 2");
         Assert.DoesNotContain("no active object", s.Run("click BoardCloseBtn"));
         s.Run("wait 2");
+        Assert.True(GameObject.Find("HOG Launcher").collider.enabled);
+    }
 
-        Assert.Equal(6, Missions.CurrentMissionIndex);
+    // Mission 7's start: the photo message, then the camera button's indicator, while which the
+    // other HUD buttons take no clicks; the photo completes the mission.
+    [Fact]
+    public void CameraIndicatorBlocksTheOtherButtonsUntilThePhoto()
+    {
+        Session s = Start(1, 7);
+        s.Run("wait 1");
         Assert.Contains("label ShaggyMessage: Say cheese, Selbevel!", s.Run("show"));
-        Assert.False(InputManager.Instance.isEnableTouches);
         s.Run("click ShaggyUI");
         Assert.Contains("label ShaggyMessage: Tap the camera to take a photo.", s.Run("show"));
         s.Run("click ShaggyUI");
         s.Run("wait 1");
         Assert.True(InputManager.Instance.isEnableTouches);
         Assert.True(GameObject.Find("CameraBtnIndicator").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("IndicatorShown"));
-        Assert.Contains("label MissionLabelDescriptions: Take a photo of Selbevel", s.Run("show"));
+        Assert.Contains("can't be clicked", s.Run("click Missions"));
+
+        s.Run("click CameraBtn");
+        s.Run("wait 2");
+        Assert.Equal(8, Missions.CurrentMissionIndex);
+        Assert.DoesNotContain("can't be clicked", s.Run("click Missions"));
     }
 
     // The counted mission's progress is saved as it grows; its end tutorial is the cinematic.
     [Fact]
     public void CountedProgressSurvivesANewStartAndACinematicEndsItsTutorial()
     {
-        Session s = Start(1, 7);
+        Session s = Start(1, 8);
         s.Run("tap Selbevel Doo New 5");
         s.Run("wait 2");
         s.Run("tap Ctrl_Pecho");
@@ -103,7 +133,7 @@ public class MissionsTests : GameTest
         s.Run("wait 2");
         s.Run("tap Ctrl_Pecho");
         s.Run("wait 1");
-        Assert.True(Missions.CurrentMission.Completed);
+        Assert.True(Missions.Missions[8].Completed);
         Assert.Contains("step: CinematicMG", s.Run("show"));
         Assert.False(InputManager.Instance.isEnableTouches);
         s.Run("wait 7");

@@ -39,8 +39,8 @@ public class World1GamesTests : GameTest
     [Fact]
     public void LightingFireSparksAndBlowsToAWinThatCompletesTheFireMission()
     {
-        // The save is at mission 4, "Light the campfire" (a Game mission of type Fire).
-        Launch("LightingFire", ("MissionIndex1", 4));
+        // The save is at mission 6, "Light the campfire" (a Game mission of type Fire).
+        Launch("LightingFire", ("MissionIndex1", 6));
         int before = Snacks, accomplished = 0;
         Missions.OnMissionAccomplished += e => accomplished++;
         string[] swipes = { "ArrowUp", "0 200", "ArrowDown", "0 -200", "ArrowLeft", "-200 0", "ArrowRight", "200 0" };
@@ -64,20 +64,24 @@ public class World1GamesTests : GameTest
         Assert.Equal(1, accomplished);
     }
 
+    // No difficulty set: at mission 39 (a Ghosts Game mission, 30 to 50) world 1 plays the
+    // Normal round and pays its reward of 30; Continue completes the mission.
     [Fact]
     public void WhackAGhostTapTheGhostsUntilTheTimeIsSurvived()
     {
-        Launch("WhackAGhost");
+        Launch("WhackAGhost", ("MissionIndex1", 39));
         int before = Snacks;
-        string shown = PlayUntil("label WinTitle", 40f, () =>
+        string shown = PlayUntil("label WinTitle", 60f, () =>
         {
             foreach (GhostBehaviour ghost in Spawner.Instance.spawnedObjects.ToArray())
                 if (ghost != null && ghost.collider.enabled)
                     session.Run("tap " + ghost.name);
         });
 
-        // No difficulty set: world 1 at an early mission plays the Easy round and reward.
-        WinAndContinue(shown, before);
+        Assert.Contains("label Reward: 30", shown);
+        Assert.Equal(before + 30, Snacks);
+        BackToWorld("ContinueBtn");
+        Assert.Equal(40, Missions.CurrentMissionIndex);
     }
 
     [Fact]
@@ -102,6 +106,18 @@ public class World1GamesTests : GameTest
         session.Run("wait 8");
         Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
         Assert.True(SelbevelCollidersReference.Instance.gameObject.activeSelf);
+    }
+
+    // From mission 65 (Normal) two finder ghosts open hideouts too: one opening the pet's first
+    // ends the round.
+    [Fact]
+    public void FindingSelbevelAtNormalAGhostFindsThePetFirst()
+    {
+        Launch("FindingSelbevel", ("MissionIndex1", 65));
+        string shown = PlayUntil("label GameOverTitle", 60f, () => { });
+
+        Assert.Contains("label GameOverTitle", shown);
+        Assert.Equal(FindingSelbevelController.FindingSelbevelState.gameover, PetLevelManager.Instance.findingSelbevelGameState.Controller.FindingSelbevelCurrentState);
     }
 
     [Fact]

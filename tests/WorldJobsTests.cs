@@ -150,4 +150,35 @@ public class WorldJobsTests : GameTest
         Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
         Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
     }
+
+    // World 1's mounds come from mission 18 on (its start message first).
+    [Fact]
+    public void World1DigsFromMission18()
+    {
+        Start(("MissionIndex1", 18));
+        int digs = 0;
+        EventManager.OnDig += () => digs++;
+        session.Run("wait 1");
+        session.Run("click ShaggyUI");
+        session.Run("click ShaggyUI");
+        session.Run("wait 20");
+        session.Run("tap Mound(Clone)");
+        session.Run("wait 6");
+
+        Assert.Equal(1, digs);
+    }
+
+    // From mission 20 on, a scary ghost comes to the pet roaming for 70 s, frightens it and fades.
+    [Fact]
+    public void ScaryGhostComesFromMission20()
+    {
+        Start(("MissionIndex1", 20));
+        int scares = 0;
+        EventManager.OnScare += e => scares++;
+        session.Run("wait 1");
+        session.Run("click ShaggyUI");
+        session.Run("wait 72");
+
+        Assert.True(scares > 0);
+    }
 }

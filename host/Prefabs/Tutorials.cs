@@ -32,9 +32,13 @@ namespace Host.Prefabs
             return e;
         }
 
-        // 0: mission 7's end (the intro cinematic, which reports step 0's end); 1-3: mission 2's
-        // end (the campfire); 4: mission 6's start (the photo); 5-8: mission 5's end (the unmask,
-        // then the board); 9 closes the list.
+        // 0: mission 8's end (the intro cinematic, which reports step 0's end); 1-3: mission 2's
+        // end (the campfire); 4-7: mission 4's end (the unmask, then the journal's prompt);
+        // 8: the journal opened after 7, 9: the journal closed after 8 (IndividualExceptionTutorials);
+        // 10: roaming at mission 5 (TutorialMovingAroundHandler); 11: mission 6's end (a new clue in
+        // the journal); 12-14: missions 18, 20 and 60's start; 15: the info button at mission 90
+        // (LaunchTutorialInUI); 16: mission 91's start; 17: mission 7's start (the photo); 18
+        // closes the list.
         static GameObject World1()
         {
             Transform t = new GameObject("TutorialWorld1").transform;
@@ -42,21 +46,32 @@ namespace Host.Prefabs
             Step(t, "CampfireIn", TutorialEventType.ShowPrefab, "Illustrations/CampfireIllustration", false).HideUI = true;
             Step(t, "CampfireMessage", TutorialEventType.ArrayMessage, "", false, "Zoinks! A campfire!", "Let's find a way to light it.").HideUI = true;
             Step(t, "CampfireOut", TutorialEventType.HidePrefab, "Illustrations/CampfireIllustration", true).HideUI = true;
-            Photo(t, "Say cheese, Selbevel!");
             Step(t, "GhostMessage", TutorialEventType.ArrayMessage, "", false, "Like, a ghost!", "Drag his mask off!");
             Step(t, "GhostUnmask", TutorialEventType.Unmask, "MaskedGhost", false);
-            Step(t, "GhostRevealed", TutorialEventType.ArrayMessage, "", false, "It was the old miner all along!", "Let's mark it on the map.");
+            Step(t, "GhostRevealed", TutorialEventType.ArrayMessage, "", false, "It was the old miner all along!");
+            Step(t, "JournalPrompt", TutorialEventType.ArrayMessage, "", true, "Let's write it down in the journal.", "Tap the journal button.");
+            Step(t, "JournalMessage", TutorialEventType.ArrayMessage, "", true, "The journal keeps every clue you find.", "Close it to look at the map.");
             Step(t, "Map", TutorialEventType.Board, "", true);
+            Step(t, "PlayMessage", TutorialEventType.ArrayMessage, "", true, "Selbevel wants to play!", "Tap him to play with him.");
+            Step(t, "ClueMessage", TutorialEventType.ArrayMessage, "JournalUI", true, "The fire showed us a new clue!");
+            Step(t, "DigMessage", TutorialEventType.ArrayMessage, "", true, "Selbevel can dig now.", "Tap a mound to dig it up.");
+            Step(t, "ScaryMessage", TutorialEventType.ArrayMessage, "", true, "Careful: scary ghosts roam around here now.");
+            Step(t, "HogMapMessage", TutorialEventType.ArrayMessage, "", true, "A second hidden-object map is open.");
+            Step(t, "CreditsMessage", TutorialEventType.ArrayMessage, "", true, "Tap the web button to see who made the game.");
+            Step(t, "LastMessage", TutorialEventType.ArrayMessage, "", true, "You have done every mission!");
+            Photo(t, "Say cheese, Selbevel!");
             Step(t, "End", TutorialEventType.Illustration, "", true);
             return t.gameObject;
         }
 
-        // 0: mission 5's start (the shade); 1: mission 6's start (the photo); 2 closes the list.
+        // 0: mission 5's start (the shade); 1: mission 6's start (the photo); 2: mission 90's
+        // start (the credits); 3 closes the list.
         static GameObject World2()
         {
             Transform t = new GameObject("TutorialWorld2").transform;
             Step(t, "ShadeMessage", TutorialEventType.ArrayMessage, "", true, "Selbevel is tired after the walk.", "Take him to the shade for a stretch.").HideUI = true;
             Photo(t, "Smile, Selbevel!");
+            Step(t, "CreditsMessage", TutorialEventType.ArrayMessage, "", true, "Tap the web button to see who made the game.");
             Step(t, "End", TutorialEventType.Illustration, "", true);
             return t.gameObject;
         }

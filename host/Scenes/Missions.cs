@@ -55,8 +55,42 @@ namespace Host.Scenes
             sounds.MissionSounds = new[] { new MissionSound.MissonSoundStruct { World = world, Mission = 2,
                 missionEventType = MissionSound.MissonSoundStruct.MissionEventType.OnEnd, audio = Build.Asset<AudioClip>("Sounds/Missions/Mission" + world), delay = 0.5f } };
 
+            // While a hand indicator points at one HUD button, the others take no clicks.
+            foreach (GameObject button in new[] { menu.YoutubeBtn, menu.InfoBtn, menu.SnackBtn, menu.MissionsBtn, menu.CameraBtn, menu.GaleryBtn })
+                Build.Add<ButtonColliderDisablerWhenUIIndicator>(button);
+
             if (world == 1)
             {
+                // World 1's tutorial exceptions: the journal's steps 8 and 9, the mission label
+                // around mission 4 and steps 8 and 17, mission 5's two-step label; step 10 once
+                // the pet roams at mission 5; step 15 from the info button at mission 90.
+                Build.Add<IndividualExceptionTutorials>(menu.gameObject);
+                Mision6ExceptionHandler mission5 = Build.Add<Mision6ExceptionHandler>(menu.gameObject);
+                mission5.missionLabel = menu.MissionLabelDescriptions.GetComponent<UILabel>();
+                mission5.missionBtnAnimator = menu.MissionsBtn.GetComponent<Animator>();
+                TutorialMovingAroundHandler roaming = Build.Add<TutorialMovingAroundHandler>(Build.Obj("TutorialMovingAroundHandler"));
+                roaming.World = 1;
+                roaming.Mission = 5;
+                roaming.Tutorial = 10;
+                roaming.MovingAroundState = MovingAroundController.MovingAroundState.moving;
+                LaunchTutorialInUI credits = Build.Add<LaunchTutorialInUI>(menu.InfoBtn);
+                credits.world = 1;
+                credits.Tutorial = 15;
+                credits.MissionIndex = 90;
+
+                // The hidden-object game's launcher is hidden until mission 5, where the board
+                // closing shows it.
+                GameObject hog = GameObject.Find("HOG Launcher");
+                Build.Add<ScaleOnEnableBehaviour>(hog);
+                ActivationActorHandler actor = Build.Add<ActivationActorHandler>(hog);
+                actor.world = 1;
+                actor.missionActivation = 5;
+                actor.isActivateWithEvent = true;
+                ActivationEventHandler afterBoard = Build.Add<ActivationEventHandler>(Build.Obj("HOG Launcher Activation"));
+                afterBoard.actorName = hog.name;
+                afterBoard.Index = 5;
+                afterBoard.eventType = ActivationEventHandler.EventType.MissionAfterBoard;
+
                 // Mission 2: walk into the campfire's clearing; an arrow over it shows while it is current.
                 Build.Add<MissionColliderHandler>(Area("Campfire Clearing", new Vector3(-8f, 0f, 11f))).IndexOfMission = 2;
                 GameObject arrow3D = Build.Obj("CampfireIndicator", null, new Vector3(-8f, 3f, 11f));
@@ -64,7 +98,7 @@ namespace Host.Scenes
                 IndicatorHandler campfire = Build.Add<IndicatorHandler>(arrow3D);
                 campfire.eventType = IndicatorHandler.EventType.Mission;
                 campfire.missionIndex = 2;
-                // Mission 5: howl on the hilltop.
+                // Mission 4: howl on the hilltop.
                 Build.Add<AnimationInPositionMissionHandler>(Area("Hilltop", new Vector3(7f, 0f, 12f)));
             }
             else

@@ -76,7 +76,8 @@ namespace Host.Scenes
             glowing.transitions.Add(Build.OnTrigger("Passive", "SnackPassive"));
             Build.Animator(glow, glowing);
             UILabel snackCount = Build.Label("SnackCounter", menu.SnackBtn.transform, "x0", new Vector3(60f, 0f, 0f));
-            menu.MissionsBtn = Button("MissionsBtn", main.transform, new Vector3(0f, 300f, 0f));
+            // "Missions": CurrentMissionUIController finds its animator by that name.
+            menu.MissionsBtn = Button("Missions", main.transform, new Vector3(0f, 300f, 0f));
             menu.MissionsBtn.AddComponent<UIPlaySound>();
             menu.MissionLabelDescriptions = Build.Label("MissionLabelDescriptions", menu.MissionsBtn.transform, "", new Vector3(0f, -80f, 0f)).gameObject;
             menu.CameraBtn = Button("CameraBtn", main.transform, new Vector3(560f, -300f, 0f));
