@@ -193,7 +193,7 @@ namespace Host
             Runtime.Run(AfterCommand);
         }
 
-        static readonly string[] hiddenStates = { "ButtonHiding", "BackgroundHiding", "NotificationHidden", "SplashHidden" };
+        static readonly string[] hiddenStates = { "ButtonHiding", "MissionLabelHidding", "BackgroundHiding", "NotificationHidden", "SplashHidden" };
 
         // A label is visible when it is on, has text, is not faded out, and no animator above it
         // rests in a hidden state.
