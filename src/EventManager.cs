@@ -109,7 +109,6 @@ public static class EventManager {
 	public static event Action<Vector3> OnHoldHorseshoe;
 	public static void TriggerOnHoldHorseshoe(Vector3 position) { if (OnHoldHorseshoe != null) OnHoldHorseshoe(position); }
 	public static event Action OnHorseshoesWasted;
-	public static void TriggerOnHorseshoesWasted() { if (OnHorseshoesWasted != null) OnHorseshoesWasted(); }
 	public static event Action<InventoryEventArgs> OnItemAdded;
 	public static void TriggerOnItemAdded(InventoryEventArgs args) { if (OnItemAdded != null) OnItemAdded(args); }
 	public static event Action<InventoryEventArgs> OnItemRemoved;

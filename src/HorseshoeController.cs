@@ -138,7 +138,7 @@ public class HorseshoeController : AbstractMGController
         // At zero shoes left it is game over; otherwise the dog picks up the next shoe.
         if(horseshoesRemainingCounter <= 0)
         {
-            EventManager.TriggerOnHorseshoesWasted();
+            this.SetState(HorseshoeController.HorseshoeState.gameover);
         }
         else
         {
@@ -273,7 +273,6 @@ public class HorseshoeController : AbstractMGController
         SetState(HorseshoeController.HorseshoeState.getReady);
 
         EventManager.OnCountDownFinished += HandleOnCountDownFinished;
-        EventManager.OnHorseshoesWasted += HandleOnHorseshoesWasted;
         EventManager.OnChestIn += HandleOnChestIn;
 
         Singleton<TutorialManager>.Instance.OnStartGroupTutorialEvent += HandleOnStartGroupTutorialEvent;

@@ -131,9 +131,8 @@ public class PetLevelMenuController : MonoBehaviour {
 		else if (obj.sender == SnackBtn)
 		{
 			InputManager.Instance.EnableTouches(true);
-			// The snack button is refused while the pet is petted, and leaves touch mode instead.
 			if (PetLevelManager.Instance.movingAroundState.Controller.MovingAroundCurrentState !=
-			    MovingAroundController.MovingAroundState.moving) { EventManager.TriggerOnExitTouchingMode(); return; }
+			    MovingAroundController.MovingAroundState.moving) return;
 		}
 	}
 	

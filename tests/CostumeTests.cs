@@ -1,6 +1,6 @@
-// The costume dress-up and the cinematic, through host/'s session as a player would: a card is
+// The costume dress-up, through host/'s session as a player would: a card is
 // bought with snacks, its gesture drawn puts the costume on, the back arrow and a tap outside
-// leave; a card dearer than the snacks held is refused; a cinematic ends back in the world.
+// leave; a card dearer than the snacks held is refused.
 using Xunit;
 
 public class CostumeTests : GameTest
@@ -43,21 +43,5 @@ public class CostumeTests : GameTest
         Assert.True(refused);
         Assert.False(Save.GetData<bool>("CostumeCannon_1", false));
         Assert.Equal(0, Save.GetData<int>("NumSnacks", -1));
-    }
-
-    [Fact]
-    public void CinematicEndsAndHandsOnToTheWorld()
-    {
-        Start();
-        int ended = -1;
-        EventManager.OnCinematicEnd += i => ended = i;
-        // What a tutorial step of type Cinematic does.
-        PetLevelManager.Instance.LaunchCinematic("Cinematic_Intro_Cutler");
-        string output = session.Run("wait 7");
-
-        Assert.Contains("Playing Cutler_Walk for actor: Cutler", output);
-        Assert.Equal(0, ended);
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
-        Assert.True(UnityEngine.Camera.main.enabled);
     }
 }

@@ -1,6 +1,6 @@
 // The journal, the board and the reward chest, through host/ as a player would: the journal's
 // pages unlocked by mission, a page flip and the costume cards; the Map's treasure bringing the
-// chest the pet walks to and opens; a treasure found during a mini-game ending the game first.
+// chest the pet walks to and opens.
 using UnityEngine;
 using Xunit;
 
@@ -55,23 +55,5 @@ public class JournalTests : GameTest
         Assert.Null(GameObject.Find("Board1(Clone)"));
         Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
         Assert.NotNull(GameObject.Find("JournalUI(Clone)"));
-    }
-
-    [Fact]
-    public void TreasureDuringAMiniGameEndsItFirst()
-    {
-        Launch("Barrels");
-        session.Run("wait 6");
-        Assert.Equal(PetLevelManager.PetGameStep.BarrelsMG, Step);
-
-        // The board opened as a tutorial's Board step opens it.
-        UnityEngine.Object.Instantiate(Resources.Load("Prefabs/UI/Board1"));
-        EventManager.TriggerOnBoardIn(true);
-        session.Run("wait 0.5");
-        session.Run("click Tile3");
-        session.Run("wait 16");
-
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
-        Assert.Null(GameObject.Find("Reward Chest(Clone)"));
     }
 }

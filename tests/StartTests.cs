@@ -1,5 +1,5 @@
-// The start, through host/'s session as a player would: world 1 comes up in MovingAround, a tap
-// on the ground walks the pet there, and entering world 2 is remembered for the next start.
+// The start, through host/'s session as a player would: world 1 comes up in MovingAround, and a
+// tap on the ground walks the pet there.
 using UnityEngine;
 using Xunit;
 
@@ -33,20 +33,5 @@ public class StartTests : GameTest
 
         Assert.Contains("SetDestination", output);
         Assert.True(Flat(pet.position, hit.point) < 0.5f, "pet at " + pet.position + ", tapped " + hit.point);
-    }
-
-    [Fact]
-    public void StartAfterWorld2WasEnteredLoadsWorld2()
-    {
-        Start();
-        session.Run("tap Portal To WildWest");
-        session.Run("wait 1");
-        Assert.Equal("Selbevel_Doo_WildWest", Application.loadedLevelName);
-        session.Run("quit");
-
-        Start();
-
-        Assert.Equal("Selbevel_Doo_WildWest", Application.loadedLevelName);
-        Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
     }
 }

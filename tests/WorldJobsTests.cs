@@ -32,7 +32,7 @@ public class WorldJobsTests : GameTest
         session.Run("wait 2");
         Assert.Equal(new[] { "tap Saludo", "tap Toque cabeza", "drag Caricia pecho", "swipeLeft Giro izquierda" }, played.Distinct());
 
-        session.Run("click SnackBtn");            // leaves touch mode
+        session.Run("tap FrontQuad");             // leaves touch mode
         session.Run("wait 3");
         Assert.Equal(MovingAroundController.MovingAroundState.moving, pet.MovingAroundCurrentState);
     }
@@ -144,6 +144,10 @@ public class WorldJobsTests : GameTest
         Start();
         session.Run("tap Portal To WildWest");
         session.Run("wait 1");
+        Assert.Equal("Selbevel_Doo_WildWest", Application.loadedLevelName);
+        // The world entered is saved: the next start comes back to it.
+        session.Run("quit");
+        Start();
         Assert.Equal("Selbevel_Doo_WildWest", Application.loadedLevelName);
         session.Run("tap Portal To Enviroment");
         session.Run("wait 1");
