@@ -116,6 +116,7 @@ public class WorldJobsTests : GameTest
         Assert.Equal(1, digs);
         Assert.InRange(Snacks, 1, 3);
         Assert.NotNull(GameObject.Find("Ball"));
+        Assert.Null(GameObject.Find("Mound(Clone)"));   // the dug mound is gone, its spot free again
     }
 
     [Fact]

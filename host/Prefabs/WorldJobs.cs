@@ -60,6 +60,7 @@ namespace Host.Prefabs
             mound.meshMound = Build.Obj("MoundMesh", go.transform).transform;
             mound.appear = go.AddComponent<TweenScale>();
             mound.disappear = go.AddComponent<TweenScale>();
+            mound.disappear.onFinished.Add(new EventDelegate(mound, "Disable"));
             mound.showIndicatorOnMission = -1;
             return go;
         }

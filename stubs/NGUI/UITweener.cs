@@ -1,4 +1,4 @@
-// Stand-in for NGUI's tweens (UITweener, TweenScale, TweenAlpha, TweenVolume): a factor runs 0..1 over duration after delay while enabled; not NGUI's code.
+// Stand-in for NGUI's tweens (UITweener, TweenScale, TweenAlpha, TweenVolume): a factor runs 0..1 over duration after delay while enabled, and a tween played once calls its "On Finished" list at its end; not NGUI's code.
 using UnityEngine;
 using UnityEngine.Simulation;
 
@@ -9,6 +9,7 @@ public abstract class UITweener : MonoBehaviour
     public float duration = 1f;
     public float delay;
     public bool ignoreTimeScale = true;
+    public System.Collections.Generic.List<EventDelegate> onFinished = new System.Collections.Generic.List<EventDelegate>();
 
     [SerializeField] float mFactor;
     [SerializeField] float mDirection = 1f;
@@ -37,6 +38,7 @@ public abstract class UITweener : MonoBehaviour
             mFactor = mDirection > 0f ? 1f : 0f;
             Sample(mFactor);
             enabled = false;
+            foreach (EventDelegate d in onFinished.ToArray()) d.Execute();
             return;
         }
         Sample(mFactor);
