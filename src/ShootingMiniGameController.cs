@@ -52,8 +52,8 @@ public class ShootingMiniGameController : AbstractMGController
                 // a replay begins with full lives.
                 maxLifeCounter = spawner.SelectedConfig.playerLifes;
                 lifeCounter = spawner.SelectedConfig.playerLifes;
-                // Target events are only listened to between shooting and win/lose; each exit
-                // removes the same handler that shooting added.
+                // Target events are only listened to between shooting and win, lose, back or Stop;
+                // each of those exits removes the same handler that shooting added.
                 EventManager.OnTargetDestroyed += HandleOnTargetDestroyed;
                 break;
             
@@ -71,6 +71,7 @@ public class ShootingMiniGameController : AbstractMGController
                 break;
             
             case ShootingMiniGameState.back:
+                EventManager.OnTargetDestroyed -= HandleOnTargetDestroyed;
                 break;
             
             default:
@@ -210,6 +211,7 @@ public class ShootingMiniGameController : AbstractMGController
         
         EventManager.OnClueIn -= HandleOnClueIn;
         EventManager.OnClueOut -= HandleOnClueOut;
+        EventManager.OnTargetDestroyed -= HandleOnTargetDestroyed;
         
         if (Singleton<TutorialManager>.Instance != null) {
             Singleton<TutorialManager>.Instance.OnEnterTutorialEvent -= HandleOnEnterTutorialEvent;

@@ -114,4 +114,19 @@ public class World2GamesTests : GameTest
         Assert.Equal(3, PetLevelManager.Instance.shootingState.Controller.LifeCounter);
         BackToWorld("BackBtn");
     }
+
+    // A round left by BackBtn lets go of the targets' events: in the next round an enemy let go costs one life.
+    [Fact]
+    public void ShootingAfterARoundLeftByBackBtnAMissedEnemyCostsOneLife()
+    {
+        Launch("Shooting");
+        session.Run("wait 10");
+        Assert.Equal(ShootingMiniGameController.ShootingMiniGameState.shooting, PetLevelManager.Instance.shootingState.Controller.ShootingMiniGameCurrentState);
+        BackToWorld("BackBtn");
+        session.Run("tap Shooting Launcher");
+        session.Run("wait 10");
+        ShootingMiniGameController shooting = PetLevelManager.Instance.shootingState.Controller;
+        for (float t = 0f; t < 20f && shooting.LifeCounter == 3; t += 0.1f) session.Run("wait 0.1");
+        Assert.Equal(2, shooting.LifeCounter);
+    }
 }
