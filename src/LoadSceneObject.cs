@@ -42,15 +42,15 @@ public class LoadSceneObject : MonoBehaviour {
 	{
 		                        
 		if (obj.gesture.Selection == gameObject) { 
-			// The collider is turned off before the lock check, so a tap while locked still
-			// disables the object for good.
-			gameObject.GetComponent<BoxCollider>().enabled = false;
-
 			if(sound!=null)
 				SoundManager.Instance.playSfx( sound );
 
 			if (SelbevelUtils.Instance.isEnvironmentLocked())
 				return;
+
+			// The collider is turned off only once the tap passes the lock check, so a tap while
+			// locked leaves the object tappable.
+			gameObject.GetComponent<BoxCollider>().enabled = false;
 
 			LoadScene();
 			

@@ -151,4 +151,17 @@ public class WorldJobsTests : GameTest
         Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
         Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
     }
+
+    [Fact]
+    public void APortalTappedWhileThePetIsBusyTakesHimOnceHeIsFree()
+    {
+        Start();
+        session.Run("tap Well");
+        session.Run("tap Portal To WildWest");   // refused while the pet walks to the prop
+        session.Run("wait 8");
+        Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
+        session.Run("tap Portal To WildWest");
+        session.Run("wait 1");
+        Assert.Equal("Selbevel_Doo_WildWest", Application.loadedLevelName);
+    }
 }
