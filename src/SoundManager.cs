@@ -5,8 +5,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Plays the game's sounds from a pool of AudioSources on its own object: one for the music and
-/// as many as needed for sound effects. The mute settings start from DataManager ("MuteSfx",
-/// "MuteMusic"), where UIOptionsController saves them.
+/// as many as needed for sound effects. The mute settings are read from DataManager ("MuteSfx",
+/// "MuteMusic"), where UIOptionsController saves them, at the start and on each scene load.
 /// </summary>
 public class SoundManager : Singleton<SoundManager>
 {
@@ -23,10 +23,17 @@ public class SoundManager : Singleton<SoundManager>
 
 	void Awake()
 	{
-		muteSfx = Singleton<DataManager>.Instance.GetData("MuteSfx", false);
-		muteMusic = Singleton<DataManager>.Instance.GetData("MuteMusic", false);
+		OnLevelWasLoaded(0);
 		musicSource = gameObject.AddComponent<AudioSource>();
 		musicSource.loop = true;
+	}
+
+	// Read again on each scene load: the manager outlives scenes, and a reset rewrites the save
+	// before it loads the splash.
+	void OnLevelWasLoaded(int level)
+	{
+		muteSfx = Singleton<DataManager>.Instance.GetData("MuteSfx", false);
+		muteMusic = Singleton<DataManager>.Instance.GetData("MuteMusic", false);
 	}
 
 	#region sfx

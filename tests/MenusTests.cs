@@ -36,6 +36,7 @@ public class MenusTests : GameTest
         session.Run("wait 10");
         Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
         Assert.False(Save.GetData("MuteSfx", true));
+        Assert.False(SoundManager.Instance.muteSfx || SoundManager.Instance.muteMusic);   // the sound follows the reset save
         Assert.Equal("NULL", Save.GetData("Language", ""));
     }
 
