@@ -3,9 +3,9 @@ using UnityEngine;
 /// <summary>
 /// The world board (Prefabs/UI/Board{world}), opened by the journal's Map or a tutorial's Board
 /// step, which raise OnBoardIn. A tap on a treasure tile shows its price, brings the reward chest
-/// (OnChestIn) and closes the board; the close button closes it too. Closing raises OnBoardOut; a
-/// board opened from the journal gives the journal back. The price leaves priceTime later and
-/// raises OnPriceOut; the board waits for it before it goes.
+/// (OnChestIn) and closes the board; the close button closes it too. Closing raises OnBoardOut; the
+/// close button of a board opened from the journal gives the journal back. The price leaves
+/// priceTime later and raises OnPriceOut; the board waits for it before it goes.
 /// </summary>
 public class BoardController : MonoBehaviour
 {
@@ -34,6 +34,10 @@ public class BoardController : MonoBehaviour
         if (obj.sender == closeButton)
         {
             Close();
+            if (GameManager.Instance.actualScene.isEnviroment && UIController.Instance.isTempMap)
+            {
+                UIController.Instance.ShowJournalUI();
+            }
         }
         else if (tile != null && tile.ContentType == TileConfig.TileState.Treasure)
         {
@@ -41,6 +45,8 @@ public class BoardController : MonoBehaviour
             EventManager.TriggerOnChestIn();
             Invoke("PriceOut", priceTime);
             Close();
+            // The chest plays with the journal put away for good.
+            if (GameManager.Instance.actualScene.isEnviroment) UIController.Instance.isTempMap = false;
         }
     }
 
@@ -49,11 +55,6 @@ public class BoardController : MonoBehaviour
         closing = true;
         GetComponent<Animator>().SetTrigger("Hide");
         EventManager.TriggerOnBoardOut();
-
-        if (GameManager.Instance.actualScene.isEnviroment && UIController.Instance.isTempMap)
-        {
-            UIController.Instance.ShowJournalUI();
-        }
 
         if (!price.activeSelf) Destroy(gameObject, hideTime);
     }

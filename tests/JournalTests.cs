@@ -54,7 +54,7 @@ public class JournalTests : GameTest
         Assert.Null(GameObject.Find("Reward Chest(Clone)"));
         Assert.Null(GameObject.Find("Board1(Clone)"));
         Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
-        Assert.NotNull(GameObject.Find("JournalUI(Clone)"));
+        Assert.Null(GameObject.Find("JournalUI(Clone)"));       // only the board's close button gives it back
     }
 
     [Fact]
