@@ -38,6 +38,10 @@ namespace Host.Prefabs
             AnimatorControllerDesc d = Build.TwoWay("ShaggyHidden", "ShaggyShow", "ShaggyShowing", "ShaggyHide", 0.5f);
             Build.Event(d, "ShaggyShow", 0.5f, "ShowEnded");
             Build.Event(d, "ShaggyHide", 0.5f, "HideEnded");
+            // Hidden, his clip holds his collider off; coming in, on. Shown, it is left to the code
+            // (the unmask's ghost turns it off while it holds the input).
+            d.states.Find(s => s.name == "ShaggyHidden").colliderEnabled = false;
+            d.states.Find(s => s.name == "ShaggyShow").colliderEnabled = true;
             Build.Animator(shaggy, d);
             Build.Box(shaggy, new Vector3(1200f, 400f, 1f));
             Build.Add<UIEventsLauncher>(shaggy);

@@ -15,6 +15,8 @@ namespace Host.Scenes
         static AnimatorControllerDesc MissionsButtonAnimator()
         {
             AnimatorControllerDesc d = Build.ButtonAnimator();
+            d.states.Find(s => s.name == "ButtonShowing").colliderEnabled = true;
+            d.states.Find(s => s.name == "ButtonHiding").colliderEnabled = false;
             Build.Event(d, "ButtonShow", 0.15f, "RefreshLabel");
             d.states.Add(Build.State("MissionLabelUpdate", 0.6f, "ButtonShowing", false, 0.3f, "RefreshLabel"));
             d.states.Add(Build.State("MissionLabelTextBeat", 0.4f, "ButtonShowing"));

@@ -43,8 +43,10 @@ namespace Host.Scenes
         {
             GameObject b = Build.Obj(name, parent, position, null, UILayer);
             AnimatorControllerDesc d = Build.ButtonAnimator();
-            // The shown button's clip holds its collider on; DisableAllButtons stops the animator with it.
+            // The shown button's clip holds its collider on, the hidden one's off; DisableAllButtons
+            // stops the animator with it.
             d.states.Find(s => s.name == "ButtonShowing").colliderEnabled = true;
+            d.states.Find(s => s.name == "ButtonHiding").colliderEnabled = false;
             if (info)
             {
                 d.states.Add(Build.State("ButtonsOpen", 1f, null, true));
