@@ -101,8 +101,11 @@ namespace Host
                 case "draw": Draw(rest); break;
                 case "wait": Runtime.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
                 case "show": Show(); break;
+                // The player leaves the game for another app (OnApplicationPause(true)) and comes back.
+                case "pause": Runtime.Pause(true); break;
+                case "resume": Runtime.Pause(false); Runtime.Run(AfterCommand); break;
                 case "quit": Runtime.Quit(); Quitted = true; break;
-                default: Console.WriteLine("commands: tap NAME | drag NAME DX DY | stroke NAME DX DY | click NAME | draw NAME | wait SECONDS | show | quit"); break;
+                default: Console.WriteLine("commands: tap NAME | drag NAME DX DY | stroke NAME DX DY | click NAME | draw NAME | wait SECONDS | show | pause | resume | quit"); break;
             }
         }
 
