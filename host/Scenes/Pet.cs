@@ -23,10 +23,13 @@ namespace Host.Scenes
             d.transitions.Add(Build.OnTrigger("StandUp", "Locomotion.StandUp"));
             d.transitions.Add(Build.OnTrigger("AutoHowl", "Locomotion.Selbevel howl"));
             d.transitions.Add(Build.OnTrigger("Stretching", "Locomotion.Idle estirandose"));
-            d.transitions.Add(Build.OnBool("SitDown", true, "Locomotion.Sit"));
-            d.transitions.Add(Build.OnBool("SitDown", false, "Locomotion.Idle", "Locomotion.Sit"));
-            d.transitions.Add(Build.OnBool("Sleep", true, "Locomotion.Sleep"));
+            // The pet sits and lies down to sleep from idling (sleep also from sitting), and gets up
+            // when the bool is cleared; a howl or stretch plays whole and the pose comes back after it.
+            d.transitions.Add(Build.OnBool("Sleep", true, "Locomotion.Sleep", "Locomotion.Idle"));
+            d.transitions.Add(Build.OnBool("Sleep", true, "Locomotion.Sleep", "Locomotion.Sit"));
             d.transitions.Add(Build.OnBool("Sleep", false, "Locomotion.Idle", "Locomotion.Sleep"));
+            d.transitions.Add(Build.OnBool("SitDown", true, "Locomotion.Sit", "Locomotion.Idle"));
+            d.transitions.Add(Build.OnBool("SitDown", false, "Locomotion.Idle", "Locomotion.Sit"));
             return d;
         }
 
