@@ -138,8 +138,9 @@ namespace Host
             Runtime.Run(AfterCommand);
         }
 
-        // A drag starts on the object and takes 5 frames; a stroke (a slow drag, as when petting)
-        // passes over it, centred on it, in 30 frames (over half a second).
+        // A drag starts on the object and takes 6 frames (the press and six moves: the seven samples
+        // a ball's throw reads); a stroke (a slow drag, as when petting) passes over it, centred on
+        // it, in 30 frames (over half a second).
         void Drag(string[] words, bool stroke)
         {
             float dx, dy;
@@ -158,7 +159,7 @@ namespace Host
                 return;
             }
             Vector2 delta = new Vector2(dx, dy), from = ScreenPoint(go) - (stroke ? delta * 0.5f : Vector2.zero);
-            int steps = stroke ? 30 : 5;
+            int steps = stroke ? 30 : 6;
             int frame = 0;
             // The pointer follows the finger, one step of the drag per frame.
             Action follow = () => { frame++; Input.mousePosition = from + delta * Mathf.Min(frame, steps) / steps; };

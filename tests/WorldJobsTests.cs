@@ -133,6 +133,8 @@ public class WorldJobsTests : GameTest
         session.Run("tap Ball");
         session.Run("wait 1");
         Assert.True(GameObject.Find("Ball").transform.position.z > ball.z + 0.2f);
+        session.Run("drag Ball 0 150");               // a drag up throws it away
+        Assert.True(GameObject.Find("Ball").GetComponent<Rigidbody>().velocity.z > 1f);
         session.Run("tap Vulture");
         session.Run("wait 0.5");
         Assert.Equal(new[] { EnvironmentActorController.ScaryLevel.Scary }, scares);
