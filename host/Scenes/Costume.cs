@@ -8,7 +8,8 @@ namespace Host.Scenes
     {
         public static void Create(int world)
         {
-            GameObject go = World.Launcher("Costume Launcher", PetLevelManager.PetGameStep.Costume, new Vector3(0f, 0f, 16f));
+            // Beside the HOG launcher: off the walker ghosts' paths, and nothing tall in front of it.
+            GameObject go = World.Launcher("Costume Launcher", PetLevelManager.PetGameStep.Costume, new Vector3(10f, 0f, 14f));
             AddSnacksFirstCostume snacks = Build.Add<AddSnacksFirstCostume>(go);
             snacks.Mission = 0;
             snacks.Snacks = world == 1 ? 10 : 15;

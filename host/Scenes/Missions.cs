@@ -57,23 +57,24 @@ namespace Host.Scenes
             sounds.MissionSounds = new[] { new MissionSound.MissonSoundStruct { World = world, Mission = 2,
                 missionEventType = MissionSound.MissonSoundStruct.MissionEventType.OnEnd, audio = Build.Asset<AudioClip>("Sounds/Missions/Mission" + world), delay = 0.5f } };
 
+            // The places lie in the front row, where nothing stands between the camera and their centre.
             if (world == 1)
             {
                 // Mission 2: walk into the campfire's clearing; an arrow over it shows while it is current.
-                Build.Add<MissionColliderHandler>(Area("Campfire Clearing", new Vector3(-8f, 0f, 11f))).IndexOfMission = 2;
-                GameObject arrow3D = Build.Obj("CampfireIndicator", null, new Vector3(-8f, 3f, 11f));
+                Build.Add<MissionColliderHandler>(Area("Campfire Clearing", new Vector3(-8f, 0f, 1f))).IndexOfMission = 2;
+                GameObject arrow3D = Build.Obj("CampfireIndicator", null, new Vector3(-8f, 3f, 1f));
                 arrow3D.AddComponent<MeshRenderer>();
                 IndicatorHandler campfire = Build.Add<IndicatorHandler>(arrow3D);
                 campfire.eventType = IndicatorHandler.EventType.Mission;
                 campfire.missionIndex = 2;
                 // Mission 5: howl on the hilltop.
-                Build.Add<AnimationInPositionMissionHandler>(Area("Hilltop", new Vector3(7f, 0f, 12f)));
+                Build.Add<AnimationInPositionMissionHandler>(Area("Hilltop", new Vector3(7f, 0f, 1f)));
             }
             else
             {
                 // Mission 4: any walk; mission 5: stretch in the shade.
                 Build.Add<MissionMovementHandler>(handlers).IndexOfMission = 4;
-                Build.Add<AnimationInPositionMissionHandler>(Area("Shade", new Vector3(7f, 0f, 12f)));
+                Build.Add<AnimationInPositionMissionHandler>(Area("Shade", new Vector3(7f, 0f, 1f)));
             }
         }
     }

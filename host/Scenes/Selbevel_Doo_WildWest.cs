@@ -12,7 +12,7 @@ namespace Host.Scenes
             World.Create(2, Name, "Shooting", "Cactus", "Pump", "Horseshoe");
             Build.Spot("ShootingCameraTransform2", null, new Vector3(-16f, 5f, 2f), 25f);
             Build.Spot("HorseshoeThrowTransform", null, new Vector3(16f, 1f, 9f), 0f, 180f);
-            World.Portal("Portal To Enviroment", LoadSceneObject.SceneName.WORLD1, new Vector3(-12f, 0f, 14f));
+            World.Portal("Portal To Enviroment", LoadSceneObject.SceneName.WORLD1, new Vector3(-13f, 0f, 15f));
             World2Games.Create();
         }
     }

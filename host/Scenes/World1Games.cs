@@ -16,7 +16,7 @@ namespace Host.Scenes
         {
             World.Launcher("Barrels Launcher", PetLevelManager.PetGameStep.BarrelsMG, new Vector3(-11f, 0f, 6f));
             World.Launcher("LightingFire Launcher", PetLevelManager.PetGameStep.LightingFireMG, new Vector3(-7f, 0f, 6f));
-            World.Launcher("WhackAGhost Launcher", PetLevelManager.PetGameStep.WhackAGhostMG, new Vector3(3f, 0f, 10f));
+            World.Launcher("WhackAGhost Launcher", PetLevelManager.PetGameStep.WhackAGhostMG, new Vector3(7f, 0f, 6f));
             World.Launcher("FindingSelbevel Launcher", PetLevelManager.PetGameStep.FindingSelbevelMG, new Vector3(10f, 0f, 6f));
             Barrels();
             LightingFire();

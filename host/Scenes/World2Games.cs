@@ -17,7 +17,7 @@ namespace Host.Scenes
         {
             World.Launcher("Shooting Launcher", PetLevelManager.PetGameStep.ShootingMG, new Vector3(-10f, 0f, 5f));
             World.Launcher("Cactus Launcher", PetLevelManager.PetGameStep.CactusMG, new Vector3(-6f, 0f, 6f));
-            World.Launcher("Pump Launcher", PetLevelManager.PetGameStep.PumpWaterMG, new Vector3(5.5f, 0f, 5f));
+            World.Launcher("Pump Launcher", PetLevelManager.PetGameStep.PumpWaterMG, new Vector3(7f, 0f, 6f));
             World.Launcher("Horseshoe Launcher", PetLevelManager.PetGameStep.HorseshoeMG, new Vector3(10f, 0f, 6f));
             Shooting();
             Cactus();

@@ -15,10 +15,10 @@ namespace Host.Scenes
         public static void Create(int world)
         {
             PetAnimations();
-            Prop(world == 1 ? "Well" : "Trough", new Vector3(4f, 0f, 7f));
+            Prop(world == 1 ? "Well" : "Trough", new Vector3(4.5f, 0f, 7f));
             Digging(world);
             Ghosts();
-            Actor(world == 1 ? "Crow" : "Vulture", new Vector3(-2f, 0f, 13f));
+            Actor(world == 1 ? "Crow" : "Vulture", new Vector3(-13f, 0f, 2f));
         }
 
         static void PetAnimations()
@@ -96,14 +96,14 @@ namespace Host.Scenes
         }
 
         // Two loops behind the play area that the spawn points (and so the ghosts) ride, from
-        // mission 1 on.
+        // mission 1 on: behind all that is tall and left of world 2's pump, so nothing hides a ghost.
         static void Ghosts()
         {
             WalkerGhostsManager ghosts = Object.FindObjectOfType<WalkerGhostsManager>();
             ghosts.phantom1Path = Prefabs.WorldJobs.Ghost;
             ghosts.SpawnPath = Prefabs.WorldJobs.GhostSpawn;
             ghosts.StartMissionIndex = 1;
-            ghosts.splines = new[] { Path("GhostPath1", 16f), Path("GhostPath2", 20f) };
+            ghosts.splines = new[] { Path("GhostPath1", 19f), Path("GhostPath2", 23f) };
         }
 
         static GameObject Path(string name, float z)
@@ -111,7 +111,7 @@ namespace Host.Scenes
             GameObject go = Build.Obj(name);
             Spline spline = Build.Add<Spline>(go);
             spline.m_type = Spline.SplineType.Loop;
-            foreach (Vector3 p in new[] { new Vector3(-8f, 0f, z), new Vector3(8f, 0f, z), new Vector3(8f, 0f, z + 2f), new Vector3(-8f, 0f, z + 2f) })
+            foreach (Vector3 p in new[] { new Vector3(-8f, 0f, z), new Vector3(2f, 0f, z), new Vector3(2f, 0f, z + 2f), new Vector3(-8f, 0f, z + 2f) })
                 spline.m_points.Add(new Spline.SplinePoint(p, Vector3.zero, Vector3.zero, Spline.SplinePointType.Corner));
             spline.BuildSegments();
             return go;
