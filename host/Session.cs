@@ -101,8 +101,11 @@ namespace Host
                 case "draw": Draw(rest); break;
                 case "wait": Runtime.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
                 case "show": Show(); break;
+                // The player leaves the game for another app (OnApplicationPause(true)) and comes back.
+                case "pause": Runtime.Pause(true); break;
+                case "resume": Runtime.Pause(false); Runtime.Run(AfterCommand); break;
                 case "quit": Runtime.Quit(); Quitted = true; break;
-                default: Console.WriteLine("commands: tap NAME | drag NAME DX DY | stroke NAME DX DY | click NAME | draw NAME | wait SECONDS | show | quit"); break;
+                default: Console.WriteLine("commands: tap NAME | drag NAME DX DY | stroke NAME DX DY | click NAME | draw NAME | wait SECONDS | show | pause | resume | quit"); break;
             }
         }
 
@@ -135,8 +138,9 @@ namespace Host
             Runtime.Run(AfterCommand);
         }
 
-        // A drag starts on the object and takes 5 frames; a stroke (a slow drag, as when petting)
-        // passes over it, centred on it, in 30 frames (over half a second).
+        // A drag starts on the object and takes 6 frames (the press and six moves: the seven samples
+        // a ball's throw reads); a stroke (a slow drag, as when petting) passes over it, centred on
+        // it, in 30 frames (over half a second).
         void Drag(string[] words, bool stroke)
         {
             float dx, dy;
@@ -155,7 +159,7 @@ namespace Host
                 return;
             }
             Vector2 delta = new Vector2(dx, dy), from = ScreenPoint(go) - (stroke ? delta * 0.5f : Vector2.zero);
-            int steps = stroke ? 30 : 5;
+            int steps = stroke ? 30 : 6;
             int frame = 0;
             // The pointer follows the finger, one step of the drag per frame.
             Action follow = () => { frame++; Input.mousePosition = from + delta * Mathf.Min(frame, steps) / steps; };

@@ -116,6 +116,7 @@ public class WorldJobsTests : GameTest
         Assert.Equal(1, digs);
         Assert.InRange(Snacks, 1, 3);
         Assert.NotNull(GameObject.Find("Ball"));
+        Assert.Null(GameObject.Find("Mound(Clone)"));   // the dug mound is gone, its spot free again
     }
 
     [Fact]
@@ -132,6 +133,8 @@ public class WorldJobsTests : GameTest
         session.Run("tap Ball");
         session.Run("wait 1");
         Assert.True(GameObject.Find("Ball").transform.position.z > ball.z + 0.2f);
+        session.Run("drag Ball 0 150");               // a drag up throws it away
+        Assert.True(GameObject.Find("Ball").GetComponent<Rigidbody>().velocity.z > 1f);
         session.Run("tap Vulture");
         session.Run("wait 0.5");
         Assert.Equal(new[] { EnvironmentActorController.ScaryLevel.Scary }, scares);
@@ -184,5 +187,18 @@ public class WorldJobsTests : GameTest
         session.Run("wait 72");
 
         Assert.True(scares > 0);
+    }
+
+    [Fact]
+    public void APortalTappedWhileThePetIsBusyTakesHimOnceHeIsFree()
+    {
+        Start();
+        session.Run("tap Well");
+        session.Run("tap Portal To WildWest");   // refused while the pet walks to the prop
+        session.Run("wait 8");
+        Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
+        session.Run("tap Portal To WildWest");
+        session.Run("wait 1");
+        Assert.Equal("Selbevel_Doo_WildWest", Application.loadedLevelName);
     }
 }

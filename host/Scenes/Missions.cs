@@ -15,6 +15,8 @@ namespace Host.Scenes
         static AnimatorControllerDesc MissionsButtonAnimator()
         {
             AnimatorControllerDesc d = Build.ButtonAnimator();
+            d.states.Find(s => s.name == "ButtonShowing").colliderEnabled = true;
+            d.states.Find(s => s.name == "ButtonHiding").colliderEnabled = false;
             Build.Event(d, "ButtonShow", 0.15f, "RefreshLabel");
             d.states.Add(Build.State("MissionLabelUpdate", 0.6f, "ButtonShowing", false, 0.3f, "RefreshLabel"));
             d.states.Add(Build.State("MissionLabelTextBeat", 0.4f, "ButtonShowing"));
@@ -59,6 +61,7 @@ namespace Host.Scenes
             foreach (GameObject button in new[] { menu.YoutubeBtn, menu.InfoBtn, menu.SnackBtn, menu.MissionsBtn, menu.CameraBtn, menu.GaleryBtn })
                 Build.Add<ButtonColliderDisablerWhenUIIndicator>(button);
 
+            // The places lie in the front row, where nothing stands between the camera and their centre.
             if (world == 1)
             {
                 // World 1's tutorial exceptions: the journal's steps 8 and 9, the mission label
@@ -92,20 +95,20 @@ namespace Host.Scenes
                 afterBoard.eventType = ActivationEventHandler.EventType.MissionAfterBoard;
 
                 // Mission 2: walk into the campfire's clearing; an arrow over it shows while it is current.
-                Build.Add<MissionColliderHandler>(Area("Campfire Clearing", new Vector3(-8f, 0f, 11f))).IndexOfMission = 2;
-                GameObject arrow3D = Build.Obj("CampfireIndicator", null, new Vector3(-8f, 3f, 11f));
+                Build.Add<MissionColliderHandler>(Area("Campfire Clearing", new Vector3(-8f, 0f, 1f))).IndexOfMission = 2;
+                GameObject arrow3D = Build.Obj("CampfireIndicator", null, new Vector3(-8f, 3f, 1f));
                 arrow3D.AddComponent<MeshRenderer>();
                 IndicatorHandler campfire = Build.Add<IndicatorHandler>(arrow3D);
                 campfire.eventType = IndicatorHandler.EventType.Mission;
                 campfire.missionIndex = 2;
                 // Mission 4: howl on the hilltop.
-                Build.Add<AnimationInPositionMissionHandler>(Area("Hilltop", new Vector3(7f, 0f, 12f)));
+                Build.Add<AnimationInPositionMissionHandler>(Area("Hilltop", new Vector3(7f, 0f, 1f)));
             }
             else
             {
                 // Mission 4: any walk; mission 5: stretch in the shade.
                 Build.Add<MissionMovementHandler>(handlers).IndexOfMission = 4;
-                Build.Add<AnimationInPositionMissionHandler>(Area("Shade", new Vector3(7f, 0f, 12f)));
+                Build.Add<AnimationInPositionMissionHandler>(Area("Shade", new Vector3(7f, 0f, 1f)));
             }
         }
     }
