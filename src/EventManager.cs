@@ -89,7 +89,6 @@ public static class EventManager {
 	public static event Action<EventManagerArgs> OnExitMinigame;
 	public static void TriggerOnExitMinigame(EventManagerArgs args) { if (OnExitMinigame != null) OnExitMinigame(args); }
 	public static event Action OnExitTouchingMode;
-	public static void TriggerOnExitTouchingMode() { if (OnExitTouchingMode != null) OnExitTouchingMode(); }
 	public static event Action OnFlash;
 	public static void TriggerOnFlash() { if (OnFlash != null) OnFlash(); }
 	public static event Action<FindingEventManagerArgs> OnGhostGoingToOpenHideout;
@@ -110,9 +109,7 @@ public static class EventManager {
 	public static void TriggerOnHoldHorseshoe(Vector3 position) { if (OnHoldHorseshoe != null) OnHoldHorseshoe(position); }
 	public static event Action OnHorseshoesWasted;
 	public static event Action<InventoryEventArgs> OnItemAdded;
-	public static void TriggerOnItemAdded(InventoryEventArgs args) { if (OnItemAdded != null) OnItemAdded(args); }
 	public static event Action<InventoryEventArgs> OnItemRemoved;
-	public static void TriggerOnItemRemoved(InventoryEventArgs args) { if (OnItemRemoved != null) OnItemRemoved(args); }
 	public static event Action OnJournalIn;
 	public static void TriggerOnJournalIn() { if (OnJournalIn != null) OnJournalIn(); }
 	public static event Action OnJournalOut;

@@ -15,9 +15,6 @@ public class SoundManager : Singleton<SoundManager>
 	public float musicVolume = 1f;
 	public float musicFadeTime = 1f;
 
-	public event Action OnMutedSfx;
-	public event Action OnUnmutedSfx;
-
 	private AudioSource musicSource;
 	private List<AudioSource> sfxSources = new List<AudioSource>();
 
@@ -75,16 +72,13 @@ public class SoundManager : Singleton<SoundManager>
 		return muteSfx;
 	}
 
+	// UIOptionsController reports each sfx toggle; nothing in the game listens to it.
 	public void TriggerOnMutedSfx()
 	{
-		if (OnMutedSfx != null)
-			OnMutedSfx();
 	}
 
 	public void TriggerOnUnmutedSfx()
 	{
-		if (OnUnmutedSfx != null)
-			OnUnmutedSfx();
 	}
 
 	private AudioSource GetFreeSource()
