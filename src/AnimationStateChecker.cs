@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Watches one animation on an AnimatorController, which updates it every frame and drops it once
 /// markAsDestroy is set (when its check is done or its lifeSpan, in seconds, runs out).
-/// Start: done as soon as the animation plays (its start was already raised by the caller).
+/// Start: raises OnAnimationExecuted as soon as the animation plays (its start was already raised
+/// by the caller), and is done.
 /// End: raises OnAnimationEnded once the animation, having played, is no longer playing.
 /// </summary>
 public class AnimationStateChecker
@@ -41,7 +42,10 @@ public class AnimationStateChecker
 		if (Condition == ConditionToCheck.Start)
 		{
 			if (playing)
+			{
 				markAsDestroy = true;
+				EventManager.TriggerOnAnimationExecuted(new AnimationEventArgs() { sender = owner.gameObject, animationName = animation });
+			}
 		}
 		else if (playing)
 		{

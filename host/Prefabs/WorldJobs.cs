@@ -37,11 +37,18 @@ namespace Host.Prefabs
         {
             const MovingAroundController.MovingAroundState to = MovingAroundController.MovingAroundState.transitionToTouching;
             const MovingAroundController.MovingAroundState on = MovingAroundController.MovingAroundState.touching;
+            // A tap on the face brings the camera up to the head and back as the animation plays.
+            SelbevelPetAnimationData face = Anim(on, InputType.tap, SelbevelParts.HeadFront, "Toque cabeza", "TapHead");
+            face.cameraBehaviour = new CameraBehaviourData
+            {
+                activateMovement = true, toOffsetPosition = new Vector3(0f, 0.6f, -2.2f), animationTime = 0.5f, backFromAnimationTime = 0.5f,
+                movementSpeed = AnimationCurve.Linear(0f, 0f, 1f, 1f), backMovementSpeed = AnimationCurve.Linear(0f, 0f, 1f, 1f),
+            };
             return new List<SelbevelPetAnimationData>
             {
                 Anim(to, InputType.tap, SelbevelParts.Nothing, "Saludo", "Hello"),
                 Anim(to, InputType.multiTap, SelbevelParts.Nothing, "Saludo", "Hello"),
-                Anim(on, InputType.tap, SelbevelParts.HeadFront, "Toque cabeza", "TapHead"),
+                face,
                 Anim(on, InputType.tap, SelbevelParts.HeadRear, "Toque cabeza", "TapHead"),
                 Anim(on, InputType.tap, SelbevelParts.Chest, "Toque pecho", "TapChest"),
                 Anim(on, InputType.multiTap, SelbevelParts.Nothing, "Risa", "Laugh"),
