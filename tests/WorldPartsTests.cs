@@ -8,6 +8,16 @@ using Xunit;
 public class WorldPartsTests : GameTest
 {
     [Fact]
+    public void PettingAnimationsAreLoggedToAnalytics()
+    {
+        Start();
+        session.Run("tap Selbevel Doo New 5");
+        session.Run("wait 2");
+        string stroked = session.Run("stroke Ctrl_Pecho 120 0") + session.Run("wait 2.5");
+        Assert.Contains("[Flurry] logEvent Animation {name=Caricia pecho}", stroked);
+    }
+
+    [Fact]
     public void TappingTheFaceBringsTheCameraUpToTheHeadAndBack()
     {
         Start();

@@ -13,6 +13,7 @@ namespace Host.Scenes
             Build.Spot("FindingSelbevelHideTransform", null, new Vector3(18f, 5f, 14f));
             World.Portal("Portal To WildWest", LoadSceneObject.SceneName.WORLD2, new Vector3(-12f, 0f, 14f));
             World1Games.Create();
+            Scenery.Create(1);
         }
     }
 }

@@ -14,6 +14,7 @@ namespace Host.Scenes
             Build.Spot("HorseshoeThrowTransform", null, new Vector3(16f, 1f, 9f), 0f, 180f);
             World.Portal("Portal To Enviroment", LoadSceneObject.SceneName.WORLD1, new Vector3(-12f, 0f, 14f));
             World2Games.Create();
+            Scenery.Create(2);
         }
     }
 }
