@@ -8,6 +8,28 @@ using Xunit;
 public class WorldPartsTests : GameTest
 {
     [Fact]
+    public void WagonsTntShakesTheCameraAndStartlesTheVulture()
+    {
+        Start(("LastWorld", 2));
+        List<string> vulture = new List<string>();
+        EventManager.OnAnimationStarted += a => { if (a.sender.name == "Vulture") vulture.Add(a.animationName); };
+        session.Run("tap Mine Wagon");
+        session.Run("wait 2.5");                     // the pet walks up and takes the TNT
+        Vector3 spot = GameObject.Find("WagonCameraTransform").transform.position;
+        Assert.True((Camera.main.transform.position - spot).magnitude < 0.01f);
+        float shake = 0f;
+        for (int frame = 0; frame < 100 && vulture.Count == 0; frame++)
+        {
+            session.Run("wait 0.02");
+            shake = Mathf.Max(shake, (Camera.main.transform.position - spot).magnitude);
+        }
+        Assert.Equal(new[] { "Vulture Tap" }, vulture);
+        session.Run("wait 0.1");
+        shake = Mathf.Max(shake, (Camera.main.transform.position - spot).magnitude);
+        Assert.True(shake > 0.01f);
+    }
+
+    [Fact]
     public void PettingAnimationsAreLoggedToAnalytics()
     {
         Start();

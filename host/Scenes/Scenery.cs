@@ -1,11 +1,14 @@
-// The scenery parts of both worlds: the petting analytics and the camera's depth of field. The
-// scene files call it once the rest is built.
+// The scenery parts of both worlds: the petting analytics and the camera's depth of field; in
+// world 2 the mine wagon. The scene files call it once the rest is built.
 using UnityEngine;
+using UnityEngine.Simulation;
 
 namespace Host.Scenes
 {
     static class Scenery
     {
+        const int InteractiveLayer = 10;
+
         public static void Create(int world)
         {
             Build.Add<SelbevelAnimationsAnalytics>(Build.Obj("SelbevelAnimationsAnalytics"));
@@ -13,6 +16,59 @@ namespace Host.Scenes
             DOFController dof = Build.Add<DOFController>(camera);
             dof.dofComponent = camera.GetComponent<DepthOfFieldScatter>();
             dof.curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            if (world == 2) Wagon();
+        }
+
+        // World 2's mine wagon, a prop: a tap loads it (SetRandomAnim: the cargo by mission, and the
+        // pet's animation for it), the pet's React sends it out ("Move"), and the TNT explodes.
+        static void Wagon()
+        {
+            string[] cargo = { "Diamond", "Miner", "TNT", "Spooky" };
+            string[] pets = { "Vagoneta - Diamante", "Vagoneta - Minero", "Vagoneta - TNT", "Vagoneta - Fantasma" };
+            GameObject go = Build.Obj("Mine Wagon", null, new Vector3(-5f, 0f, 9f), "Interactive", InteractiveLayer);
+            Build.Box(go, new Vector3(1.5f, 1.5f, 2f), new Vector3(0f, 0.75f, 0f));
+            // The pet plays at its side, out of the way of the next tap on it.
+            Build.Obj("ApproachPosition", go.transform, new Vector3(-1.5f, 0f, -0.5f));
+            InteractiveObject io = Build.Add<InteractiveObject>(go);
+            io.selbevelTransform = Build.Spot("WagonSelbevelTransform", go.transform, new Vector3(-1.5f, 5f, -0.5f), 0f, 90f);
+            io.cameraTransform = Build.Spot("WagonCameraTransform", go.transform, new Vector3(0f, 3f, -7f), 15f);
+            io.stopMethod = InteractiveObject.StopMethod.BySelbevelAnimationEnd;
+            io.backToMovingTime = 0.5f;
+            io.receiver = go;
+            io.message = "SetRandomAnim";
+
+            // The wagon rests loaded with the cargo "Option" names; "Move" plays that cargo's ride.
+            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Cargo0" };
+            AnimatorControllerDesc pet = Object.FindObjectOfType<SelbevelCollidersReference>().GetComponent<Animator>().controllerDesc;
+            for (int i = 0; i < cargo.Length; i++)
+            {
+                d.states.Add(Build.State("Cargo" + i, 1f, null, true));
+                d.states.Add(Build.State("Wagon " + cargo[i], 2f, "Cargo" + i));
+                d.transitions.Add(Build.OnTrigger("Move", "Wagon " + cargo[i], "Cargo" + i));
+                for (int j = 0; j < cargo.Length; j++)
+                    if (j != i) d.transitions.Add(new AnimatorTransitionDesc { intName = "Option", intValue = i, from = "Cargo" + j, to = "Cargo" + i });
+                pet.states.Add(Build.State("Locomotion." + pets[i], 3f, "Locomotion.Idle", false, 0.5f, "React"));
+                pet.transitions.Add(Build.OnTrigger("Wagon" + cargo[i], "Locomotion." + pets[i]));
+            }
+            Build.Event(d, "Wagon TNT", 0.2f, "Sparks");
+            Build.Event(d, "Wagon TNT", 0.9f, "StopSparks");
+            Build.Event(d, "Wagon TNT", 1f, "Explosion");
+            Build.Animator(go, d);
+
+            WagonAnimatorController wagon = Build.Add<WagonAnimatorController>(go);
+            wagon.myInteractiveObject = io;
+            wagon.animations = System.Array.ConvertAll(cargo, c => "Wagon " + c);
+            wagon.selbevelTriggers = System.Array.ConvertAll(cargo, c => "Wagon" + c);
+            wagon.selbevelAnimations = pets;
+            wagon.diamondSound = Build.Asset<AudioClip>("Sounds/Environment/WagonDiamond");
+            wagon.minerSound = Build.Asset<AudioClip>("Sounds/Environment/WagonMiner");
+            wagon.tntSound = Build.Asset<AudioClip>("Sounds/Environment/WagonTNT");
+            wagon.spookySound = Build.Asset<AudioClip>("Sounds/Environment/WagonSpooky");
+            wagon.explosion = Build.Obj("Particle_Explosion", go.transform, new Vector3(0f, 1f, 0f)).AddComponent<ParticleSystem>();
+            wagon.explosion.playOnAwake = false;
+            ParticleSystem sparks = Build.Obj("Particle_Sparks", go.transform, new Vector3(0f, 0.3f, 0f)).AddComponent<ParticleSystem>();
+            sparks.playOnAwake = false;
+            wagon.sparks = new[] { sparks };
         }
     }
 }

@@ -118,6 +118,7 @@ namespace Host.Scenes
         }
 
         // Tapping it plays its animation and frightens the pet; three quick taps frighten it more.
+        // The vulture also plays it when a mine explodes.
         static void Actor(string name, Vector3 position)
         {
             GameObject go = Build.Obj(name, null, position);
@@ -126,7 +127,7 @@ namespace Host.Scenes
             d.states.Add(Build.State(name + " MultiTap", 1f, "Idle"));
             d.transitions.Add(Build.OnTrigger("Tap2", name + " MultiTap"));
             Build.Animator(go, d);
-            EnvironmentActorController actor = Build.Add<EnvironmentActorController>(go);
+            EnvironmentActorController actor = name == "Vulture" ? Build.Add<VultureAnimatorController>(go) : Build.Add<EnvironmentActorController>(go);
             actor.animationClip = new AnimationClip { name = name + " Tap" };
             actor.enableMultitap = true;
             actor.multiTapAnimationClip = new AnimationClip { name = name + " MultiTap" };
