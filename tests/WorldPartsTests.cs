@@ -30,6 +30,29 @@ public class WorldPartsTests : GameTest
     }
 
     [Fact]
+    public void TonicCostumeSoundsAndTurnsItsFaceToHyde()
+    {
+        Launch("Costume", ("MissionIndex1", 4), ("NumSnacks", 25));
+        session.Run("wait 5");
+        session.Run("click Tonic_1");
+        Assert.Equal(0, Snacks);
+        session.Run("draw Gesture_Tonic");
+        GameObject tonic = null;
+        for (float t = 0f; t < 6f && tonic == null; t += 0.1f)
+        {
+            session.Run("wait 0.1");
+            tonic = GameObject.Find("Tonic(Clone)");
+        }
+        Assert.False(tonic.GetComponent<AudioSource>().isPlaying);
+        session.Run("wait 0.6");
+        Assert.True(tonic.GetComponent<AudioSource>().isPlaying);
+        Renderer face = tonic.transform.Find("Face").GetComponent<Renderer>();
+        session.Run("wait 3.8");                     // Hyde, then two seconds of blending
+        Assert.Equal(1f, face.material.GetFloat("_Blend"));
+        Assert.NotNull(GameObject.Find("Tonic(Clone)"));
+    }
+
+    [Fact]
     public void PettingAnimationsAreLoggedToAnalytics()
     {
         Start();

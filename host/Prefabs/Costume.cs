@@ -20,6 +20,8 @@ namespace Host.Prefabs
             Builders.Prefab("Costumes/Gypsy", () => Outfit<GypsyCostumeAnimatorController>("Gypsy", "ScD_Env_GypsyWagon", 0.5f, "FlashCrystalBall", 1.5f, "CrystalBall", 2.5f, "Crash"));
             Builders.Prefab("Costumes/Cannon", () => Outfit<CannonCostumeAnimatorController>("Cannon", "Cannon", 0.5f, "StartSparks", 1.5f, "StopSparks", 2f, "FireCannon"));
             Builders.Prefab("Costumes/Sheriff", () => Outfit<SheriffCostumeAnimatorController>("Sheriff", "Dust", 0.5f, "RunSheriff", 2.5f, "StopRunning"));
+            Builders.Prefab("Costumes/Tonic", () => Outfit<TonicCostumeAnimatorController>("Tonic", "Face", 1f, "Hyde"));
+            Builders.Prefab("Costumes/CactusEvil", CactusEvil);
         }
 
         // A one-stroke gesture through the given corners (x, y pairs in a unit box, y up).
@@ -43,19 +45,21 @@ namespace Host.Prefabs
             PointCloudGestureTemplate v = Gesture("Gesture_Gypsy", 0f, 1f, 0.5f, 0f, 1f, 1f);
             PointCloudGestureTemplate z = Gesture("Gesture_Cannon", 0f, 1f, 1f, 1f, 0f, 0f, 1f, 0f);
             PointCloudGestureTemplate l = Gesture("Gesture_Sheriff", 0f, 1f, 0f, 0f, 1f, 0f);
+            PointCloudGestureTemplate a = Gesture("Gesture_Tonic", 0f, 0f, 0.5f, 1f, 1f, 0f);
+            PointCloudGestureTemplate c = Gesture("Gesture_CactusEvil", 1f, 1f, 0f, 1f, 0f, 0f, 1f, 0f);
             CostumeController controller = Build.Add<CostumeController>(go);
-            controller.costumeGesturesWorld1 = new List<CostumeController.parCostumeGesture> { Entry("Gypsy", v, 0), Entry("Cannon", z, 2) };
-            controller.costumeGesturesWorld2 = new List<CostumeController.parCostumeGesture> { Entry("Sheriff", l, 0) };
+            controller.costumeGesturesWorld1 = new List<CostumeController.parCostumeGesture> { Entry("Gypsy", v, 0), Entry("Cannon", z, 2), Entry("Tonic", a, 4) };
+            controller.costumeGesturesWorld2 = new List<CostumeController.parCostumeGesture> { Entry("Sheriff", l, 0), Entry("CactusEvil", c, 3) };
             Build.Add<CostumeVisualSetUp>(go);
-            go.AddComponent<PointCloudRegognizer>().Templates = new List<PointCloudGestureTemplate> { v, z, l };
+            go.AddComponent<PointCloudRegognizer>().Templates = new List<PointCloudGestureTemplate> { v, z, l, a, c };
             CostumeUIController ui = Build.Add<CostumeUIController>(go);
             ui.debugMode = false;
             ui.rotationRange = 10f;
             ui.speedRange = 0.5f;
             ui.destroyTime = 1f;
             ui.cardZoom = 1.3f;
-            ui.TutorialSpritesWorld1 = new[] { Build.Asset<Sprite>("Textures/Tutorial/Gesture_Gypsy"), Build.Asset<Sprite>("Textures/Tutorial/Gesture_Cannon") };
-            ui.TutorialSpritesWorld2 = new[] { Build.Asset<Sprite>("Textures/Tutorial/Gesture_Sheriff") };
+            ui.TutorialSpritesWorld1 = new[] { Build.Asset<Sprite>("Textures/Tutorial/Gesture_Gypsy"), Build.Asset<Sprite>("Textures/Tutorial/Gesture_Cannon"), Build.Asset<Sprite>("Textures/Tutorial/Gesture_Tonic") };
+            ui.TutorialSpritesWorld2 = new[] { Build.Asset<Sprite>("Textures/Tutorial/Gesture_Sheriff"), Build.Asset<Sprite>("Textures/Tutorial/Gesture_CactusEvil") };
             ui.selectCostumeSound = Build.Asset<AudioClip>("Sounds/Costume/Select");
             ui.clickCardSound = Build.Asset<AudioClip>("Sounds/Costume/ClickCard");
             ui.dealCards = Build.Asset<AudioClip>("Sounds/Costume/DealCards");
@@ -133,24 +137,44 @@ namespace Host.Prefabs
         }
 
         // A costume: its animator rests in "Idle"; the trigger named after it plays its one
-        // animation (4 s) with the given events, the last of which closes the curtain. part: the
-        // child its controller looks for (the wagon, the cannon, the dust).
+        // animation (4 s) with the given events, the last of which closes the curtain; its sound
+        // plays half a second after it comes. part: the child its controller looks for (the
+        // wagon, the cannon, the dust, the face).
         static GameObject Outfit<T>(string name, string part, params object[] events) where T : CostumeAnimatorController
         {
             GameObject go = new GameObject(name);
             List<object> all = new List<object>(events) { 3.5f, "CloseCurtain" };
             Build.Animator(go, Build.Controller("Idle", name, Build.State(name, 4f, "Idle", false, all.ToArray())));
-            go.AddComponent<AudioSource>().clip = Build.Asset<AudioClip>("Sounds/Costume/" + name);
+            AudioSource audio = go.AddComponent<AudioSource>();
+            audio.clip = Build.Asset<AudioClip>("Sounds/Costume/" + name);
+            audio.playOnAwake = false;
             T controller = Build.Add<T>(go);
             GameObject child = Build.Obj(part, go.transform, new Vector3(0f, 1f, 0.5f));
             CannonCostumeAnimatorController cannon = controller as CannonCostumeAnimatorController;
             if (cannon != null) cannon.mecha = Build.Obj("Mecha", go.transform, new Vector3(0f, 0.5f, 0f)).transform;
             SheriffCostumeAnimatorController sheriff = controller as SheriffCostumeAnimatorController;
             if (sheriff != null) sheriff.dust = child.AddComponent<ParticleSystem>();
+            TonicCostumeAnimatorController tonic = controller as TonicCostumeAnimatorController;
+            if (tonic != null) tonic.faceRenderer = child.AddComponent<MeshRenderer>();
+            CostumeOnAwakePlaySound sound = Build.Add<CostumeOnAwakePlaySound>(go);
+            sound.costumeAnimatorController = controller;
+            sound.initialDelay = 0.5f;
             CostumeData data = Build.Add<CostumeData>(go);
             data.animName = name;
             data.triggerName = name;
             data.animController = controller;
+            return go;
+        }
+
+        // The evil cactus beside the pet pulls its faces (FaceAnim) on its own animator.
+        static GameObject CactusEvil()
+        {
+            GameObject go = Outfit<CostumeAnimatorController>("CactusEvil", "Evil Cactus");
+            GameObject cactus = go.transform.Find("Evil Cactus").gameObject;
+            AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "Evil Face" };
+            d.states.Add(Build.State("Evil Face", 1f, null, true, 0.5f, "FaceAnim"));
+            Build.Animator(cactus, d);
+            Build.Add<CactusEvilAnimatorController>(cactus);
             return go;
         }
     }
