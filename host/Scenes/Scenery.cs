@@ -1,5 +1,6 @@
-// The scenery parts of both worlds: the petting analytics and the camera's depth of field; in
-// world 2 the mine wagon. The scene files call it once the rest is built.
+// The scenery parts of both worlds: the petting analytics, the camera's depth of field, a
+// localized signpost, the tap glow of the props; in world 1 the owl, in world 2 the mine wagon.
+// The scene files call it once the rest is built.
 using UnityEngine;
 using UnityEngine.Simulation;
 
@@ -16,7 +17,50 @@ namespace Host.Scenes
             DOFController dof = Build.Add<DOFController>(camera);
             dof.dofComponent = camera.GetComponent<DepthOfFieldScatter>();
             dof.curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-            if (world == 2) Wagon();
+            Sign(world == 1 ? "Sign To WildWest" : "Sign To Enviroment", new Vector3(-9.5f, 0f, 13f));
+            if (world == 1) Owl();
+            else Wagon();
+        }
+
+        static AnimationCurve Pulse() { return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f)); }
+
+        // A tappable prop's glow: its mesh's rim colour pulses while idle until it is first tapped,
+        // then once on each tap.
+        public static OutlineBehaviour Outline(GameObject go)
+        {
+            OutlineBehaviour outline = Build.Add<OutlineBehaviour>(go);
+            outline.touchableGameObject = Build.Obj(go.name + " Mesh", go.transform, new Vector3(0f, 1f, 0f)).AddComponent<MeshRenderer>();
+            outline.touchableCurveAnimation = Pulse();
+            outline.idleCurveAnimation = Pulse();
+            return outline;
+        }
+
+        // A signpost by the portal: its art comes from the atlas of the game's language
+        // (TextureLocalizer, as the scene loads) and glows when tapped (OutlineSprite).
+        static void Sign(string name, Vector3 position)
+        {
+            GameObject go = Build.Obj(name, null, position);
+            Build.Box(go, new Vector3(1.5f, 1f, 0.2f), new Vector3(0f, 1.5f, 0f));
+            SpriteRenderer sprite = go.AddComponent<SpriteRenderer>();
+            TextureLocalizer localizer = Build.Add<TextureLocalizer>(go);
+            localizer.sprite = sprite;
+            localizer.spriteRectOnAtlas = new Rect(0f, 0f, 256f, 128f);
+            OutlineSprite outline = Build.Add<OutlineSprite>(go);
+            outline.touchableGameObject = sprite;
+            outline.touchableCurveAnimation = Pulse();
+        }
+
+        // World 1's owl, a scenery actor: its tap animation ends in DoTransform, which blends its
+        // outline's materials into its other look.
+        static void Owl()
+        {
+            GameObject owl = WorldJobs.Actor("Owl", new Vector3(-6f, 0f, 13f));
+            Build.Event(owl.GetComponent<Animator>().controllerDesc, "Owl Tap", 0.9f, "DoTransform");
+            Build.Add<OwlBehaviour>(owl).animationtrigger = "Owl Transform";
+            OutlineBehaviour outline = owl.GetComponent<OutlineBehaviour>();
+            outline.lerpMaterialsEnabled = true;
+            outline.animationName = "Owl Transform";
+            outline.lerpMaterialsCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
         }
 
         // World 2's mine wagon, a prop: a tap loads it (SetRandomAnim: the cargo by mission, and the
@@ -69,6 +113,7 @@ namespace Host.Scenes
             ParticleSystem sparks = Build.Obj("Particle_Sparks", go.transform, new Vector3(0f, 0.3f, 0f)).AddComponent<ParticleSystem>();
             sparks.playOnAwake = false;
             wagon.sparks = new[] { sparks };
+            Outline(go);
         }
     }
 }

@@ -72,6 +72,7 @@ namespace Host.Scenes
             AnimatorControllerDesc d = Object.FindObjectOfType<SelbevelCollidersReference>().GetComponent<Animator>().controllerDesc;
             d.states.Add(Build.State("Locomotion." + io.endAnimation, 2f, "Locomotion.Idle"));
             d.transitions.Add(Build.OnTrigger(io.triggerName, "Locomotion." + io.endAnimation));
+            Scenery.Outline(go);
         }
 
         // World 1 digs from mission 18 on (ShovelModeManager) and finds the ball at 18; world 2
@@ -119,7 +120,7 @@ namespace Host.Scenes
 
         // Tapping it plays its animation and frightens the pet; three quick taps frighten it more.
         // The vulture also plays it when a mine explodes.
-        static void Actor(string name, Vector3 position)
+        public static GameObject Actor(string name, Vector3 position)
         {
             GameObject go = Build.Obj(name, null, position);
             Build.Box(go, new Vector3(1f, 2f, 1f), new Vector3(0f, 1f, 0f));
@@ -136,6 +137,8 @@ namespace Host.Scenes
             actor.TapSound = Build.Asset<AudioClip>("Sounds/Environment/" + name);
             actor.MultitapSound = Build.Asset<AudioClip>("Sounds/Environment/" + name + "2");
             actor.Volume = 1f;
+            Scenery.Outline(go);
+            return go;
         }
     }
 }
