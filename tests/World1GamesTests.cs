@@ -22,15 +22,11 @@ public class World1GamesTests : GameTest
         HashSet<GameObject> seen = new HashSet<GameObject>();
         string shown = PlayUntil("label WinTitle", 40f, () =>
         {
-            // Jump at an up arrow, duck at a down one, tap a TNT once it is in sight.
-            foreach (string arrow in new[] { "ArrowUp(Clone)", "ArrowDown(Clone)" })
-            {
-                GameObject a = GameObject.Find(arrow);
-                if (a != null && seen.Add(a)) session.Run("drag Selbevel Doo New 5 0 " + (arrow == "ArrowUp(Clone)" ? "200" : "-200"));
-            }
+            // Jump a low barrel and duck a high one as it reaches the middle (where its arrow shows,
+            // unless the round is ending), tap a TNT once it is in sight.
             foreach (BarrelBehaviour b in BarrelLauncher.Instance.barrels.ToArray())
-                if (b != null && b.myType == BarrelBehaviour.BarrelType.TNT && b.transform.position.x > -20f && seen.Add(b.gameObject))
-                    session.Run("tap " + b.name);
+                if (b != null && b.transform.position.x > (b.myType == BarrelBehaviour.BarrelType.TNT ? -20f : -19f) && seen.Add(b.gameObject))
+                    session.Run(b.myType == BarrelBehaviour.BarrelType.TNT ? "tap " + b.name : "drag Selbevel Doo New 5 0 " + (b.myType == BarrelBehaviour.BarrelType.High ? "-200" : "200"));
         });
 
         WinAndContinue(shown, before);

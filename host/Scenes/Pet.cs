@@ -45,6 +45,24 @@ namespace Host.Scenes
             return grab;
         }
 
+        // A foot's step: a small trigger under it, out of the way of taps, that plays a walk or run
+        // step as it meets the floor.
+        static WalkSoundController Foot(string name, Transform pet, Vector3 position)
+        {
+            const int IgnoreRaycastLayer = 2;
+            GameObject go = Build.Obj(name, pet, position, null, IgnoreRaycastLayer);
+            SphereCollider sole = go.AddComponent<SphereCollider>();
+            sole.isTrigger = true;
+            sole.radius = 0.08f;
+            go.AddComponent<Rigidbody>().isKinematic = true;
+            go.AddComponent<AudioSource>();
+            WalkSoundController step = Build.Add<WalkSoundController>(go);
+            step.RunSpeed = 2f;
+            step.WalkSounds = new[] { Build.Asset<AudioClip>("Sounds/Steps/Walk1"), Build.Asset<AudioClip>("Sounds/Steps/Walk2") };
+            step.RunSounds = new[] { Build.Asset<AudioClip>("Sounds/Steps/Run1"), Build.Asset<AudioClip>("Sounds/Steps/Run2") };
+            return step;
+        }
+
         public static GameObject Create(Vector3 position)
         {
             GameObject pet = Build.Obj("Selbevel Doo New 5", null, position, "Player", PlayerLayer);
@@ -117,6 +135,8 @@ namespace Host.Scenes
             refs.rightFingers = Build.Obj("RightFingers", refs.rightHand, new Vector3(0f, 0f, 0.05f)).transform;
             refs.leftHandIkController = Hand("LeftHandIK", t, new Vector3(-0.25f, 0.3f, 0.4f));
             refs.rightHandIkController = Hand("RightHandIK", t, new Vector3(0.25f, 0.3f, 0.4f));
+            refs.walkSoundControllers = new[] { Foot("StepLeftHand", t, new Vector3(-0.25f, 0.05f, 0.4f)), Foot("StepRightHand", t, new Vector3(0.25f, 0.05f, 0.4f)),
+                Foot("StepLeftFoot", t, new Vector3(-0.25f, 0.05f, -0.4f)), Foot("StepRightFoot", t, new Vector3(0.25f, 0.05f, -0.4f)) };
             return pet;
         }
     }

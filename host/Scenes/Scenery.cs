@@ -1,6 +1,6 @@
-// The scenery parts of both worlds: the petting analytics, the camera's depth of field, a
-// localized signpost, the tap glow of the props; in world 1 the owl, in world 2 the mine wagon.
-// The scene files call it once the rest is built.
+// The scenery parts of both worlds: the petting analytics, the camera's depth of field, the
+// ambience, a localized signpost, the tap glow of the props; in world 1 the owl, the rain and the
+// water near the lake, in world 2 the mine wagon. The scene files call it once the rest is built.
 using UnityEngine;
 using UnityEngine.Simulation;
 
@@ -8,7 +8,7 @@ namespace Host.Scenes
 {
     static class Scenery
     {
-        const int InteractiveLayer = 10;
+        const int IgnoreRaycastLayer = 2, InteractiveLayer = 10;
 
         public static void Create(int world)
         {
@@ -18,8 +18,18 @@ namespace Host.Scenes
             dof.dofComponent = camera.GetComponent<DepthOfFieldScatter>();
             dof.curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             Sign(world == 1 ? "Sign To WildWest" : "Sign To Enviroment", new Vector3(-9.5f, 0f, 13f));
-            if (world == 1) Owl();
-            else Wagon();
+            if (world == 1)
+            {
+                Ambience(Group("Bosque", true, "Forest1", "Forest2"), Group("AguaLejos", true, "WaterFar"), Group("AguaCerca", false, "WaterNear"));
+                Owl();
+                Rain();
+                NearLake();
+            }
+            else
+            {
+                Ambience(Group("Viento", true, "Wind1", "Wind2"));
+                Wagon();
+            }
         }
 
         static AnimationCurve Pulse() { return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f)); }
@@ -50,6 +60,20 @@ namespace Host.Scenes
             outline.touchableCurveAnimation = Pulse();
         }
 
+        // A group of looping ambient clips (Sounds/Ambient/<clip>), cross-faded every 10 to 20 s.
+        static AmbientalSounds.AmbientalAudioGroup Group(string name, bool play, params string[] clips)
+        {
+            AmbientalSounds.AmbientalAudio[] sounds = new AmbientalSounds.AmbientalAudio[clips.Length];
+            for (int i = 0; i < clips.Length; i++)
+                sounds[i] = new AmbientalSounds.AmbientalAudio { audio = Build.Asset<AudioClip>("Sounds/Ambient/" + clips[i]), volume = 0.5f, FadeTime = 2f };
+            return new AmbientalSounds.AmbientalAudioGroup { Name = name, Sounds = sounds, TimeToChange = new Vector2(10f, 20f), playGroup = play };
+        }
+
+        static void Ambience(params AmbientalSounds.AmbientalAudioGroup[] groups)
+        {
+            Build.Add<AmbientalSounds>(Build.Obj("AmbientalSounds")).SoundGroups = groups;
+        }
+
         // World 1's owl, a scenery actor: its tap animation ends in DoTransform, which blends its
         // outline's materials into its other look.
         static void Owl()
@@ -61,6 +85,41 @@ namespace Host.Scenes
             outline.lerpMaterialsEnabled = true;
             outline.animationName = "Owl Transform";
             outline.lerpMaterialsCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        }
+
+        // World 1 rains (LevelConfig.rainEnabled): a minute calm, half a minute of rain, thunder
+        // (the lightning flash of WhackAGhost) every 12 s of it; the campfire dims meanwhile.
+        static void Rain()
+        {
+            LevelConfig config = Object.FindObjectOfType<LevelConfig>();
+            config.rainEnabled = true;
+            GameObject go = Build.Obj("Rain", null, new Vector3(0f, 8f, 8f));
+            GameObject rain = Build.Obj("Particle_Rain", go.transform);
+            config.rainParticles = new[] { rain.AddComponent<ParticleSystem>() };
+            rain.SetActive(false);
+            config.dropParticle = Build.Obj("Particle_Drops", go.transform).AddComponent<ParticleSystem>();
+            config.dropParticle.maxParticles = 200;
+            RainBehaviour weather = Build.Add<RainBehaviour>(go);
+            weather.calmDuration = 60f;
+            weather.rainDuration = 30f;
+            weather.calmFogColor = RenderSettings.fogColor;
+            weather.rainFogColor = new Color(0.3f, 0.3f, 0.35f, 1f);
+            weather.calmFogStart = 30f;
+            weather.rainFogStart = 5f;
+            weather.flash = Object.FindObjectOfType<RenderFlash>();
+            weather.RainSound = Build.Asset<AudioClip>("Sounds/Environment/Rain");
+            weather.rainVolume = 0.6f;
+            weather.ThunderSounds = new[] { Build.Asset<AudioClip>("Sounds/Environment/Thunder") };
+        }
+
+        // The lake's shore in world 1: the pet walking into it (its WaterSoundController knows the
+        // trigger by name) swaps the far water's sound for the near one. Taps go through it.
+        static void NearLake()
+        {
+            GameObject shore = Build.Obj("Mission2Transform_NearLake", null, new Vector3(3f, 0f, 2f), null, IgnoreRaycastLayer);
+            Build.Box(shore, new Vector3(4f, 2f, 3f)).isTrigger = true;
+            shore.AddComponent<Rigidbody>().isKinematic = true;
+            Build.Add<WaterSoundController>(Object.FindObjectOfType<SelbevelCollidersReference>().gameObject);
         }
 
         // World 2's mine wagon, a prop: a tap loads it (SetRandomAnim: the cargo by mission, and the

@@ -66,6 +66,9 @@ namespace Host.Scenes
             CampFire camp = Build.Add<CampFire>(go);
             GameObject fire = Build.Obj("Particle_Fire", go.transform, Vector3.zero);
             camp.fire = fire.AddComponent<ParticleSystem>();
+            // It dims in the rain (Scenery).
+            camp.fire.maxParticles = 100;
+            Build.Add<ParticleFireController>(fire);
             fire.AddComponent<AudioSource>().clip = Build.Asset<AudioClip>("Sounds/Environment/Fire");
             Build.Add<FireSoundController>(fire);
             camp.smoke = Build.Obj("Particle_Smoke", go.transform, Vector3.zero).AddComponent<ParticleSystem>();
