@@ -17,7 +17,6 @@ public static class FingerGestures
     public interface IFingerList
     {
         Finger this[int index] { get; }
-        int Count { get; }
     }
 
     class FingerList : IFingerList
@@ -25,7 +24,6 @@ public static class FingerGestures
         readonly Finger[] fingers;
         public FingerList(params Finger[] fingers) { this.fingers = fingers; }
         public Finger this[int index] { get { return fingers[index]; } }
-        public int Count { get { return fingers.Length; } }
     }
 
     // One simulated finger; every simulated touch uses it.
@@ -144,17 +142,6 @@ public static class FingerGestures
             }
             if (i <= steps) { Runtime.Step(); elapsed += Runtime.FrameTime; }
         }
-    }
-
-    // Direction from the dominant axis of delta (screen origin bottom-left: y > 0 is up).
-    public static void SimulateSwipe(Vector2 from, Vector2 delta)
-    {
-        SwipeDirection dir = delta == Vector2.zero ? SwipeDirection.None
-            : Mathf.Abs(delta.x) >= Mathf.Abs(delta.y) ? (delta.x > 0 ? SwipeDirection.Right : SwipeDirection.Left)
-            : (delta.y > 0 ? SwipeDirection.Up : SwipeDirection.Down);
-        SimulateFingerDown(from);
-        foreach (SwipeRecognizer r in Listening<SwipeRecognizer>())
-            r.Raise(Fill(r, new SwipeGesture { Direction = dir, Move = delta }, from, from + delta, GestureRecognitionState.Recognized, 0f));
     }
 
     // One stroke through the given screen points, matched by every live PointCloudRegognizer.

@@ -57,7 +57,6 @@ public class DragGesture : ContinuousGesture
 public class SwipeGesture : Gesture
 {
     public FingerGestures.SwipeDirection Direction { get; internal set; }
-    public Vector2 Move { get; internal set; }
 }
 
 public class PointCloudGesture : Gesture

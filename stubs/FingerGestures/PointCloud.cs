@@ -7,9 +7,6 @@ public class PointCloudGestureTemplate : Object
     public List<Vector2> Points = new List<Vector2>();
     public List<int> Strokes = new List<int>();   // stroke id of each point
 
-    public int PointCount { get { return Points.Count; } }
-    public int StrokeCount { get { return new HashSet<int>(Strokes).Count; } }
-
     public void AddPoint(int stroke, Vector2 p) { Strokes.Add(stroke); Points.Add(p); }
     public void AddPoint(int stroke, float x, float y) { AddPoint(stroke, new Vector2(x, y)); }
 }

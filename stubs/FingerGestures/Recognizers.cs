@@ -6,7 +6,6 @@ public class ScreenRaycaster : MonoBehaviour
 {
     public Camera[] Cameras;   // null or empty: Camera.main
     public LayerMask IgnoreLayerMask;
-    public float RayThickness;
 }
 
 public abstract class GestureRecognizer : MonoBehaviour
@@ -35,7 +34,6 @@ public abstract class GestureRecognizerTS<T> : GestureRecognizer where T : Gestu
 
 public class TapRecognizer : GestureRecognizerTS<TapGesture> { public TapRecognizer() { EventMessageName = "OnTap"; } }
 public class DragRecognizer : GestureRecognizerTS<DragGesture> { public DragRecognizer() { EventMessageName = "OnDrag"; } }
-public class SwipeRecognizer : GestureRecognizerTS<SwipeGesture> { public SwipeRecognizer() { EventMessageName = "OnSwipe"; } }
 
 public class FingerDownDetector : MonoBehaviour
 {

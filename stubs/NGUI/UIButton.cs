@@ -55,40 +55,13 @@ public class UIPlaySound : MonoBehaviour
 
 public class UIDragDropItem : MonoBehaviour
 {
-    // Called when the dragged item is let go over surface (UICamera.SimulateDrop).
+    // NGUI calls it when the dragged item is let go over surface; no simulated input here drops an item.
     protected virtual void OnDragDropRelease(GameObject surface) { }
-
-    internal void Release(GameObject surface) { OnDragDropRelease(surface); }
 }
 
 public class UIDragScrollView : MonoBehaviour { }
 
-// Lays its active children out in cells, row by row (or column by column), in child order.
-public class UIGrid : MonoBehaviour
-{
-    public enum Arrangement { Horizontal, Vertical }
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public int maxPerLine;
-
-    public void Reposition()
-    {
-        int i = 0;
-        for (int c = 0; c < transform.childCount; c++)
-        {
-            Transform t = transform.GetChild(c);
-            if (!t.gameObject.activeSelf) continue;
-            int line = maxPerLine > 0 ? i / maxPerLine : 0;
-            int pos = maxPerLine > 0 ? i % maxPerLine : i;
-            Vector3 p = arrangement == Arrangement.Horizontal
-                ? new Vector3(pos * cellWidth, -line * cellHeight, t.localPosition.z)
-                : new Vector3(line * cellWidth, -pos * cellHeight, t.localPosition.z);
-            t.localPosition = p;
-            i++;
-        }
-    }
-}
+public class UIGrid : MonoBehaviour { }
 
 public class UIAnchor : MonoBehaviour
 {

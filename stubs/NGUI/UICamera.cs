@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera: sends OnPress/OnClick/OnDrag/OnDrop by name to the object the host points at, as NGUI's event dispatch does; not NGUI's code.
+// Stand-in for NGUI's UICamera: sends OnPress/OnClick/OnDrag by name to the object the host points at, as NGUI's event dispatch does; not NGUI's code.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -44,16 +44,6 @@ public class UICamera : MonoBehaviour
             Notify(go, "OnDrag", delta / steps);
         }
         Notify(go, "OnPress", false);
-        return true;
-    }
-
-    // The dragged object is let go over target: target gets OnDrop(dragged), a drag-drop item its release.
-    public static bool SimulateDrop(GameObject dragged, GameObject target)
-    {
-        if (!Hittable(target)) return false;
-        Notify(target, "OnDrop", dragged);
-        if (dragged != null)
-            foreach (UIDragDropItem item in dragged.GetComponents<UIDragDropItem>()) item.Release(target);
         return true;
     }
 }

@@ -15,8 +15,6 @@ public abstract class UITweener : MonoBehaviour
     [SerializeField] float mDirection = 1f;
     float mWait = -1f;
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); Sample(mFactor); } }
-
     protected abstract void OnUpdate(float factor);
     void Sample(float f) { OnUpdate(f); }
 

@@ -6,7 +6,6 @@ public abstract class UIRect : MonoBehaviour
     [System.Serializable]
     public class AnchorPoint
     {
-        public Transform target;
         public float relative;
         public int absolute;
         public AnchorPoint() { }
@@ -15,23 +14,11 @@ public abstract class UIRect : MonoBehaviour
 
     public AnchorPoint leftAnchor = new AnchorPoint(0f);
     public AnchorPoint rightAnchor = new AnchorPoint(1f);
-    public AnchorPoint bottomAnchor = new AnchorPoint(0f);
-    public AnchorPoint topAnchor = new AnchorPoint(1f);
 
     public abstract float alpha { get; set; }
 
     // Corners in the rect's own transform space: bottom-left, top-left, top-right, bottom-right.
     public abstract Vector3[] localCorners { get; }
-
-    public Vector3[] worldCorners
-    {
-        get
-        {
-            Vector3[] c = localCorners;
-            for (int i = 0; i < 4; i++) c[i] = transform.TransformPoint(c[i]);
-            return c;
-        }
-    }
 
     internal static Vector3[] Corners(float x0, float y0, float x1, float y1)
     {

@@ -43,7 +43,6 @@ public class iTween : MonoBehaviour
 
     public static void Init(GameObject target) { Runner(target); }
     public static void MoveTo(GameObject target, Hashtable args) { Add(target, "move", args); }
-    public static void MoveTo(GameObject target, Vector3 position, float time) { MoveTo(target, Hash("position", position, "time", time)); }
     public static void RotateTo(GameObject target, Hashtable args) { Add(target, "rotate", args); }
     public static void ValueTo(GameObject target, Hashtable args) { Add(target, "value", args); }
     public static void AudioTo(GameObject target, Hashtable args) { Add(target, "audio", args); }
