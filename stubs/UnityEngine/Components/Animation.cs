@@ -26,7 +26,6 @@ namespace UnityEngine
         bool justStarted;
 
         public bool isPlaying { get { return playing != null; } }
-        public bool IsPlaying(string name) { return playing != null && playing.name == name; }
 
         public AnimationClip GetClip(string name)
         {
@@ -43,7 +42,6 @@ namespace UnityEngine
             justStarted = true;
             return playing != null;
         }
-        public void Stop() { playing = null; }
 
         void Awake() { playing = null; }
         void OnEnable() { if (playAutomatically && clip != null) Play(); }

@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine (UnityEngine.Animator and its state/clip info): parameters plus a state machine run from a controller description; a plain working replacement so the game's code runs; not Unity's code.
-using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine.Simulation;
@@ -18,7 +17,6 @@ namespace UnityEngine
     {
         internal string state;
         public int nameHash { get; internal set; }
-        public int fullPathHash { get { return nameHash; } }
         public int shortNameHash { get; internal set; }
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
@@ -29,12 +27,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public AnimatorControllerDesc controllerDesc;   // set by host/ where a job waits on an animation
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
         public Vector3 deltaPosition { get { return Vector3.zero; } }   // no root motion
         public Quaternion rootRotation { get { return transform.rotation; } }
-        public Vector3 rootPosition { get { return transform.position; } }
 
         readonly Dictionary<int, float> floats = new Dictionary<int, float>();
         readonly Dictionary<int, int> ints = new Dictionary<int, int>();
@@ -58,25 +53,13 @@ namespace UnityEngine
         public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
         public void ResetTrigger(int id) { triggers.Remove(id); }
         public void SetBool(string name, bool value) { bools[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { bools[id] = value; }
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { bools.TryGetValue(id, out var v); return v; }
         public void SetInteger(string name, int value) { ints[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { ints[id] = value; }
         public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
         public int GetInteger(int id) { ints.TryGetValue(id, out var v); return v; }
         public void SetFloat(string name, float value) { floats[StringToHash(name)] = value; }
-        public void SetFloat(int id, float value) { floats[id] = value; }
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(StringToHash(name), value, dampTime, deltaTime); }
-        public void SetFloat(int id, float value, float dampTime, float deltaTime)
-        {
-            // moves toward the value, reaching most of the way in dampTime
-            float cur = GetFloat(id);
-            floats[id] = dampTime <= 0f ? value : cur + (value - cur) * (1f - (float)Math.Exp(-deltaTime / dampTime));
-        }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { floats.TryGetValue(id, out var v); return v; }
-        public bool IsInTransition(int layerIndex) { return false; }
 
         // Enters the state (by "State" or "Layer.State"); an undescribed one is entered by name and stays.
         // Without a time, playing the current state again does not restart it, as in Unity.

@@ -15,39 +15,33 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }   // position in the clip, seconds
 
-        bool playing, paused;
+        bool playing;
         float oneShotLeft;
 
-        public bool isPlaying { get { return (playing && !paused) || oneShotLeft > 0f; } }
+        public bool isPlaying { get { return playing || oneShotLeft > 0f; } }
 
         public void Play()
         {
             playing = clip != null;
-            paused = false;
             time = 0f;
         }
-        public void Play(ulong delay) { Play(); }
-        public void Stop() { playing = paused = false; time = 0f; oneShotLeft = 0f; }
-        public void Pause() { paused = true; }
-        public void UnPause() { paused = false; }
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+        public void Stop() { playing = false; time = 0f; oneShotLeft = 0f; }
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip != null) oneShotLeft = Math.Max(oneShotLeft, clip.length / Math.Max(Math.Abs(pitch), 0.01f));
         }
 
-        void Awake() { playing = paused = false; oneShotLeft = 0f; time = 0f; }   // a clone starts silent
+        void Awake() { playing = false; oneShotLeft = 0f; time = 0f; }   // a clone starts silent
         void OnEnable() { if (playOnAwake && clip != null) Play(); }
         void OnDisable() { Stop(); }
 
         internal override void EngineUpdate(float dt)
         {
             if (oneShotLeft > 0f) oneShotLeft -= dt;
-            if (!playing || paused) return;
+            if (!playing) return;
             if (clip == null) { playing = false; return; }
             time += dt * Math.Abs(pitch);
             if (time < clip.length) return;

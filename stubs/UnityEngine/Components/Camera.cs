@@ -15,9 +15,7 @@ namespace UnityEngine
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);   // normalized viewport
-        public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }
 
         float aspectSet = -1f;
@@ -26,7 +24,6 @@ namespace UnityEngine
             get { var p = pixelRect; return aspectSet > 0f ? aspectSet : p.height > 0f ? p.width / p.height : 1f; }
             set { aspectSet = value; }
         }
-        public void ResetAspect() { aspectSet = -1f; }
 
         // The target is the screen, or the target texture while one is set.
         public Rect pixelRect
@@ -39,8 +36,6 @@ namespace UnityEngine
                 return new Rect(r.x * w, r.y * h, r.width * w, r.height * h);
             }
         }
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
 
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main
@@ -51,8 +46,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera[] allCameras { get { return Live().ToArray(); } }
-        public static int allCamerasCount { get { return Live().Count; } }
         static List<Camera> Live()
         {
             all.RemoveAll(c => c.IsDestroyed);

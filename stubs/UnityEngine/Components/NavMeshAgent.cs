@@ -6,39 +6,31 @@ namespace UnityEngine
     public class NavMeshAgent : Behaviour
     {
         public float speed { get; set; } = 3.5f;
-        public float acceleration { get; set; } = 8f;
-        public float angularSpeed { get; set; } = 120f;
         public float stoppingDistance { get; set; }
         public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
         public bool updateRotation { get; set; } = true;
         public bool updatePosition { get; set; } = true;
         public Vector3 velocity { get; set; }
         public bool pathPending { get; private set; }   // true until the next engine step after a destination is set
 
         Vector3 target;
-        bool hasTarget, stopped;
+        bool hasTarget;
 
         public Vector3 destination
         {
             get { return hasTarget ? target : transform.position; }
-            set { target = value; hasTarget = true; pathPending = true; stopped = false; }
+            set { target = value; hasTarget = true; pathPending = true; }
         }
-        public bool SetDestination(Vector3 target) { destination = target; return true; }
         public float remainingDistance { get { return hasTarget ? (target - transform.position).magnitude : 0f; } }
-        public bool hasPath { get { return hasTarget && !pathPending && remainingDistance > stoppingDistance; } }
         public Vector3 desiredVelocity
         {
             get
             {
-                if (!hasTarget || stopped || pathPending) return Vector3.zero;
+                if (!hasTarget || pathPending) return Vector3.zero;
                 var to = target - transform.position;
                 return to.magnitude <= stoppingDistance || to.magnitude < 1e-4f ? Vector3.zero : to.normalized * speed;
             }
         }
-        public void Stop() { stopped = true; velocity = Vector3.zero; }
-        public void Resume() { stopped = false; }
-        public void ResetPath() { hasTarget = false; pathPending = false; }
 
         void Awake() { hasTarget = pathPending = false; }   // a clone starts without a path
 

@@ -15,14 +15,12 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
 
         public Material sharedMaterial
         {
             get { return mats.Length > 0 ? mats[0] : null; }
             set { if (mats.Length > 0) mats[0] = value; else mats = new[] { value }; }
         }
-        public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); } }
 
         // Reading material(s) gives this renderer its own copies first, as Unity does.
         public Material material
@@ -75,27 +73,16 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
-    public class TrailRenderer : Renderer
-    {
-        public float time { get; set; } = 5f;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-    }
+    public class TrailRenderer : Renderer { }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
     }
 
     public class LineRenderer : Renderer
     {
         public List<Vector3> positions = new List<Vector3>();
-        public bool useWorldSpace { get; set; } = true;
-        public float startWidth { get; private set; } = 1f;
-        public float endWidth { get; private set; } = 1f;
-        public Color startColor { get; private set; } = new Color(1f, 1f, 1f, 1f);
-        public Color endColor { get; private set; } = new Color(1f, 1f, 1f, 1f);
 
         public void SetVertexCount(int count)
         {
@@ -103,14 +90,9 @@ namespace UnityEngine
             if (positions.Count > count) positions.RemoveRange(count, positions.Count - count);
         }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 
-    public class Projector : Behaviour
-    {
-        public Material material { get; set; }
-    }
+    public class Projector : Behaviour { }
 
     public class Gradient
     {
@@ -138,7 +120,6 @@ namespace UnityEngine
         internal override Object CloneAsset() { return new Material(this); }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { floats.TryGetValue(name, out var v); return v; }
@@ -146,10 +127,7 @@ namespace UnityEngine
         // A colour never set reads as white, the usual default of a material's colour.
         public Color GetColor(string name) { return colors.TryGetValue(name, out var v) ? v : new Color(1f, 1f, 1f, 1f); }
         public void SetTexture(string name, Texture value) { textures[name] = value; }
-        public Texture GetTexture(string name) { textures.TryGetValue(name, out var v); return v; }
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
-        public Vector2 GetTextureOffset(string name) { offsets.TryGetValue(name, out var v); return v; }
         public void SetTextureScale(string name, Vector2 value) { scales[name] = value; }
-        public Vector2 GetTextureScale(string name) { return scales.TryGetValue(name, out var v) ? v : new Vector2(1f, 1f); }
     }
 }

@@ -22,8 +22,6 @@ namespace UnityEngine
 
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Resize(int width, int height) { this.width = width; this.height = height; }
 
         // A blank (black) PNG of the texture's size: RGB for RGB24, RGBA otherwise.
         public byte[] EncodeToPNG()
@@ -77,7 +75,6 @@ namespace UnityEngine
         public int depth { get; set; }
         public RenderTexture() { }
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
-        public void Release() { }
     }
 
     public class Sprite : Object

@@ -18,7 +18,6 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Transform transform { get { return c ? c.transform : null; } }
-        public Rigidbody rigidbody { get { return c ? c.attachedRigidbody : null; } }
     }
 
     public class Collision
@@ -27,14 +26,12 @@ namespace UnityEngine
         public Rigidbody rigidbody { get; internal set; }
         public Vector3 relativeVelocity { get; internal set; }
         public GameObject gameObject { get { return rigidbody ? rigidbody.gameObject : collider ? collider.gameObject : null; } }
-        public Transform transform { get { return gameObject ? gameObject.transform : null; } }
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = -1;
         const float ContactOffset = 0.01f;   // colliders this close count as touching
         const float Friction = 0.6f;
 

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal float stillTime;
 
         public Vector3 velocity { get { return v; } set { v = value; WakeUp(); } }
-        public Vector3 angularVelocity { get { return w; } set { w = value; WakeUp(); } }
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;
@@ -23,7 +22,6 @@ namespace UnityEngine
         public bool freezeRotation { get; set; }
         public Vector3 centerOfMass { get; set; }
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode)
         {
             switch (mode)
@@ -37,7 +35,6 @@ namespace UnityEngine
         }
 
         // No inertia tensor here: torque acts like a force on a unit-radius body of this mass.
-        public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
             switch (mode)
