@@ -12,11 +12,8 @@ namespace UnityEngine
     public static class Application
     {
         public static void LoadLevel(string name) { Runtime.RequestLoad(name); }
-        public static void LoadLevel(int index) { Runtime.RequestLoad(Runtime.SceneName(index)); }
         public static AsyncOperation LoadLevelAsync(string levelName) { return Runtime.RequestLoadAsync(levelName); }
-        public static AsyncOperation LoadLevelAsync(int index) { return Runtime.RequestLoadAsync(Runtime.SceneName(index)); }
         public static string loadedLevelName { get { return Runtime.loadedLevelName; } }
-        public static int loadedLevel { get { return Runtime.loadedLevel; } }
         public static string persistentDataPath
         {
             get { Directory.CreateDirectory(Runtime.DataFolder); return Runtime.DataFolder.Replace('\\', '/'); }
@@ -24,7 +21,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.NotReachable;
-        public static void Quit() { Runtime.Quit(); }
     }
 
     public class TextAsset : Object
@@ -99,7 +95,6 @@ namespace UnityEngine
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return Request(Load(path, typeof(T))); }
         static ResourceRequest Request(Object o) { return new ResourceRequest { loaded = o, done = true, prog = 1f }; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true, prog = 1f }; }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 
     // Saved in <Runtime.DataFolder>/PlayerPrefs.txt, one "key<TAB>kind<TAB>value" a line.
@@ -133,16 +128,6 @@ namespace UnityEngine
         {
             return int.TryParse(Get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
         }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return float.TryParse(Get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
-        }
-        public static void SetString(string key, string value) { Set(key, (value ?? "").Replace("\n", "\\n")); }
-        public static string GetString(string key, string defaultValue = "") { var v = Get(key); return v == null ? defaultValue : v.Replace("\\n", "\n"); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             Directory.CreateDirectory(Runtime.DataFolder);
@@ -163,15 +148,6 @@ namespace UnityEngine
         }
         int mask;
         public int value { get { return mask; } set { mask = value; } }
-        public static implicit operator int(LayerMask m) { return m.mask; }
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { mask = intVal }; }
         public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? names[layer] ?? "" : ""; }
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 }

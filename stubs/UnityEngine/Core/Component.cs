@@ -13,8 +13,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go?.transform; } }
         public override string name { get { return go?.name; } set { if (go != null) go.name = value; } }
-        public string tag { get { return go?.tag; } set { go.tag = value; } }
-        public bool CompareTag(string tag) { return go.CompareTag(tag); }
 
         // Engine hooks (see the shared contract): once per frame / fixed step for live, active, enabled components.
         internal virtual void EngineUpdate(float dt) { }
@@ -47,16 +45,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() { return go.GetComponentsInParent<T>(); }
 
         public Collider collider { get { return go.collider; } }
         public Collider2D collider2D { get { return go.collider2D; } }
@@ -64,13 +55,6 @@ namespace UnityEngine
         public Renderer renderer { get { return go.renderer; } }
         public Rigidbody rigidbody { get { return go.rigidbody; } }
         public AudioSource audio { get { return go.audio; } }
-        public Animation animation { get { return go.animation; } }
-        public ParticleSystem particleSystem { get { return go.particleSystem; } }
-
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -108,7 +92,6 @@ namespace UnityEngine
             return Runtime.StartCoroutine(this, r, methodName);
         }
         public void StopCoroutine(IEnumerator routine) { Runtime.StopCoroutines(this, c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Runtime.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(string methodName) { Runtime.StopCoroutines(this, c => c.methodName == methodName); }
         public void StopAllCoroutines() { Runtime.StopCoroutines(this, c => true); }
 
@@ -116,7 +99,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Runtime.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { Runtime.CancelInvokes(this, methodName); }
-        public bool IsInvoking() { return Runtime.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return Runtime.IsInvoking(this, methodName); }
     }
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public class AsyncOperation : YieldInstruction
     {
@@ -36,9 +35,7 @@ namespace UnityEngine
         internal float prog;
         internal Action activate;   // scene loads: runs when activation is allowed
         internal int readyFrame;
-        public bool isDone { get { return done; } }
         public float progress { get { return prog; } }
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 

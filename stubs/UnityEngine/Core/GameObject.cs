@@ -24,10 +24,6 @@ namespace UnityEngine
             tr = new Transform();
             AttachComponent(tr);
         }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
@@ -109,17 +105,6 @@ namespace UnityEngine
             foreach (var c in components) if (!c.destroyed && c is T t) return t;
             return default(T);
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-        public Component[] GetComponents(Type type)
-        {
-            var l = new List<Component>();
-            foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) l.Add(c);
-            return l.ToArray();
-        }
         public T[] GetComponents<T>()
         {
             var l = new List<T>();
@@ -138,15 +123,6 @@ namespace UnityEngine
                 if (r != null) return r;
             }
             return default(T);
-        }
-        public Component GetComponentInChildren(Type type) { return FindInChildren(type); }
-        Component FindInChildren(Type type)
-        {
-            if (!activeInHierarchy) return null;
-            var own = GetComponent(type);
-            if (own != null) return own;
-            foreach (var ch in tr.children) { var r = ch.gameObject.FindInChildren(type); if (r != null) return r; }
-            return null;
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -170,12 +146,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-        public T[] GetComponentsInParent<T>()
-        {
-            var l = new List<T>();
-            for (var t = tr; t != null; t = t.parent) l.AddRange(t.gameObject.GetComponents<T>());
-            return l.ToArray();
-        }
 
         // ---- Unity 4 shortcuts ----
         public Collider collider { get { return GetComponent<Collider>(); } }
@@ -189,8 +159,6 @@ namespace UnityEngine
 
         // ---- messages ----
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool any = false;
@@ -222,12 +190,6 @@ namespace UnityEngine
         {
             foreach (var go in Runtime.SceneObjects) if (go.objTag == tag && go.activeInHierarchy) return go;
             return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (var go in Runtime.SceneObjects) if (go.objTag == tag && go.activeInHierarchy) l.Add(go);
-            return l.ToArray();
         }
     }
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
             return other == null && destroyed;
         }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public int GetInstanceID() { return base.GetHashCode(); }
         public override string ToString() { return (name ?? "") + " (" + GetType().FullName + ")"; }
 
         // ---- Instantiate ----
@@ -51,7 +50,6 @@ namespace UnityEngine
             Runtime.ScheduleDestroy(obj, t);
         }
         public static void DestroyImmediate(Object obj) { if (obj) Runtime.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;

@@ -336,7 +336,6 @@ namespace UnityEngine.Simulation
             asyncOps.Add(op);
             return op;
         }
-        internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
 
         static void RunLoads()
         {

@@ -46,7 +46,6 @@ namespace UnityEngine
             held[button] = pressed;
             if (pressed) down[button] = true; else up[button] = true;
         }
-        public static void PressKey(KeyCode key) { keysDown.Add(key); }
         internal static void EndFrame()
         {
             for (int i = 0; i < 3; i++) down[i] = up[i] = false;
@@ -67,7 +66,6 @@ namespace UnityEngine
         static int seedValue = 12345;
         static System.Random rng = new System.Random(12345);
         public static int seed { get { return seedValue; } set { seedValue = value; rng = new System.Random(value); } }
-        public static float value { get { return (float)rng.NextDouble(); } }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static Vector3 insideUnitSphere
@@ -118,15 +116,10 @@ namespace UnityEngine
     {
         public static bool isDebugBuild { get; set; } = true;
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 }
