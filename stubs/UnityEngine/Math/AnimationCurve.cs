@@ -30,9 +30,6 @@ namespace UnityEngine
             set { k = value == null ? new Keyframe[0] : (Keyframe[])value.Clone(); Array.Sort(k, (a, b) => a.time.CompareTo(b.time)); }
         }
 
-        public int length { get { return k.Length; } }
-        public Keyframe this[int index] { get { return k[index]; } }
-
         // Cubic Hermite between the two keys around time, using their out/in tangents; clamped outside the keys.
         public float Evaluate(float time)
         {
@@ -53,11 +50,6 @@ namespace UnityEngine
         {
             float t = (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, t), new Keyframe(timeEnd, valueEnd, t, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
     }
 }

@@ -18,32 +18,6 @@ namespace UnityEngine
             return m;
         }
 
-        // General inverse by cofactors (zero matrix when singular).
-        public Matrix4x4 inverse
-        {
-            get
-            {
-                float[] m = { m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33 };
-                float[] r = new float[16];
-                for (int i = 0; i < 4; i++)
-                    for (int j = 0; j < 4; j++)
-                    {
-                        float[] s = new float[9]; int n = 0;
-                        for (int a = 0; a < 4; a++) for (int b = 0; b < 4; b++) if (a != i && b != j) s[n++] = m[a * 4 + b];
-                        float minor = s[0] * (s[4] * s[8] - s[5] * s[7]) - s[1] * (s[3] * s[8] - s[5] * s[6]) + s[2] * (s[3] * s[7] - s[4] * s[6]);
-                        r[j * 4 + i] = ((i + j) % 2 == 0 ? 1f : -1f) * minor;   // adjugate (transposed cofactors)
-                    }
-                float det = m[0] * r[0] + m[1] * r[4] + m[2] * r[8] + m[3] * r[12];
-                if (det == 0f) return new Matrix4x4();
-                Matrix4x4 o;
-                o.m00 = r[0] / det; o.m01 = r[1] / det; o.m02 = r[2] / det; o.m03 = r[3] / det;
-                o.m10 = r[4] / det; o.m11 = r[5] / det; o.m12 = r[6] / det; o.m13 = r[7] / det;
-                o.m20 = r[8] / det; o.m21 = r[9] / det; o.m22 = r[10] / det; o.m23 = r[11] / det;
-                o.m30 = r[12] / det; o.m31 = r[13] / det; o.m32 = r[14] / det; o.m33 = r[15] / det;
-                return o;
-            }
-        }
-
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
         {
             Matrix4x4 m;
@@ -75,11 +49,6 @@ namespace UnityEngine
         public Vector3 MultiplyPoint3x4(Vector3 p)
         {
             return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03, m10 * p.x + m11 * p.y + m12 * p.z + m13, m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        }
-
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
         }
     }
 }
