@@ -14,9 +14,7 @@ namespace Host.Scenes
         // (the RefreshLabel event, also sent when the button shows) and the counter's beat.
         static AnimatorControllerDesc MissionsButtonAnimator()
         {
-            AnimatorControllerDesc d = Build.ButtonAnimator();
-            d.states.Find(s => s.name == "ButtonShowing").colliderEnabled = true;
-            d.states.Find(s => s.name == "ButtonHiding").colliderEnabled = false;
+            AnimatorControllerDesc d = WorldUI.HudButtonAnimator();
             Build.Event(d, "ButtonShow", 0.15f, "RefreshLabel");
             d.states.Add(Build.State("MissionLabelUpdate", 0.6f, "ButtonShowing", false, 0.3f, "RefreshLabel"));
             d.states.Add(Build.State("MissionLabelTextBeat", 0.4f, "ButtonShowing"));
@@ -61,7 +59,6 @@ namespace Host.Scenes
             foreach (GameObject button in new[] { menu.YoutubeBtn, menu.InfoBtn, menu.SnackBtn, menu.MissionsBtn, menu.CameraBtn, menu.GaleryBtn })
                 Build.Add<ButtonColliderDisablerWhenUIIndicator>(button);
 
-            // The places lie in the front row, where nothing stands between the camera and their centre.
             if (world == 1)
             {
                 // World 1's tutorial exceptions: the journal's steps 8 and 9, the mission label
@@ -94,6 +91,8 @@ namespace Host.Scenes
                 afterBoard.Index = 5;
                 afterBoard.eventType = ActivationEventHandler.EventType.MissionAfterBoard;
 
+                // The places (the shade's too) lie in the front row, where nothing stands between
+                // the camera and their centre.
                 // Mission 2: walk into the campfire's clearing; an arrow over it shows while it is current.
                 Build.Add<MissionColliderHandler>(Area("Campfire Clearing", new Vector3(-8f, 0f, 1f))).IndexOfMission = 2;
                 GameObject arrow3D = Build.Obj("CampfireIndicator", null, new Vector3(-8f, 3f, 1f));

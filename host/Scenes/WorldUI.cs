@@ -37,16 +37,22 @@ namespace Host.Scenes
             return background;
         }
 
-        // A button with the buttons' animator (Build.ButtonAnimator); the info button's
+        // The HUD buttons' animator (Build.ButtonAnimator): the shown button's clip holds its
+        // collider on, the hidden one's off; DisableAllButtons stops the animator with it.
+        public static AnimatorControllerDesc HudButtonAnimator()
+        {
+            AnimatorControllerDesc d = Build.ButtonAnimator();
+            d.states.Find(s => s.name == "ButtonShowing").colliderEnabled = true;
+            d.states.Find(s => s.name == "ButtonHiding").colliderEnabled = false;
+            return d;
+        }
+
+        // A button with the HUD buttons' animator; the info button's
         // "ShowButtons" and "HideButtons" open and close its sub-menu.
         static GameObject Button(string name, Transform parent, Vector3 position, bool info = false)
         {
             GameObject b = Build.Obj(name, parent, position, null, UILayer);
-            AnimatorControllerDesc d = Build.ButtonAnimator();
-            // The shown button's clip holds its collider on, the hidden one's off; DisableAllButtons
-            // stops the animator with it.
-            d.states.Find(s => s.name == "ButtonShowing").colliderEnabled = true;
-            d.states.Find(s => s.name == "ButtonHiding").colliderEnabled = false;
+            AnimatorControllerDesc d = HudButtonAnimator();
             if (info)
             {
                 d.states.Add(Build.State("ButtonsOpen", 1f, null, true));
