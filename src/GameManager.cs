@@ -37,11 +37,7 @@ public class GameManager : Singleton<GameManager>
 	{
 		DontDestroyOnLoad(gameObject);
 
-		// "NULL" (nothing saved) gives the device language.
-		SystemLanguage lang;
-		if (!Enum.TryParse(Singleton<DataManager>.Instance.GetData<string>("Language", "NULL"), out lang))
-			lang = Application.systemLanguage;
-		ApplyLanguage(lang);
+		LoadLanguage();
 
 		// Until a world is entered, the world is the last one played.
 		actualScene.worldIndex = Singleton<DataManager>.Instance.GetData("LastWorld", 1);
@@ -57,6 +53,18 @@ public class GameManager : Singleton<GameManager>
 	{
 		ApplyLanguage(lang);
 		Singleton<DataManager>.Instance.SetData<string>("Language", language.ToString());
+	}
+
+	/// <summary>
+	/// Applies the saved language; "NULL" (nothing saved) gives the device language.
+	/// </summary>
+	private void LoadLanguage()
+	{
+		string saved = Singleton<DataManager>.Instance.GetData<string>("Language", "NULL");
+		if (saved == "NULL")
+			ApplyLanguage(Application.systemLanguage);
+		else
+			ApplyLanguage((SystemLanguage)Enum.Parse(typeof(SystemLanguage), saved));
 	}
 
 	private void ApplyLanguage(SystemLanguage lang)
@@ -125,8 +133,10 @@ public class GameManager : Singleton<GameManager>
 			actualScene.worldIndex = 2;
 			break;
 		default:
-			// Back at the splash (e.g. after a reset) the tutorial is loaded again.
+			// Back at the splash (e.g. after a reset) the tutorial is loaded again, and the
+			// language read again from the save.
 			tutorialWorld = 0;
+			LoadLanguage();
 			break;
 		}
 	}

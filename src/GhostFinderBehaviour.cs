@@ -4,8 +4,8 @@ using System.Collections.Generic;
 /// <summary>
 /// A rival ghost of the FindingSelbevel game. It waits, flies to a random hideout that is still
 /// closed and opens it (OnOpenHideOut with itself as finder), then looks for the next one. When the
-/// hideout it picks is the pet's, it first raises OnGhostGoingToOpenHideout, so the camera turns to
-/// watch it catch him.
+/// hideout it flies to is the pet's, it raises OnGhostGoingToOpenHideout watchTime seconds before it
+/// gets there, so the camera turns to watch it catch him.
 /// </summary>
 public class GhostFinderBehaviour : MonoBehaviour
 {
@@ -14,10 +14,14 @@ public class GhostFinderBehaviour : MonoBehaviour
 	public float waitBeforeSearch = 4f;
 	// Where the ghost stops, from the hideout's position.
 	public Vector3 hideoutOffset = new Vector3(0, 1f, -1f);
+	// Seconds of flight left when the camera turns to watch it catch the pet: its zoom's 3 s.
+	public float watchTime = 3f;
 
 	protected HideoutManager[] hideouts;
 	protected HideoutManager target;
 	protected float waitTime;
+	// OnGhostGoingToOpenHideout raised for the current target.
+	protected bool watched;
 	// Still until ResumeGhost.
 	protected bool stopped = true;
 
@@ -58,6 +62,11 @@ public class GhostFinderBehaviour : MonoBehaviour
 		}
 
 		Vector3 destination = target.transform.position + hideoutOffset;
+		if (target.IsHere && !watched && Vector3.Distance(transform.position, destination) <= speed * watchTime)
+		{
+			watched = true;
+			EventManager.TriggerOnGhostGoingToOpenHideout(new FindingEventManagerArgs() { sender = gameObject, finder = gameObject, hideout = target.transform });
+		}
 		transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
 		if (Vector3.Distance(transform.position, destination) < 0.01f)
 			OpenHideout();
@@ -83,10 +92,7 @@ public class GhostFinderBehaviour : MonoBehaviour
 
 		target = free[Random.Range(0, free.Count)];
 		target.LockSearchHere();
-		if (target.IsHere)
-		{
-			EventManager.TriggerOnGhostGoingToOpenHideout(new FindingEventManagerArgs() { sender = gameObject, finder = gameObject, hideout = target.transform });
-		}
+		watched = false;
 	}
 
 	void OpenHideout()

@@ -43,22 +43,11 @@ public class SliderBoolean : MonoBehaviour
 		// matches the centre when those lengths agree.
 		middleBound = leftBound + Vector2.Distance(spr.localCorners[0], spr.localCorners[3])/2;
 
-		// Look if music OR sfx are mute
-		if (DataManager.Instance.GetData("MuteSfx", false))
+		// The knob starts on the side of this slider's own flag (audioMute names its key)
+		if (DataManager.Instance.GetData(audioMute.ToString(), false))
 		{
 			// The bounds are local values but are written to world position first, then clamped in
 			// local space.
-			Btn.position = new Vector3(leftBound, Btn.position.y, Btn.position.z);
-			Btn.localPosition = new Vector3(Mathf.Clamp(Btn.localPosition.x, leftBound, rightBound), Btn.localPosition.y, Btn.localPosition.z);
-		}
-		else
-		{
-			Btn.position = new Vector3(rightBound, Btn.position.y, Btn.position.z);
-			Btn.localPosition = new Vector3(Mathf.Clamp(Btn.localPosition.x, leftBound, rightBound), Btn.localPosition.y, Btn.localPosition.z);
-		}
-		// Look if music OR sfx are mute
-		if (DataManager.Instance.GetData("MuteMusic", false))
-		{
 			Btn.position = new Vector3(leftBound, Btn.position.y, Btn.position.z);
 			Btn.localPosition = new Vector3(Mathf.Clamp(Btn.localPosition.x, leftBound, rightBound), Btn.localPosition.y, Btn.localPosition.z);
 		}

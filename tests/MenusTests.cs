@@ -16,7 +16,16 @@ public class MenusTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         session.Run("click LanguageNextBtn");
         Assert.Contains("label LabelMuteMusic: Musique", session.Run("show"));
-        // The music slider's knob dragged to the left mutes the music.
+        // The music slider's knob dragged to the left mutes the music, and back to the right in
+        // the options opened again unmutes it, the sound effects left as they were.
+        session.Run("drag MusicSliderKnob -300 0");
+        session.Run("click QuitOptionsBtn");
+        session.Run("wait 1");
+        session.Run("click InfoBtn");
+        session.Run("click SettingsBtn");
+        session.Run("wait 1");
+        session.Run("drag MusicSliderKnob 300 0");
+        Assert.False(Save.GetData("MuteMusic", true) || Save.GetData("MuteSfx", true));
         session.Run("drag MusicSliderKnob -300 0");
         session.Run("click SfxOnBtn");
         session.Run("click QuitOptionsBtn");
@@ -38,6 +47,7 @@ public class MenusTests : GameTest
         Assert.False(Save.GetData("MuteSfx", true));
         Assert.False(SoundManager.Instance.muteSfx || SoundManager.Instance.muteMusic);   // the sound follows the reset save
         Assert.Equal("NULL", Save.GetData("Language", ""));
+        Assert.Contains("label MissionLabelDescriptions: Tap Selbevel on the head", session.Run("show"));   // the device's language again
     }
 
     [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 public class MissionsTests : GameTest
 {
-    // Starts the game with the save at that world's mission (a first run writes it).
+    // Starts the game with the save at that world's mission.
     Session Start(int world, int mission) { return Start(("LastWorld", world), ("MissionIndex" + world, mission)); }
 
     [Fact]
@@ -90,6 +90,38 @@ public class MissionsTests : GameTest
         Assert.DoesNotContain("no active object", s.Run("click BoardCloseBtn"));
         s.Run("wait 2");
         Assert.True(GameObject.Find("HOG Launcher").collider.enabled);
+    }
+
+    // A player back at mission 5 gets its start step, the journal's prompt (a first run has shown
+    // it, and skips it), so the journal and the board lead into step 10, whose end lets the
+    // stroke complete the mission.
+    [Fact]
+    public void Mission5CompletesAfterARestart()
+    {
+        Session s = Start(1, 5);
+        s.Run("wait 1");
+        Assert.Contains("label ShaggyMessage: Let's write it down in the journal.", s.Run("show"));
+        s.Run("click ShaggyUI");
+        s.Run("click ShaggyUI");
+        s.Run("wait 1");
+        s.Run("click Missions");
+        s.Run("wait 3");
+        s.Run("click ShaggyUI");
+        s.Run("click ShaggyUI");
+        s.Run("wait 1");
+        s.Run("click ButtonClose");
+        s.Run("wait 2");
+        s.Run("click BoardCloseBtn");
+        s.Run("wait 4");
+        Assert.Contains("label ShaggyMessage: Selbevel wants to play!", s.Run("show"));
+        s.Run("click ShaggyUI");
+        s.Run("click ShaggyUI");
+        s.Run("wait 1");
+        s.Run("tap Selbevel Doo New 5");
+        s.Run("wait 2");
+        s.Run("stroke Ctrl_Pecho 120 0");
+        s.Run("wait 3");
+        Assert.Equal(6, Missions.CurrentMissionIndex);
     }
 
     // Mission 7's start: the photo message, then the camera button's indicator, while which the

@@ -116,6 +116,25 @@ public class World1GamesTests : GameTest
         Assert.Equal(FindingSelbevelController.FindingSelbevelState.gameover, PetLevelManager.Instance.findingSelbevelGameState.Controller.FindingSelbevelCurrentState);
     }
 
+    // A ghost flying to the pet's hideout leaves the player the light until it is the zoom's 3 s
+    // away. At Hard (from mission 81) the three ghosts pick the three hideouts at once, from afar.
+    [Fact]
+    public void FindingSelbevelThePetCanBeFoundWhileAGhostFliesToHim()
+    {
+        Launch("FindingSelbevel", ("MissionIndex1", 81));
+        HideoutManager pet = null;
+        for (float t = 0f; t < 30f && (pet == null || !pet.IsLocked); t += 0.1f)
+        {
+            session.Run("wait 0.1");
+            pet = System.Array.Find(Object.FindObjectsOfType<HideoutManager>(), h => h.IsHere);
+        }
+        Assert.True(pet.IsLocked);
+        session.Run("wait 1");
+        session.Run("tap " + pet.name);
+        session.Run("wait 7");
+        Assert.Contains("label WinTitle", session.Run("show"));
+    }
+
     [Fact]
     public void BarrelsHitThePetGameOverThenQuitReturnsToTheWorld()
     {

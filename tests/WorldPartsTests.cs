@@ -1,6 +1,7 @@
 // The world's scenery parts, through host/'s session as a player would: the mine wagon's TNT
 // shaking the camera and startling the vulture, the Tonic costume's Hyde face, the petting
-// animations reaching the analytics, and the camera coming up to the head as it is tapped.
+// animations reaching the analytics, the idle ones raising no error in pet mode, and the camera
+// coming up to the head as it is tapped.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -60,6 +61,17 @@ public class WorldPartsTests : GameTest
         session.Run("wait 2");
         string stroked = session.Run("stroke Ctrl_Pecho 120 0") + session.Run("wait 2.5");
         Assert.Contains("[Flurry] logEvent Animation {name=Caricia pecho}", stroked);
+    }
+
+    // Left in pet mode, the pet's own howl and stretch play too, found in its animation table.
+    [Fact]
+    public void IdleAnimationsInPetModeRaiseNoError()
+    {
+        Start();
+        session.Run("tap Selbevel Doo New 5");
+        string idle = session.Run("wait 40");
+        Assert.Equal(MovingAroundController.MovingAroundState.touching, PetLevelManager.Instance.movingAroundState.Controller.MovingAroundCurrentState);
+        Assert.DoesNotContain("Exception", idle);
     }
 
     [Fact]

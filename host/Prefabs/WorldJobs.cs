@@ -1,4 +1,4 @@
-// What the world jobs load or hold: the pet's petting table (MovingAroundController.animationsData),
+// What the world jobs load or hold: the pet's animation table (MovingAroundController.animationsData),
 // the mound, the ball FindObject digs up, the walker ghost and its spawn point, and the scary
 // ghost (world 1) and mummy (world 2) that appear while the pet idles.
 using System.Collections.Generic;
@@ -32,7 +32,17 @@ namespace Host.Prefabs
             };
         }
 
-        // The pet's answers to touches, all standing (touch mode makes the pet stand up first).
+        // An animation of the pet's own that raises OnAnimationExecuted as the petting ones do:
+        // listed so the lookup finds it, disabled so input never picks it.
+        static SelbevelPetAnimationData Own(string animation, string trigger)
+        {
+            SelbevelPetAnimationData d = Anim(MovingAroundController.MovingAroundState.touching, InputType.tap, SelbevelParts.Nothing, animation, trigger);
+            d.disabled = true;
+            return d;
+        }
+
+        // The pet's answers to touches, all standing (touch mode makes the pet stand up first),
+        // and its idle howl and stretch.
         public static List<SelbevelPetAnimationData> Petting()
         {
             const MovingAroundController.MovingAroundState to = MovingAroundController.MovingAroundState.transitionToTouching;
@@ -56,6 +66,8 @@ namespace Host.Prefabs
                 Anim(on, InputType.drag, SelbevelParts.Chest, "Caricia pecho", "StrokeChest", true),
                 Anim(on, InputType.swipeLeft, SelbevelParts.Nothing, "Giro izquierda", "SpinLeft"),
                 Anim(on, InputType.swipeRight, SelbevelParts.Nothing, "Giro derecha", "SpinRight"),
+                Own("Selbevel howl", "AutoHowl"),
+                Own("Idle estirandose", "Stretching"),
             };
         }
 
