@@ -10,7 +10,6 @@ public static class FingerGestures
     public class Finger
     {
         public int Index { get; private set; }
-        public Vector2 Position { get; internal set; }
         internal Finger(int index) { Index = index; }
     }
 
@@ -96,11 +95,10 @@ public static class FingerGestures
     // Every simulated touch begins with a finger down, as a real one does.
     public static void SimulateFingerDown(Vector2 pos)
     {
-        finger.Position = pos;
         foreach (FingerDownDetector d in Listening<FingerDownDetector>())
         {
             ScreenRaycastData hit = Raycast(d.Raycaster, pos);
-            d.Raise(new FingerDownEvent { Finger = finger, Position = pos, Selection = hit.GameObject, Raycast = hit });
+            d.Raise(new FingerDownEvent { Selection = hit.GameObject, Raycast = hit });
         }
     }
 
@@ -126,7 +124,6 @@ public static class FingerGestures
             GestureRecognitionState state = i == 0 ? GestureRecognitionState.Started
                 : i <= steps ? GestureRecognitionState.InProgress : GestureRecognitionState.Ended;
             Vector2 pos = from + delta * ((float)Mathf.Min(i, steps) / steps);
-            finger.Position = pos;
             foreach (KeyValuePair<DragRecognizer, DragGesture> d in drags)
             {
                 if (!Listens(d.Key)) continue;
@@ -149,7 +146,6 @@ public static class FingerGestures
     {
         if (points == null || points.Count == 0) return;
         SimulateFingerDown(points[0]);
-        finger.Position = points[points.Count - 1];
         foreach (PointCloudRegognizer r in Listening<PointCloudRegognizer>())
             r.Recognize(points);
     }

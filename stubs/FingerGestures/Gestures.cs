@@ -18,7 +18,6 @@ public class ScreenRaycastData
 
 public abstract class Gesture
 {
-    public GestureRecognizer Recognizer { get; internal set; }
     public Vector2 Position { get; internal set; }
     public Vector2 StartPosition { get; internal set; }
     public GameObject Selection { get; internal set; }
@@ -67,8 +66,6 @@ public class PointCloudGesture : Gesture
 
 public class FingerEvent
 {
-    public FingerGestures.Finger Finger { get; internal set; }
-    public Vector2 Position { get; internal set; }
     public GameObject Selection { get; internal set; }
     public ScreenRaycastData Raycast { get; internal set; }
 }

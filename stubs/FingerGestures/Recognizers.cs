@@ -25,7 +25,6 @@ public abstract class GestureRecognizerTS<T> : GestureRecognizer where T : Gestu
 
     internal void Raise(T gesture)
     {
-        gesture.Recognizer = this;
         if (OnGesture != null) OnGesture(gesture);
         if (UseSendMessage && !string.IsNullOrEmpty(EventMessageName))
             gameObject.SendMessage(EventMessageName, gesture, SendMessageOptions.DontRequireReceiver);

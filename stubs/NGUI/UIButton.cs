@@ -40,16 +40,12 @@ public class EventDelegate
     }
 }
 
-// Plays its clip through NGUITools when the object is clicked, while enabled.
+// Plays its clip (none: nothing sets one) through NGUITools when the object is clicked, while enabled.
 public class UIPlaySound : MonoBehaviour
 {
-    public AudioClip audioClip;
-    public float volume = 1f;
-    public float pitch = 1f;
-
     void OnClick()
     {
-        if (enabled) NGUITools.PlaySound(audioClip, volume, pitch);
+        if (enabled) NGUITools.PlaySound(null, 1f, 1f);
     }
 }
 

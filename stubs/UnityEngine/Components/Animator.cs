@@ -10,17 +10,11 @@ namespace UnityEngine
     public struct AnimationInfo
     {
         public AnimationClip clip { get; internal set; }
-        public float weight { get; internal set; }
     }
 
     public struct AnimatorStateInfo
     {
         internal string state;
-        public int nameHash { get; internal set; }
-        public int shortNameHash { get; internal set; }
-        public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public bool loop { get; internal set; }
         public bool IsName(string name) { return state != null && Animator.SameState(state, name); }
     }
 
@@ -77,16 +71,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             Init();
-            float len = stateDesc != null ? stateDesc.length : 0f;
-            return new AnimatorStateInfo
-            {
-                state = state,
-                nameHash = state == null ? 0 : StringToHash(state.Contains(".") ? state : "Base Layer." + state),
-                shortNameHash = state == null ? 0 : StringToHash(ShortName(state)),
-                length = len,
-                loop = stateDesc != null && stateDesc.loop,
-                normalizedTime = state == null ? 0f : len > 0f ? stateTime / len : 1f,
-            };
+            return new AnimatorStateInfo { state = state };
         }
 
         // One clip per state, named after the state, with the state's length.
@@ -96,7 +81,7 @@ namespace UnityEngine
             if (state == null) return new AnimationInfo[0];
             if (!clips.TryGetValue(state, out var clip))
                 clips[state] = clip = new AnimationClip { name = ShortName(state), length = stateDesc != null ? stateDesc.length : 0f };
-            return new[] { new AnimationInfo { clip = clip, weight = 1f } };
+            return new[] { new AnimationInfo { clip = clip } };
         }
 
         internal static bool SameState(string a, string b)

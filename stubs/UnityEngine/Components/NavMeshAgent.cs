@@ -9,7 +9,6 @@ namespace UnityEngine
         public float stoppingDistance { get; set; }
         public float radius { get; set; } = 0.5f;
         public bool updateRotation { get; set; } = true;
-        public bool updatePosition { get; set; } = true;
         public Vector3 velocity { get; set; }
         public bool pathPending { get; private set; }   // true until the next engine step after a destination is set
 
@@ -43,7 +42,7 @@ namespace UnityEngine
             float dist = (target - pos).magnitude, step = speed * dt;
             var next = step >= dist ? target : pos + v.normalized * step;
             velocity = (next - pos) / dt;
-            if (updatePosition) transform.position = next;
+            transform.position = next;
             var flat = new Vector3(v.x, 0f, v.z);
             if (updateRotation && flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
         }

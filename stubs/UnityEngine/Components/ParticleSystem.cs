@@ -6,9 +6,6 @@ namespace UnityEngine
         public bool loop { get; set; } = true;
         public float duration { get; set; } = 5f;
         public bool playOnAwake { get; set; } = true;
-        public float startLifetime { get; set; } = 5f;
-        public float startDelay { get; set; }
-        public float playbackSpeed { get; set; } = 1f;
         public bool enableEmission { get; set; } = true;
         public int maxParticles { get; set; } = 1000;
         public float gravityModifier { get; set; }
@@ -42,8 +39,8 @@ namespace UnityEngine
         internal override void EngineUpdate(float dt)
         {
             if (!playing) return;
-            time += dt * playbackSpeed;
-            if (!loop && time >= startDelay + duration + startLifetime) { playing = false; time = 0f; }
+            time += dt;
+            if (!loop && time >= duration + 5f) { playing = false; time = 0f; }
         }
     }
 }

@@ -68,9 +68,8 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             float t;
-            Vector3 n;
-            if (!Live || !Physics.Intersect(GetShape(), ray, out t, out n) || t > distance) return false;
-            hitInfo = new RaycastHit(this, ray.GetPoint(t), n, t);
+            if (!Live || !Physics.Intersect(GetShape(), ray, out t) || t > distance) return false;
+            hitInfo = new RaycastHit(this, ray.GetPoint(t), t);
             return true;
         }
     }

@@ -8,14 +8,13 @@ namespace UnityEngine
     {
         Collider c;
 
-        internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)
+        internal RaycastHit(Collider collider, Vector3 point, float distance)
         {
-            c = collider; this.point = point; this.normal = normal; this.distance = distance;
+            c = collider; this.point = point; this.distance = distance;
         }
 
         public Collider collider { get { return c; } }
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Transform transform { get { return c ? c.transform : null; } }
     }
@@ -24,7 +23,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Rigidbody rigidbody { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
         public GameObject gameObject { get { return rigidbody ? rigidbody.gameObject : collider ? collider.gameObject : null; } }
     }
 
@@ -66,16 +64,15 @@ namespace UnityEngine
             return l;
         }
 
-        internal static bool Intersect(Shape s, Ray ray, out float t, out Vector3 normal)
+        internal static bool Intersect(Shape s, Ray ray, out float t)
         {
-            t = 0f; normal = Vector3.zero;
+            t = 0f;
             Vector3 o = ray.origin - s.c, d = ray.direction;
             if (s.sphere)
             {
                 float b = Vector3.Dot(o, d), cc = o.sqrMagnitude - s.r * s.r, disc = b * b - cc;
                 if (cc <= 0f || b > 0f || disc < 0f) return false;
                 t = -b - Mathf.Sqrt(disc);
-                normal = (ray.GetPoint(t) - s.c).normalized;
                 return true;
             }
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
@@ -86,7 +83,7 @@ namespace UnityEngine
                 if (Mathf.Abs(ld) < 1E-9f) { if (Mathf.Abs(lo) > h) return false; continue; }
                 float t1 = (-h - lo) / ld, t2 = (h - lo) / ld;
                 if (t1 > t2) { float x = t1; t1 = t2; t2 = x; }
-                if (t1 > tmin) { tmin = t1; normal = ld > 0f ? -axis : axis; }
+                if (t1 > tmin) tmin = t1;
                 if (t2 < tmax) tmax = t2;
             }
             if (tmin > tmax || tmin < 0f) return false;
@@ -100,7 +97,6 @@ namespace UnityEngine
         {
             public Collider a, b;
             public bool trigger;
-            public Vector3 relativeVelocity;   // a's velocity minus b's, before the contact was resolved
             public override bool Equals(object o)
             {
                 return o is Pair p && ((ReferenceEquals(a, p.a) && ReferenceEquals(b, p.b)) || (ReferenceEquals(a, p.b) && ReferenceEquals(b, p.a)));
@@ -138,14 +134,13 @@ namespace UnityEngine
                     Vector3 n;
                     float depth = Contact(sa, sb, out n);
                     if (depth <= (trigger ? 0f : -ContactOffset)) continue;
-                    Vector3 va = ra.v, vb = rb != null ? rb.v : Vector3.zero;
                     if (!trigger)
                     {
                         Resolve(dynA ? ra : null, dynB ? rb : null, n, depth);
                         ra.touched = true;
                         if (rb != null) rb.touched = true;
                     }
-                    now.Add(new Pair { a = a, b = b, trigger = trigger, relativeVelocity = va - vb });
+                    now.Add(new Pair { a = a, b = b, trigger = trigger });
                 }
             }
             foreach (Rigidbody body in bodies) body.UpdateSleep(dt);
@@ -161,15 +156,15 @@ namespace UnityEngine
 
         static void Send(Pair p, string message)
         {
-            SendTo(p.a, p.b, message, p.trigger, p.relativeVelocity);
-            SendTo(p.b, p.a, message, p.trigger, -p.relativeVelocity);
+            SendTo(p.a, p.b, message, p.trigger);
+            SendTo(p.b, p.a, message, p.trigger);
         }
 
         // To the collider's object, and to its Rigidbody's object when that is another one.
-        static void SendTo(Collider self, Collider other, string message, bool trigger, Vector3 relativeVelocity)
+        static void SendTo(Collider self, Collider other, string message, bool trigger)
         {
             if (!self || !other) return;
-            object arg = trigger ? (object)other : new Collision { collider = other, rigidbody = other.attachedRigidbody, relativeVelocity = relativeVelocity };
+            object arg = trigger ? (object)other : new Collision { collider = other, rigidbody = other.attachedRigidbody };
             self.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
             Rigidbody rb = self.attachedRigidbody;
             if (rb && rb.gameObject != self.gameObject) rb.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
@@ -178,7 +173,7 @@ namespace UnityEngine
         // Pushes the moving bodies apart along n (pointing from b to a) and takes away the approaching speed, with plain friction.
         static void Resolve(Rigidbody a, Rigidbody b, Vector3 n, float depth)
         {
-            float wa = a == null ? 0f : b == null ? 1f : b.mass / (a.mass + b.mass);
+            float wa = a == null ? 0f : b == null ? 1f : 0.5f;
             float wb = 1f - wa;
             if (depth > 0f)
             {

@@ -14,9 +14,6 @@ namespace UnityEngine
         internal float stillTime;
 
         public Vector3 velocity { get { return v; } set { v = value; WakeUp(); } }
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get { return kinematic; } set { kinematic = value; WakeUp(); } }
         public bool freezeRotation { get; set; }
@@ -26,22 +23,22 @@ namespace UnityEngine
         {
             switch (mode)
             {
-                case ForceMode.Force: accel += force / mass; break;
+                case ForceMode.Force: accel += force; break;
                 case ForceMode.Acceleration: accel += force; break;
-                case ForceMode.Impulse: deltaV += force / mass; break;
+                case ForceMode.Impulse: deltaV += force; break;
                 case ForceMode.VelocityChange: deltaV += force; break;
             }
             WakeUp();
         }
 
-        // No inertia tensor here: torque acts like a force on a unit-radius body of this mass.
+        // No inertia tensor here: torque acts like a force on a unit-radius body of unit mass.
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
             switch (mode)
             {
-                case ForceMode.Force: angAccel += torque / mass; break;
+                case ForceMode.Force: angAccel += torque; break;
                 case ForceMode.Acceleration: angAccel += torque; break;
-                case ForceMode.Impulse: deltaW += torque / mass; break;
+                case ForceMode.Impulse: deltaW += torque; break;
                 case ForceMode.VelocityChange: deltaW += torque; break;
             }
             WakeUp();
@@ -60,9 +57,8 @@ namespace UnityEngine
             if (kinematic || sleeping) { accel = deltaV = angAccel = deltaW = Vector3.zero; return; }
             v += accel * dt + deltaV;
             if (useGravity) v += Physics.gravity * dt;
-            v *= Mathf.Max(0f, 1f - drag * dt);
             w += angAccel * dt + deltaW;
-            w *= Mathf.Max(0f, 1f - angularDrag * dt);
+            w *= Mathf.Max(0f, 1f - 0.05f * dt);
             if (w.sqrMagnitude > 49f) w = w.normalized * 7f;   // Unity's default max angular velocity
             accel = deltaV = angAccel = deltaW = Vector3.zero;
             transform.position += v * dt;
