@@ -40,13 +40,9 @@ public class EventDelegate
     }
 }
 
-// Plays its clip (none: nothing sets one) through NGUITools when the object is clicked, while enabled.
+// A button's click sound, turned on and off by the game; nothing gives it a clip, so it plays nothing.
 public class UIPlaySound : MonoBehaviour
 {
-    void OnClick()
-    {
-        if (enabled) NGUITools.PlaySound(null, 1f, 1f);
-    }
 }
 
 public class UIDragDropItem : MonoBehaviour
