@@ -12,6 +12,9 @@ namespace Host
     {
         static readonly Assembly game = typeof(PetLevelManager).Assembly;
 
+        // The layers the game's code and its raycasts read.
+        public const int IgnoreRaycastLayer = 2, UILayer = 5, NavigationLayer = 8, PlayerLayer = 9, InteractiveLayer = 10;
+
         public static GameObject Obj(string name, Transform parent = null, Vector3 position = default(Vector3), string tag = null, int layer = 0)
         {
             GameObject go = new GameObject(name);

@@ -5,8 +5,9 @@ using System;
 /// Game-wide events. Listeners subscribe to the static events; raisers call the matching Trigger,
 /// which invokes the event only when it has subscribers. Args may be null.
 /// Three Triggers are named apart from their event: TriggerOnSetSnack raises OnSetSnackCounter,
-/// TriggerSparkAction OnSparkAction and TriggerGhostSpawned OnGhostSpawned. Every event has a
-/// Trigger, also those raised only by GameManager or by the minigame, board and HOG classes.
+/// TriggerSparkAction OnSparkAction and TriggerGhostSpawned OnGhostSpawned. Every event the game
+/// raises has a Trigger, also those raised only by GameManager or by the minigame, board and HOG
+/// classes.
 /// </summary>
 public static class EventManager {
 

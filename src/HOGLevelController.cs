@@ -30,8 +30,6 @@ public class HOGLevelController : MonoBehaviour
 	private int fading;								//found, still glowing or fading
 	private int misses;
 
-	public HOGState State { get { return state; } }
-
 	//-------------------------------------------------------------------
 	void Awake()
 	{

@@ -1,5 +1,5 @@
 /// <summary>
-/// The state of a hidden-object level (HOGLevelController.State, HOGEventArgs).
+/// The state of a hidden-object level (HOGLevelController's, HOGEventArgs).
 /// </summary>
 public enum HOGState
 {

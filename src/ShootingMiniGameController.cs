@@ -52,8 +52,8 @@ public class ShootingMiniGameController : AbstractMGController
                 // a replay begins with full lives.
                 maxLifeCounter = spawner.SelectedConfig.playerLifes;
                 lifeCounter = spawner.SelectedConfig.playerLifes;
-                // Target events are only listened to between shooting and win, lose, back or Stop;
-                // each of those exits removes the same handler that shooting added.
+                // Target events are only listened to between shooting and win, lose or Stop; each
+                // of those exits removes the same handler that shooting added.
                 EventManager.OnTargetDestroyed += HandleOnTargetDestroyed;
                 break;
             
@@ -71,7 +71,6 @@ public class ShootingMiniGameController : AbstractMGController
                 break;
             
             case ShootingMiniGameState.back:
-                EventManager.OnTargetDestroyed -= HandleOnTargetDestroyed;
                 break;
             
             default:

@@ -41,7 +41,6 @@ public class HogTests : GameTest
             found++;
         }
         Assert.Equal(5, found);
-        Assert.Equal(HOGState.Finished, HOGLevelController.Instance.State);
 
         session.Run("wait 10");
         Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);

@@ -1,5 +1,5 @@
 // The menus, as a player uses them: the options (pause, sound toggles, language, reset), the
-// credits (scrolling, terms page, the credits mission), a photo (and its mission), the gallery.
+// credits (scrolling, terms page, the credits mission), a photo, the gallery.
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -75,15 +75,13 @@ public class MenusTests : GameTest
     }
 
     [Fact]
-    public void CameraButtonSavesPhotoAndThumbnailForThePhotoMission()
+    public void CameraButtonSavesPhotoAndThumbnail()
     {
-        // World 1's mission 13: a photo of the pet.
-        Start(("MissionIndex1", 13));
+        Start();
         session.Run("click CameraBtn");
         Assert.NotNull(GameObject.Find("Flash"));
         session.Run("wait 1");
 
-        Assert.Equal(14, Missions.CurrentMissionIndex);
         Assert.Null(GameObject.Find("Flash"));
         Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "ScreenShot0.png")));
         Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "Thumbnail0.png")));

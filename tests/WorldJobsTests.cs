@@ -181,7 +181,7 @@ public class WorldJobsTests : GameTest
     {
         Start(("MissionIndex1", 20));
         int scares = 0;
-        EventManager.OnScare += e => scares++;
+        EventManager.OnScare += e => { if (e.sender.GetComponent<GhostScarer>() != null) scares++; };   // not the rain's thunder
         session.Run("wait 1");
         session.Run("click ShaggyUI");
         session.Run("wait 72");

@@ -8,8 +8,6 @@ namespace Host.Prefabs
 {
     static class Board
     {
-        const int UILayer = 5;
-
         public static void Register()
         {
             Builders.Prefab("Prefabs/UI/Board1", () => Create(1));
@@ -32,21 +30,21 @@ namespace Host.Prefabs
         static GameObject Create(int world)
         {
             // Far below the world, out of the way of its cameras.
-            GameObject go = Build.Obj("Board" + world, null, new Vector3(0f, -2000f, 0f), null, UILayer);
+            GameObject go = Build.Obj("Board" + world, null, new Vector3(0f, -2000f, 0f), null, Build.UILayer);
             Build.Animator(go, BoardAnimator());
             Build.Add<MapInitiator>(go);
             BoardController board = Build.Add<BoardController>(go);
 
-            GameObject cam = Build.Obj("BoardCamera", go.transform, new Vector3(0f, 0f, -10f), null, UILayer);
+            GameObject cam = Build.Obj("BoardCamera", go.transform, new Vector3(0f, 0f, -10f), null, Build.UILayer);
             Camera camera = cam.AddComponent<Camera>();
             camera.orthographic = true;
             camera.orthographicSize = 5f;
-            camera.cullingMask = 1 << UILayer;
+            camera.cullingMask = 1 << Build.UILayer;
             BoardCamera boardCamera = Build.Add<BoardCamera>(cam);
             boardCamera.speed = 1f;
             boardCamera.sensitivity = 0.02f;
-            Build.Obj("LeftBound", go.transform, new Vector3(-16f, 8f, 0f), null, UILayer);
-            Build.Obj("RightBound", go.transform, new Vector3(16f, -8f, 0f), null, UILayer);
+            Build.Obj("LeftBound", go.transform, new Vector3(-16f, 8f, 0f), null, Build.UILayer);
+            Build.Obj("RightBound", go.transform, new Vector3(16f, -8f, 0f), null, Build.UILayer);
 
             // Clues along the path, a costume reward and, at its end, the treasure.
             TileConfig.TileState[] tiles = { TileConfig.TileState.Clue, TileConfig.TileState.Reward, TileConfig.TileState.Clue, TileConfig.TileState.Treasure };
@@ -61,7 +59,7 @@ namespace Host.Prefabs
             }
 
             board.closeButton = UI.Button("BoardCloseBtn", go.transform);
-            board.price = Build.Obj("Price", go.transform, Vector3.zero, null, UILayer);
+            board.price = Build.Obj("Price", go.transform, Vector3.zero, null, Build.UILayer);
             Build.Label("PriceLabel", board.price.transform, "Board_Treasure");
             board.price.SetActive(false);
             return go;

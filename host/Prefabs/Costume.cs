@@ -10,8 +10,6 @@ namespace Host.Prefabs
 {
     static class Costume
     {
-        const int UILayer = 5;
-
         public static void Register()
         {
             Builders.Prefab(Scenes.World.StatePrefabs + "CostumeState", State);
@@ -78,18 +76,18 @@ namespace Host.Prefabs
             Build.Animator(refs.backButton, Build.ButtonAnimator());
             refs.cameraButton = Prefabs.UI.Button("CostumeCameraBtn", go.transform, new Vector3(560f, -300f, 0f));
             Menus.Photo(refs.cameraButton, go.transform);
-            refs.tennisHitCamera = Build.Obj("TennisHitCamera", go.transform, Vector3.zero, null, UILayer);
+            refs.tennisHitCamera = Build.Obj("TennisHitCamera", go.transform, Vector3.zero, null, Build.UILayer);
             refs.tennisHitCamera.AddComponent<UI2DSprite>();
             refs.tennisHitCamera.SetActive(false);
-            GameObject curtain = Build.Obj("Curtain", go.transform, Vector3.zero, null, UILayer);
+            GameObject curtain = Build.Obj("Curtain", go.transform, Vector3.zero, null, Build.UILayer);
             Build.Animator(curtain, MiniGameUI.Curtain(1f, 0f));
             CurtainAnimatorController curtainController = Build.Add<CurtainAnimatorController>(curtain);
             curtainController.openSound = Build.Asset<AudioClip>("Sounds/Costume/CurtainOpen");
             curtainController.closeSound = Build.Asset<AudioClip>("Sounds/Costume/CurtainClose");
             refs.curtainAnimator = curtainController;
-            refs.tutorial = Build.Obj("Tutorial", go.transform, Vector3.zero, null, UILayer);
-            Build.Obj("Hand", refs.tutorial.transform, Vector3.zero, null, UILayer).AddComponent<Animator>();
-            Build.Obj("Background", refs.tutorial.transform, Vector3.zero, null, UILayer).AddComponent<UI2DSprite>();
+            refs.tutorial = Build.Obj("Tutorial", go.transform, Vector3.zero, null, Build.UILayer);
+            Build.Obj("Hand", refs.tutorial.transform, Vector3.zero, null, Build.UILayer).AddComponent<Animator>();
+            Build.Obj("Background", refs.tutorial.transform, Vector3.zero, null, Build.UILayer).AddComponent<UI2DSprite>();
             return go;
         }
 
@@ -117,22 +115,22 @@ namespace Host.Prefabs
 
         static GameObject Card()
         {
-            GameObject go = Build.Obj("CostumeCard", null, Vector3.zero, "Card", UILayer);
+            GameObject go = Build.Obj("CostumeCard", null, Vector3.zero, "Card", Build.UILayer);
             go.AddComponent<UI2DSprite>().SetDimensions(200, 300);
             Build.Box(go, new Vector3(200f, 300f, 1f));
             Build.Add<UIEventsLauncher>(go);
             Build.Animator(go, CardAnimator());
             CardBehaviour card = Build.Add<CardBehaviour>(go);
             card.animatorController = Build.Add<AnimatorController>(go);
-            card.spriteIllustration = Build.Obj("Illustration", go.transform, Vector3.zero, null, UILayer).AddComponent<UISprite>();
-            card.spriteGesture = Build.Obj("Gesture", go.transform, new Vector3(0f, -90f, 0f), null, UILayer).AddComponent<UISprite>();
+            card.spriteIllustration = Build.Obj("Illustration", go.transform, Vector3.zero, null, Build.UILayer).AddComponent<UISprite>();
+            card.spriteGesture = Build.Obj("Gesture", go.transform, new Vector3(0f, -90f, 0f), null, Build.UILayer).AddComponent<UISprite>();
             card.localize = Build.Label("Name", go.transform, "", new Vector3(0f, 120f, 0f)).gameObject.AddComponent<UILocalize>();
             card.GesturePrize = Build.Label("Prize", go.transform, "", new Vector3(0f, -120f, 0f));
             card.localizeReverse = Build.Label("ReverseName", go.transform, "", new Vector3(0f, 120f, 0f)).gameObject.AddComponent<UILocalize>();
-            Build.Obj("Shadow", go.transform, Vector3.zero, null, UILayer).AddComponent<UI2DSprite>();
+            Build.Obj("Shadow", go.transform, Vector3.zero, null, Build.UILayer).AddComponent<UI2DSprite>();
             card.ReverseSprite = Build.Asset<Sprite>("Textures/Costume/CardReverse");
-            card.ParticleBuy = Build.Obj("ParticleBuy", go.transform, Vector3.zero, null, UILayer).AddComponent<ParticleSystem>();
-            card.ParticleNoMoney = Build.Obj("ParticleNoMoney", go.transform, Vector3.zero, null, UILayer).AddComponent<ParticleSystem>();
+            card.ParticleBuy = Build.Obj("ParticleBuy", go.transform, Vector3.zero, null, Build.UILayer).AddComponent<ParticleSystem>();
+            card.ParticleNoMoney = Build.Obj("ParticleNoMoney", go.transform, Vector3.zero, null, Build.UILayer).AddComponent<ParticleSystem>();
             return go;
         }
 

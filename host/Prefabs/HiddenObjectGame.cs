@@ -7,8 +7,6 @@ namespace Host.Prefabs
 {
     static class HiddenObjectGame
     {
-        const int UILayer = 5;
-
         public static void Register()
         {
             Builders.Prefab("Prefabs/UI/" + UIReferences.hog, Menu);
@@ -17,7 +15,7 @@ namespace Host.Prefabs
         // A map button: it hides the menu ("hide" on the menu's Animator) and names its map.
         static GameObject MapButton(string name, Transform parent, int number, float x)
         {
-            GameObject b = Build.Obj(name, parent, new Vector3(x, 0f, 0f), null, UILayer);
+            GameObject b = Build.Obj(name, parent, new Vector3(x, 0f, 0f), null, Build.UILayer);
             Build.Box(b, new Vector3(200f, 200f, 1f));
             Build.Add<UIEventsLauncher>(b);
             b.AddComponent<UI2DSprite>().SetDimensions(200, 200);

@@ -8,8 +8,6 @@ namespace Host.Prefabs
 {
     static class Journal
     {
-        const int UILayer = 5;
-
         public static void Register()
         {
             Builders.Prefab("Prefabs/UI/JournalUI", JournalUI);
@@ -25,7 +23,7 @@ namespace Host.Prefabs
         // A page: its chapter title and page number; widgets are parented to it.
         static GameObject Container(string name, Transform parent)
         {
-            GameObject c = Build.Obj(name, parent, Vector3.zero, null, UILayer);
+            GameObject c = Build.Obj(name, parent, Vector3.zero, null, Build.UILayer);
             c.AddComponent<UIWidget>();
             Build.Label("TituloPortada", c.transform, "");
             Build.Label("Page", c.transform, "");
@@ -34,7 +32,7 @@ namespace Host.Prefabs
 
         static UI2DSprite PageImage(string name, Transform parent)
         {
-            GameObject p = Build.Obj(name, parent, Vector3.zero, null, UILayer);
+            GameObject p = Build.Obj(name, parent, Vector3.zero, null, Build.UILayer);
             Build.Box(p, new Vector3(500f, 600f, 1f));
             Build.Add<UIEventsLauncher>(p);
             UI2DSprite image = p.AddComponent<UI2DSprite>();
@@ -45,9 +43,9 @@ namespace Host.Prefabs
         // A diary entry: its image, title and text.
         static GameObject DiaryWidget(string name)
         {
-            GameObject w = Build.Obj(name, null, Vector3.zero, null, UILayer);
+            GameObject w = Build.Obj(name, null, Vector3.zero, null, Build.UILayer);
             w.AddComponent<UIWidget>();
-            Build.Obj("Imagen", w.transform, Vector3.zero, null, UILayer).AddComponent<UI2DSprite>();
+            Build.Obj("Imagen", w.transform, Vector3.zero, null, Build.UILayer).AddComponent<UI2DSprite>();
             Build.Label("Titulo", w.transform, "");
             Build.Label("Descripcion", w.transform, "");
             return w;
@@ -56,7 +54,7 @@ namespace Host.Prefabs
         // The banner that flies to the new clue; it is destroyed when its clip ends.
         static GameObject NewClue()
         {
-            GameObject go = Build.Obj("NewClue", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("NewClue", null, Vector3.zero, null, Build.UILayer);
             AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "NewClue" };
             d.states.Add(Build.State("NewClue", 2f));
             Build.Animator(go, d);
@@ -68,16 +66,16 @@ namespace Host.Prefabs
         // and the page keeps only its "(Clone)" children apart from the template's own.
         static GameObject Card()
         {
-            GameObject card = Build.Obj("Card", null, Vector3.zero, null, UILayer);
-            GameObject face = Build.Obj("CostumeCard", card.transform, Vector3.zero, null, UILayer);
+            GameObject card = Build.Obj("Card", null, Vector3.zero, null, Build.UILayer);
+            GameObject face = Build.Obj("CostumeCard", card.transform, Vector3.zero, null, Build.UILayer);
             face.AddComponent<UIWidget>();
             AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "CardFront" };
             d.states.Add(Build.State("CardFront", 1f, null, true));
             d.states.Add(Build.State("CardReverse", 1f, null, true));
             Build.Animator(face, d);
             CardBehaviour cb = Build.Add<CardBehaviour>(face);
-            cb.spriteIllustration = Build.Obj("Illustration", face.transform, Vector3.zero, null, UILayer).AddComponent<UISprite>();
-            cb.spriteGesture = Build.Obj("Gesture", face.transform, Vector3.zero, null, UILayer).AddComponent<UISprite>();
+            cb.spriteIllustration = Build.Obj("Illustration", face.transform, Vector3.zero, null, Build.UILayer).AddComponent<UISprite>();
+            cb.spriteGesture = Build.Obj("Gesture", face.transform, Vector3.zero, null, Build.UILayer).AddComponent<UISprite>();
             cb.localize = Build.Label("Name", face.transform, "").gameObject.AddComponent<UILocalize>();
             cb.localizeReverse = Build.Label("ReverseName", face.transform, "").gameObject.AddComponent<UILocalize>();
             cb.GesturePrize = Build.Label("Prize", face.transform, "");
@@ -105,14 +103,14 @@ namespace Host.Prefabs
             j.ChapterButton = new[] { Button("Chapter1", go.transform), Button("Chapter2", go.transform) };
             j.ChapterPage = new[] { 0, 4 };
 
-            GameObject pages = Build.Obj("PanelPages", go.transform, Vector3.zero, null, UILayer);
+            GameObject pages = Build.Obj("PanelPages", go.transform, Vector3.zero, null, Build.UILayer);
             j.PanelPages = pages.AddComponent<UIPanel>();
             j.PanelPages.depth = 3;
             j.LeftPageImage = PageImage("LeftPage", pages.transform);
             j.RightPageImage = PageImage("RightPage", pages.transform);
             j.ContainerLeft = Container("ContainerLeft", pages.transform);
             j.ContainerRight = Container("ContainerRight", pages.transform);
-            j.PanelNewClue = Build.Obj("PanelNewClue", go.transform, Vector3.zero, null, UILayer).transform;
+            j.PanelNewClue = Build.Obj("PanelNewClue", go.transform, Vector3.zero, null, Build.UILayer).transform;
 
             j.WidgetPortada = DiaryWidget("WidgetPortada");
             j.WidgetClue = DiaryWidget("WidgetClue");

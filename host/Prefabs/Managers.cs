@@ -8,8 +8,6 @@ namespace Host.Prefabs
 {
     static class Managers
     {
-        const int UILayer = 5;
-
         public static void Register()
         {
             Builders.Prefab("Prefabs/MessageManager", MessageManager);
@@ -19,11 +17,11 @@ namespace Host.Prefabs
 
         static GameObject MessageManager()
         {
-            GameObject go = Build.Obj("MessageManager", null, new Vector3(0f, 2000f, 0f), "MessageManager", UILayer);
+            GameObject go = Build.Obj("MessageManager", null, new Vector3(0f, 2000f, 0f), "MessageManager", Build.UILayer);
             MessageManager messages = Build.Add<MessageManager>(go);
-            messages.panel = Build.Obj("Panel", go.transform, Vector3.zero, null, UILayer);
+            messages.panel = Build.Obj("Panel", go.transform, Vector3.zero, null, Build.UILayer);
             messages.panel.AddComponent<UIPanel>();
-            messages.Hand = Build.Obj("Hand", go.transform, Vector3.zero, null, UILayer);
+            messages.Hand = Build.Obj("Hand", go.transform, Vector3.zero, null, Build.UILayer);
             messages.Hand.SetActive(false);
             messages.MessageAudio = Build.Asset<AudioClip>("Sounds/Tutorial/Message");
             Guide(go.transform);
@@ -34,7 +32,7 @@ namespace Host.Prefabs
         // animations send ShowEnded and HideEnded. A tap on him (ShaggyUI) moves the messages on.
         static void Guide(Transform parent)
         {
-            GameObject shaggy = Build.Obj("ShaggyUI", parent, new Vector3(-400f, -200f, 0f), null, UILayer);
+            GameObject shaggy = Build.Obj("ShaggyUI", parent, new Vector3(-400f, -200f, 0f), null, Build.UILayer);
             AnimatorControllerDesc d = Build.TwoWay("ShaggyHidden", "ShaggyShow", "ShaggyShowing", "ShaggyHide", 0.5f);
             Build.Event(d, "ShaggyShow", 0.5f, "ShowEnded");
             Build.Event(d, "ShaggyHide", 0.5f, "HideEnded");
@@ -50,10 +48,10 @@ namespace Host.Prefabs
 
         static GameObject NotificationManager()
         {
-            GameObject go = Build.Obj("NotificationManager", null, new Vector3(0f, 3000f, 0f), "NotificationManager", UILayer);
+            GameObject go = Build.Obj("NotificationManager", null, new Vector3(0f, 3000f, 0f), "NotificationManager", Build.UILayer);
             go.AddComponent<AudioSource>().clip = Build.Asset<AudioClip>("Sounds/UI/Notification");
             NotificationManager notifications = Build.Add<NotificationManager>(go);
-            notifications.NotificationMission = Build.Obj("NotificationMission", go.transform, Vector3.zero, null, UILayer);
+            notifications.NotificationMission = Build.Obj("NotificationMission", go.transform, Vector3.zero, null, Build.UILayer);
             // The banner slides in on "show" and out on "hide"; it is hidden at rest.
             Build.Animator(notifications.NotificationMission, Build.TwoWay("NotificationHidden", "NotificationIn", "NotificationShown", "NotificationOut", 0.5f, "show", "hide"));
             notifications.lblMissionDescription = Build.Label("MissionDescription", notifications.NotificationMission.transform, "");

@@ -10,8 +10,6 @@ namespace Host.Prefabs
 {
     static class Menus
     {
-        const int UILayer = 5;
-
         public static void Register()
         {
             Builders.Prefab("Prefabs/UI/OptionsUI", Options);
@@ -28,7 +26,7 @@ namespace Host.Prefabs
         // The main menu's camera button takes the photo (ScreenShotCapturer on it), under a flash.
         public static void Photo(GameObject cameraBtn, Transform uiRoot)
         {
-            GameObject flash = Build.Obj("Flash", uiRoot, Vector3.zero, null, UILayer);
+            GameObject flash = Build.Obj("Flash", uiRoot, Vector3.zero, null, Build.UILayer);
             flash.AddComponent<UI2DSprite>().SetDimensions(Screen.width, Screen.height);
             flash.SetActive(false);
             ScreenShotCapturer capturer = Build.Add<ScreenShotCapturer>(cameraBtn);
@@ -53,7 +51,7 @@ namespace Host.Prefabs
         // A dialog root: shown by "OptionsShow" (played by name, or on "Show"), hidden on "Hide".
         static GameObject Dialog(string name)
         {
-            GameObject go = Build.Obj(name, null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj(name, null, Vector3.zero, null, Build.UILayer);
             AnimatorControllerDesc d = new AnimatorControllerDesc { defaultState = "ButtonHiding" };
             d.states.Add(Build.State("ButtonHiding", 1f, null, true));
             d.states.Add(Build.State("OptionsShow", 0.4f, "ButtonShowing"));
@@ -95,7 +93,7 @@ namespace Host.Prefabs
         // A track with its knob (first child) that is dragged to either side.
         static void Slider(string name, Transform parent, UIOptionsController options, AudioMute mute)
         {
-            GameObject track = Build.Obj(name, parent, Vector3.zero, null, UILayer);
+            GameObject track = Build.Obj(name, parent, Vector3.zero, null, Build.UILayer);
             track.AddComponent<UI2DSprite>().SetDimensions(160, 40);
             SliderBoolean slider = Build.Add<SliderBoolean>(track);
             slider.optionsController = options;
@@ -118,7 +116,7 @@ namespace Host.Prefabs
 
         static GameObject Credits()
         {
-            GameObject go = Build.Obj("CreditsUI", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("CreditsUI", null, Vector3.zero, null, Build.UILayer);
             CreditsUIController credits = Build.Add<CreditsUIController>(go);
             credits.ButtonClose = Button("CreditsCloseBtn", go.transform, true).GetComponent<UIButton>();
             credits.ButtonTerms = Button("TermsBtn", go.transform, true);
@@ -131,13 +129,13 @@ namespace Host.Prefabs
         // Resources/Credits/CreditsPanel: the clipped list of names that scrolls up by itself.
         static GameObject CreditsPanel()
         {
-            GameObject go = Build.Obj("CreditsPanel", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("CreditsPanel", null, Vector3.zero, null, Build.UILayer);
             go.AddComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 800f, 500f);
             CreditsAutoScroll scroll = Build.Add<CreditsAutoScroll>(go);
             scroll.Velocity = 60f;
             scroll.WaitToScroll = 1f;
             scroll.LastPosition = 900f;
-            GameObject text = Build.Obj("CreditsText", go.transform, Vector3.zero, null, UILayer);
+            GameObject text = Build.Obj("CreditsText", go.transform, Vector3.zero, null, Build.UILayer);
             Build.Box(text, new Vector3(800f, 1400f, 1f));
             text.AddComponent<UIDragScrollView>();
             Build.Add<UIEventsLauncher>(text);
@@ -148,7 +146,7 @@ namespace Host.Prefabs
 
         static GameObject Galery()
         {
-            GameObject go = Build.Obj("GaleryUI", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("GaleryUI", null, Vector3.zero, null, Build.UILayer);
             UIGaleryController galery = Build.Add<UIGaleryController>(go);
             go.AddComponent<DarkBackgroundController>();
             galery.quitBtn = Button("GaleryQuitBtn", go.transform, true);
@@ -157,7 +155,7 @@ namespace Host.Prefabs
             galery.deleteAllBtn = Button("DeleteAllBtn", go.transform, true);
             galery.label = Build.Label("PageLabel", go.transform, "");
             galery.emptyLabel = Build.Label("EmptyLabel", go.transform, "No photos yet").gameObject;
-            galery.backgroundSprite = Build.Obj("Background", go.transform, Vector3.zero, null, UILayer).AddComponent<UI2DSprite>();
+            galery.backgroundSprite = Build.Obj("Background", go.transform, Vector3.zero, null, Build.UILayer).AddComponent<UI2DSprite>();
             go.SetActive(false);
             return go;
         }
@@ -165,12 +163,12 @@ namespace Host.Prefabs
         // The page: 12 clipped frames in 4 columns and 3 rows, each with the spot its thumbnail hangs from.
         static GameObject GaleryPage()
         {
-            GameObject go = Build.Obj("GaleryB", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("GaleryB", null, Vector3.zero, null, Build.UILayer);
             for (int i = 0; i < 12; i++)
             {
-                GameObject frame = Build.Obj("Frame" + i, go.transform, new Vector3(-330f + 220f * (i % 4), 170f - 170f * (i / 4), 0f), null, UILayer);
+                GameObject frame = Build.Obj("Frame" + i, go.transform, new Vector3(-330f + 220f * (i % 4), 170f - 170f * (i / 4), 0f), null, Build.UILayer);
                 frame.AddComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 200f, 150f);
-                Build.Obj("Position", frame.transform, Vector3.zero, null, UILayer);
+                Build.Obj("Position", frame.transform, Vector3.zero, null, Build.UILayer);
             }
             return go;
         }
@@ -178,13 +176,13 @@ namespace Host.Prefabs
         // The full-size view: its frame, the spot the photo hangs from, and its close and delete buttons.
         static GameObject ScreenSelected()
         {
-            GameObject go = Build.Obj("ScreenSelectedB", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("ScreenSelectedB", null, Vector3.zero, null, Build.UILayer);
             go.AddComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 960f, 560f);
             go.AddComponent<Animator>();
             UIScreenshotShowController show = Build.Add<UIScreenshotShowController>(go);
-            show.Frame = Build.Obj("BigFrame", go.transform, Vector3.zero, null, UILayer);
+            show.Frame = Build.Obj("BigFrame", go.transform, Vector3.zero, null, Build.UILayer);
             show.Frame.AddComponent<UI2DSprite>();
-            show.position = Build.Obj("Position", go.transform, new Vector3(-480f, 280f, 0f), null, UILayer).transform;
+            show.position = Build.Obj("Position", go.transform, new Vector3(-480f, 280f, 0f), null, Build.UILayer).transform;
             show.closeBtn = Button("PhotoCloseBtn", go.transform);
             show.deleteBtn = Button("PhotoDeleteBtn", go.transform);
             return go;
@@ -192,7 +190,7 @@ namespace Host.Prefabs
 
         static GameObject Thumbnail()
         {
-            GameObject go = Build.Obj("GaleryThumbnail", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("GaleryThumbnail", null, Vector3.zero, null, Build.UILayer);
             go.AddComponent<UI2DSprite>();
             Build.Box(go, new Vector3(200f, 150f, 1f));
             Build.Add<UIEventsLauncher>(go);

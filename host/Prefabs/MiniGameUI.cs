@@ -7,13 +7,11 @@ namespace Host.Prefabs
 {
     static class MiniGameUI
     {
-        const int UILayer = 5;
-
         public static AudioClip Sound(string name) { return Build.Asset<AudioClip>("Sounds/MiniGames/" + name); }
 
         public static GameObject Group(string name, Transform parent, bool active = true)
         {
-            GameObject go = Build.Obj(name, parent, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj(name, parent, Vector3.zero, null, Build.UILayer);
             go.SetActive(active);
             return go;
         }
@@ -34,7 +32,7 @@ namespace Host.Prefabs
         // The win popup (winTitle, reward, ContinueBtn) or the gameover one (title, ReplayBtn, QuitBtn).
         public static GameObject Popup(bool win, string winTitle = null)
         {
-            GameObject go = Build.Obj(win ? "WinUI" : "GameOverUI", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj(win ? "WinUI" : "GameOverUI", null, Vector3.zero, null, Build.UILayer);
             Build.Animator(go, PopupAnimator());
             PopUpController popup = Build.Add<PopUpController>(go);
             popup.OnEnableSound = Sound(win ? "Win" : "Lose");
@@ -73,7 +71,7 @@ namespace Host.Prefabs
         // 3, 2, 1, Go! (inactive until the game shows it, unless `active`); its end raises OnCountDownFinished.
         public static GameObject CountDown(string name, Transform parent, bool active = false)
         {
-            GameObject go = Build.Obj(name, parent, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj(name, parent, Vector3.zero, null, Build.UILayer);
             CountDownController countDown = Build.Add<CountDownController>(go);
             string[] texts = { "3", "2", "1", "Go!" };
             countDown.labels = new GameObject[texts.Length];
@@ -86,7 +84,7 @@ namespace Host.Prefabs
 
         public static TimerController Timer(Transform parent)
         {
-            GameObject go = Build.Obj("Timer", parent, new Vector3(0f, 300f, 0f), null, UILayer);
+            GameObject go = Build.Obj("Timer", parent, new Vector3(0f, 300f, 0f), null, Build.UILayer);
             TimerController timer = Build.Add<TimerController>(go);
             timer.label = Build.Label("TimerLabel", go.transform, "");
             return timer;

@@ -8,8 +8,6 @@ namespace Host.Prefabs
 {
     static class Tutorials
     {
-        const int UILayer = 5;
-
         public static void Register()
         {
             Builders.Prefab("Prefabs/Tutorials/TutorialWorld1", World1);
@@ -89,7 +87,7 @@ namespace Host.Prefabs
         // Shown on MessageManager's panel; "hide" plays its way out before it is destroyed.
         static GameObject Illustration()
         {
-            GameObject go = Build.Obj("CampfireIllustration", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("CampfireIllustration", null, Vector3.zero, null, Build.UILayer);
             go.AddComponent<UISprite>().spriteName = "CampfireIllustration";
             Build.Animator(go, Build.Controller("IllustrationShown", "hide", Build.State("IllustrationHide", 0.6f)));
             return go;
@@ -98,8 +96,8 @@ namespace Host.Prefabs
         // The masked ghost: its first child takes the drag that pulls the helmet off.
         static GameObject MaskedGhost()
         {
-            GameObject go = Build.Obj("MaskedGhost", null, Vector3.zero, null, UILayer);
-            GameObject mask = Build.Obj("GhostMask", go.transform, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("MaskedGhost", null, Vector3.zero, null, Build.UILayer);
+            GameObject mask = Build.Obj("GhostMask", go.transform, Vector3.zero, null, Build.UILayer);
             Build.Box(mask, new Vector3(300f, 300f, 1f));
             Build.Add<UIEventsLauncher>(mask);
             AnimatorControllerDesc d = Build.Controller("GhostMasked", "helmet_out", Build.State("GhostHelmetOut", 1f));
@@ -107,9 +105,9 @@ namespace Host.Prefabs
             d.transitions.Add(Build.OnTrigger("hide", "GhostHide"));
             Build.Animator(go, d);
             UIPhantomController phantom = Build.Add<UIPhantomController>(go);
-            phantom.Helmet = Build.Obj("Helmet", go.transform, new Vector3(0f, 120f, 0f), null, UILayer);
+            phantom.Helmet = Build.Obj("Helmet", go.transform, new Vector3(0f, 120f, 0f), null, Build.UILayer);
             phantom.Helmet.AddComponent<UISprite>().spriteName = "Helmet";
-            phantom.Hand = Build.Obj("Hand", go.transform, new Vector3(0f, -120f, 0f), null, UILayer);
+            phantom.Hand = Build.Obj("Hand", go.transform, new Vector3(0f, -120f, 0f), null, Build.UILayer);
             phantom.Hand.AddComponent<UISprite>().spriteName = "Hand";
             return go;
         }

@@ -7,8 +7,6 @@ namespace Host.Prefabs
 {
     static class UI
     {
-        const int UILayer = 5;
-
         public static void Register()
         {
             Builders.Prefab("Prefabs/UI/SnackCounter", SnackCounter);
@@ -18,7 +16,7 @@ namespace Host.Prefabs
         // A UI prefab's root: its panel on the UI layer.
         public static GameObject Panel(string name)
         {
-            GameObject go = Build.Obj(name, null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj(name, null, Vector3.zero, null, Build.UILayer);
             go.AddComponent<UIPanel>();
             return go;
         }
@@ -26,7 +24,7 @@ namespace Host.Prefabs
         // A clickable NGUI button: collider plus the forwarder to InputManager.
         public static GameObject Button(string name, Transform parent, Vector3 position = default(Vector3))
         {
-            GameObject b = Build.Obj(name, parent, position, null, UILayer);
+            GameObject b = Build.Obj(name, parent, position, null, Build.UILayer);
             Build.Box(b, new Vector3(100f, 100f, 1f));
             Build.Add<UIEventsLauncher>(b);
             b.AddComponent<UISprite>().spriteName = name;
@@ -36,7 +34,7 @@ namespace Host.Prefabs
         // The +N / -N pop-up: played by name ("SnackAdd", "SnackRemove") while it floats away.
         static GameObject SnackCounter()
         {
-            GameObject go = Build.Obj("SnackCounter", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("SnackCounter", null, Vector3.zero, null, Build.UILayer);
             go.AddComponent<Animator>();
             Build.Label("Count", go.transform, "");
             return go;
@@ -44,7 +42,7 @@ namespace Host.Prefabs
 
         static GameObject DragTrail()
         {
-            GameObject go = Build.Obj("DragTrail", null, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj("DragTrail", null, Vector3.zero, null, Build.UILayer);
             go.AddComponent<PigeonCoopToolkit.Effects.Trails.SmoothTrail>();
             return go;
         }

@@ -8,7 +8,6 @@ namespace Host.Prefabs
 {
     static class World1Games
     {
-        const int UILayer = 5;
         public const string Pieces = "Prefabs/World1Games/";
         const string WinTitle = "Well done!";
 
@@ -84,7 +83,7 @@ namespace Host.Prefabs
         // A hint arrow: "Ok" plays its highlight, whose event reports "arrown_righ02" ended.
         static GameObject Arrow(string name, Transform parent, string text)
         {
-            GameObject go = Build.Obj(name, parent, Vector3.zero, null, UILayer);
+            GameObject go = Build.Obj(name, parent, Vector3.zero, null, Build.UILayer);
             AnimatorControllerDesc d = Build.Controller("arrown_righ01", "Ok", Build.State("arrown_righ03", 0.6f));
             Build.Event(d, "arrown_righ03", 0.55f, "AnimationFinished", "arrown_righ02");
             Build.Animator(go, d);
@@ -124,12 +123,12 @@ namespace Host.Prefabs
         {
             GameObject go = UI.Panel("LightingFireUI");
             LightingFireReferenceUI ui = Build.Add<LightingFireReferenceUI>(go);
-            ui.progressBarBackg = Build.Obj("ProgressBarBackground", go.transform, new Vector3(0f, -300f, 0f), null, UILayer);
+            ui.progressBarBackg = Build.Obj("ProgressBarBackground", go.transform, new Vector3(0f, -300f, 0f), null, Build.UILayer);
             ui.progressBarBackg.AddComponent<BoxCollider2D>().size = new Vector2(400f, 40f);
-            ui.progressBar = Build.Obj("ProgressBar", ui.progressBarBackg.transform, Vector3.zero, null, UILayer).AddComponent<UISprite>();
-            ui.particleLine = Build.Obj("ParticleLine", ui.progressBarBackg.transform, Vector3.zero, null, UILayer).AddComponent<ParticleSystem>();
-            ui.particleBlow = Build.Obj("ParticleBlow", go.transform, Vector3.zero, null, UILayer).AddComponent<ParticleSystem>();
-            GameObject tap = Build.Obj("TapLabel", go.transform, new Vector3(0f, -220f, 0f), null, UILayer);
+            ui.progressBar = Build.Obj("ProgressBar", ui.progressBarBackg.transform, Vector3.zero, null, Build.UILayer).AddComponent<UISprite>();
+            ui.particleLine = Build.Obj("ParticleLine", ui.progressBarBackg.transform, Vector3.zero, null, Build.UILayer).AddComponent<ParticleSystem>();
+            ui.particleBlow = Build.Obj("ParticleBlow", go.transform, Vector3.zero, null, Build.UILayer).AddComponent<ParticleSystem>();
+            GameObject tap = Build.Obj("TapLabel", go.transform, new Vector3(0f, -220f, 0f), null, Build.UILayer);
             ui.tapLabel = tap.AddComponent<UISprite>();
             ui.backButton = MiniGameUI.BackBtn(go.transform).gameObject;
             ui.arrowUp = Arrow("ArrowUp", go.transform, "Blow: swipe up");
@@ -143,7 +142,7 @@ namespace Host.Prefabs
             foreach (GameObject arrow in new[] { ui.arrowUp, ui.arrowDown, ui.arrowLeft, ui.arrowRight }) arrow.SetActive(false);
             ui.greenDots = new GameObject[3];
             for (int i = 0; i < 3; i++)
-                ui.greenDots[i] = Build.Obj("GreenDot" + i, go.transform, new Vector3(-40f + 40f * i, -260f, 0f), null, UILayer);
+                ui.greenDots[i] = Build.Obj("GreenDot" + i, go.transform, new Vector3(-40f + 40f * i, -260f, 0f), null, Build.UILayer);
             ui.countDown = MiniGameUI.CountDown("CountDown", go.transform);
             ui.timerSprite = MiniGameUI.Group("TimerSprite", go.transform);
             ui.timer = MiniGameUI.Timer(ui.timerSprite.transform);
@@ -171,7 +170,7 @@ namespace Host.Prefabs
             FindingSelbevelReferenceUI ui = Build.Add<FindingSelbevelReferenceUI>(go);
             ui.curtain = MiniGameUI.Group("Curtain", go.transform, false);
             ui.curtain.AddComponent<UISprite>().spriteName = "Curtain";
-            GameObject telon = Build.Obj("Telon", go.transform, Vector3.zero, null, UILayer);
+            GameObject telon = Build.Obj("Telon", go.transform, Vector3.zero, null, Build.UILayer);
             // Closes while the pet hides; its opening event starts the round (CurtainFindingAnimatorController.Opening).
             Build.Animator(telon, MiniGameUI.Curtain(0.8f, 0.7f));
             CurtainFindingAnimatorController curtain = Build.Add<CurtainFindingAnimatorController>(telon);

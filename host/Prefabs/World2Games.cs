@@ -7,7 +7,6 @@ namespace Host.Prefabs
 {
     static class World2Games
     {
-        const int UILayer = 5;
         public const string Pieces = "Prefabs/World2Games/";
         const string WinTitle = "You win!";
 
@@ -90,7 +89,7 @@ namespace Host.Prefabs
             GameObject[] icons = new GameObject[count];
             for (int i = 0; i < count; i++)
             {
-                icons[i] = Build.Obj(name + i, parent, new Vector3(40f * i, 0f, 0f), null, UILayer);
+                icons[i] = Build.Obj(name + i, parent, new Vector3(40f * i, 0f, 0f), null, Build.UILayer);
                 icons[i].AddComponent<UISprite>().spriteName = name;
             }
             return icons;
@@ -109,9 +108,9 @@ namespace Host.Prefabs
             ui.lifes = Icons("Life", ui.lifeCount.transform, 3);
             ui.noLifes = Icons("NoLife", ui.lifeCount.transform, 3);
             ui.BackButton = MiniGameUI.BackBtn(go.transform);
-            ui.goodPrefab = Build.Obj("GoodHit", null, Vector3.zero, null, UILayer);
+            ui.goodPrefab = Build.Obj("GoodHit", null, Vector3.zero, null, Build.UILayer);
             ui.goodPrefab.AddComponent<ParticleSystem>();
-            ui.badPrefab = Build.Obj("BadHit", null, Vector3.zero, null, UILayer);
+            ui.badPrefab = Build.Obj("BadHit", null, Vector3.zero, null, Build.UILayer);
             ui.badPrefab.AddComponent<ParticleSystem>();
             ui.winUIprefab = MiniGameUI.Popup(true, WinTitle);
             ui.gameoverUIprefab = MiniGameUI.Popup(false);
@@ -141,14 +140,14 @@ namespace Host.Prefabs
             GameObject go = UI.Panel("PumpWaterUI");
             PumpWaterReferenceUI ui = Build.Add<PumpWaterReferenceUI>(go);
             MiniGameUI.CountDown("GetReady", go.transform, true);
-            ui.progressBarBackg = Build.Obj("ProgressBarBackground", go.transform, new Vector3(500f, 0f, 0f), null, UILayer);
-            ui.progressBar = Build.Obj("ProgressBar", ui.progressBarBackg.transform, Vector3.zero, null, UILayer).AddComponent<UISprite>();
-            ui.progressBarRock = Build.Obj("ProgressBarRock", ui.progressBarBackg.transform, Vector3.zero, null, UILayer);
-            ui.progressBarRockBrillo = Build.Obj("ProgressBarRockBrillo", ui.progressBarBackg.transform, Vector3.zero, null, UILayer);
-            ui.particleBrillo = Build.Obj("ParticleBrillo", ui.progressBarBackg.transform, Vector3.zero, null, UILayer).AddComponent<ParticleSystem>();
+            ui.progressBarBackg = Build.Obj("ProgressBarBackground", go.transform, new Vector3(500f, 0f, 0f), null, Build.UILayer);
+            ui.progressBar = Build.Obj("ProgressBar", ui.progressBarBackg.transform, Vector3.zero, null, Build.UILayer).AddComponent<UISprite>();
+            ui.progressBarRock = Build.Obj("ProgressBarRock", ui.progressBarBackg.transform, Vector3.zero, null, Build.UILayer);
+            ui.progressBarRockBrillo = Build.Obj("ProgressBarRockBrillo", ui.progressBarBackg.transform, Vector3.zero, null, Build.UILayer);
+            ui.particleBrillo = Build.Obj("ParticleBrillo", ui.progressBarBackg.transform, Vector3.zero, null, Build.UILayer).AddComponent<ParticleSystem>();
             ui.particleBrilloTransform = ui.particleBrillo.transform;
-            ui.minHeight = Build.Obj("MinHeight", ui.progressBarBackg.transform, new Vector3(0f, -200f, 0f), null, UILayer).transform;
-            ui.maxHeight = Build.Obj("MaxHeight", ui.progressBarBackg.transform, new Vector3(0f, 200f, 0f), null, UILayer).transform;
+            ui.minHeight = Build.Obj("MinHeight", ui.progressBarBackg.transform, new Vector3(0f, -200f, 0f), null, Build.UILayer).transform;
+            ui.maxHeight = Build.Obj("MaxHeight", ui.progressBarBackg.transform, new Vector3(0f, 200f, 0f), null, Build.UILayer).transform;
             UI.Button("PumpHandle", go.transform, new Vector3(0f, -200f, 0f));
             ui.handHelper = MiniGameUI.Group("HandHelper", go.transform, false);
             ui.BackButton = MiniGameUI.BackBtn(go.transform);

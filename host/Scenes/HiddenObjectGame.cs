@@ -8,8 +8,6 @@ namespace Host.Scenes
 {
     static class HiddenObjectGame
     {
-        const int UILayer = 5;
-
         public const string Name = "Selbevel_Doo_HiddenObjectGame_";
 
         // What each level hides, named as its list shows them.
@@ -72,25 +70,25 @@ namespace Host.Scenes
 
             // The HUD, laid out by HOGHud_Layout: the list window ("Backgroud": a slot a listed
             // object, and the progress bar), the clue and back buttons.
-            GameObject main = Build.Obj("MainUI", root, Vector3.zero, null, UILayer);
+            GameObject main = Build.Obj("MainUI", root, Vector3.zero, null, Build.UILayer);
             main.AddComponent<UIPanel>();
-            GameObject window = Build.Obj("Backgroud", main.transform, Vector3.zero, null, UILayer);
+            GameObject window = Build.Obj("Backgroud", main.transform, Vector3.zero, null, Build.UILayer);
             window.AddComponent<UI2DSprite>().SetDimensions(600, 160);
             UILabel[] slots = new UILabel[3];
             for (int i = 0; i < slots.Length; i++)
             {
-                Transform slot = Build.Obj("WindowObjectSprite" + (i + 1), window.transform, new Vector3(-200f + 200f * i, 0f, 0f), null, UILayer).transform;
+                Transform slot = Build.Obj("WindowObjectSprite" + (i + 1), window.transform, new Vector3(-200f + 200f * i, 0f, 0f), null, Build.UILayer).transform;
                 slots[i] = Build.Label("ObjectLabel" + (i + 1), slot, "");
             }
-            UI2DSprite progress = Build.Obj("ProgressBar", window.transform, new Vector3(0f, -60f, 0f), null, UILayer).AddComponent<UI2DSprite>();
+            UI2DSprite progress = Build.Obj("ProgressBar", window.transform, new Vector3(0f, -60f, 0f), null, Build.UILayer).AddComponent<UI2DSprite>();
             GameObject clue = Prefabs.UI.Button("ClueBtn", main.transform, new Vector3(560f, -300f, 0f));
             GameObject back = Prefabs.UI.Button("BackBtn", main.transform, new Vector3(-560f, 300f, 0f));
             back.AddComponent<Animator>();
             Build.Add<BackBtnColliderDisabler>(back);
 
-            GameObject penalization = Build.Obj("PenalizationUI", root, Vector3.zero, null, UILayer);
+            GameObject penalization = Build.Obj("PenalizationUI", root, Vector3.zero, null, Build.UILayer);
             penalization.SetActive(false);
-            GameObject win = Build.Obj("WinUI", root, Vector3.zero, null, UILayer);
+            GameObject win = Build.Obj("WinUI", root, Vector3.zero, null, Build.UILayer);
             win.SetActive(false);
             HOGHud_Layout layout = Build.Add<HOGHud_Layout>(main);
             layout.mainUITransform = main.transform;

@@ -8,8 +8,6 @@ namespace Host.Scenes
 {
     static class Missions
     {
-        const int IgnoreRaycastLayer = 2, UILayer = 5;
-
         // The Missions button as the other buttons, plus "Update", which refreshes the label
         // (the RefreshLabel event, also sent when the button shows) and the counter's beat.
         static AnimatorControllerDesc MissionsButtonAnimator()
@@ -25,7 +23,7 @@ namespace Host.Scenes
         // A place on the ground the pet walks into; taps go through it to the ground.
         static GameObject Area(string name, Vector3 position)
         {
-            GameObject go = Build.Obj(name, null, position, null, IgnoreRaycastLayer);
+            GameObject go = Build.Obj(name, null, position, null, Build.IgnoreRaycastLayer);
             Build.Box(go, new Vector3(4f, 2f, 4f)).isTrigger = true;
             go.AddComponent<Rigidbody>().isKinematic = true;
             return go;
@@ -39,13 +37,13 @@ namespace Host.Scenes
             Build.Add<LabelUpdateController>(menu.MissionsBtn).label = menu.MissionLabelDescriptions.GetComponent<UILabel>();
             Build.Add<CurrentMissionUIController>(menu.MissionLabelDescriptions);
 
-            GameObject arrow = Build.Obj("CameraBtnIndicator", ui.transform, new Vector3(560f, -180f, 0f), null, UILayer);
+            GameObject arrow = Build.Obj("CameraBtnIndicator", ui.transform, new Vector3(560f, -180f, 0f), null, Build.UILayer);
             arrow.AddComponent<UISprite>().spriteName = "Indicator";
             AnimatorControllerDesc d = Build.Controller("IndicatorHidden", "show", Build.State("IndicatorShown", 1f, null, true));
             d.transitions.Add(Build.OnTrigger("hide", "IndicatorHidden"));
             Animator arrowAnimator = Build.Animator(arrow, d);
             arrow.SetActive(false);
-            IndicatorUIHandler indicator = Build.Add<IndicatorUIHandler>(Build.Obj("CameraBtnIndicatorHandler", ui.transform, Vector3.zero, null, UILayer));
+            IndicatorUIHandler indicator = Build.Add<IndicatorUIHandler>(Build.Obj("CameraBtnIndicatorHandler", ui.transform, Vector3.zero, null, Build.UILayer));
             indicator.asociatedTo = menu.CameraBtn;
             indicator.UIIndicator = arrow;
             indicator.indicatorAnimator = arrowAnimator;

@@ -8,8 +8,6 @@ namespace Host.Scenes
 {
     static class Pet
     {
-        const int PlayerLayer = 9;
-
         // Idle, and the idle behaviours MovingAround's timers ask for (howl, stretch, sit, sleep).
         static AnimatorControllerDesc PetAnimator()
         {
@@ -35,13 +33,13 @@ namespace Host.Scenes
 
         static Collider Part(string name, Transform pet, Vector3 position, float size)
         {
-            GameObject go = Build.Obj(name, pet, position, "Player", PlayerLayer);
+            GameObject go = Build.Obj(name, pet, position, "Player", Build.PlayerLayer);
             return Build.Box(go, new Vector3(size, size, size));
         }
 
         static GrabSelbevelController Hand(string name, Transform pet, Vector3 position)
         {
-            GameObject go = Build.Obj(name, pet, position, null, PlayerLayer);
+            GameObject go = Build.Obj(name, pet, position, null, Build.PlayerLayer);
             GrabSelbevelController grab = Build.Add<GrabSelbevelController>(go);
             grab.ik = go.AddComponent<CCDIK>();
             grab.inputTransform = Build.Obj(name + "Target", pet, position).transform;
@@ -52,8 +50,7 @@ namespace Host.Scenes
         // step as it meets the floor.
         static WalkSoundController Foot(string name, Transform pet, Vector3 position)
         {
-            const int IgnoreRaycastLayer = 2;
-            GameObject go = Build.Obj(name, pet, position, null, IgnoreRaycastLayer);
+            GameObject go = Build.Obj(name, pet, position, null, Build.IgnoreRaycastLayer);
             SphereCollider sole = go.AddComponent<SphereCollider>();
             sole.isTrigger = true;
             sole.radius = 0.08f;
@@ -68,7 +65,7 @@ namespace Host.Scenes
 
         public static GameObject Create(Vector3 position)
         {
-            GameObject pet = Build.Obj("Selbevel Doo New 5", null, position, "Player", PlayerLayer);
+            GameObject pet = Build.Obj("Selbevel Doo New 5", null, position, "Player", Build.PlayerLayer);
             Transform t = pet.transform;
 
             Animator animator = Build.Animator(pet, PetAnimator());
@@ -98,7 +95,7 @@ namespace Host.Scenes
             Rotator rotator = Build.Add<Rotator>(pet);
             Positionator positionator = Build.Add<Positionator>(pet);
 
-            GameObject mesh = Build.Obj("Selbevel Mesh", t, new Vector3(0f, 0.8f, 0f), null, PlayerLayer);
+            GameObject mesh = Build.Obj("Selbevel Mesh", t, new Vector3(0f, 0.8f, 0f), null, Build.PlayerLayer);
             mesh.transform.localScale = new Vector3(1f, 1.6f, 1.8f);
             SkinnedMeshRenderer renderer = mesh.AddComponent<SkinnedMeshRenderer>();
             Build.Add<SelbevelRendererBehaviour>(mesh);

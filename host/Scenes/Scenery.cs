@@ -8,8 +8,6 @@ namespace Host.Scenes
 {
     static class Scenery
     {
-        const int IgnoreRaycastLayer = 2, InteractiveLayer = 10;
-
         public static void Create(int world)
         {
             Build.Add<SelbevelAnimationsAnalytics>(Build.Obj("SelbevelAnimationsAnalytics"));
@@ -36,13 +34,12 @@ namespace Host.Scenes
 
         // A tappable prop's glow: its mesh's rim colour pulses while idle until it is first tapped,
         // then once on each tap.
-        public static OutlineBehaviour Outline(GameObject go)
+        public static void Outline(GameObject go)
         {
             OutlineBehaviour outline = Build.Add<OutlineBehaviour>(go);
             outline.touchableGameObject = Build.Obj(go.name + " Mesh", go.transform, new Vector3(0f, 1f, 0f)).AddComponent<MeshRenderer>();
             outline.touchableCurveAnimation = Pulse();
             outline.idleCurveAnimation = Pulse();
-            return outline;
         }
 
         // A signpost by the portal: its art comes from the atlas of the game's language
@@ -116,7 +113,7 @@ namespace Host.Scenes
         // trigger by name) swaps the far water's sound for the near one. Taps go through it.
         static void NearLake()
         {
-            GameObject shore = Build.Obj("Mission2Transform_NearLake", null, new Vector3(3f, 0f, 2f), null, IgnoreRaycastLayer);
+            GameObject shore = Build.Obj("Mission2Transform_NearLake", null, new Vector3(3f, 0f, 2f), null, Build.IgnoreRaycastLayer);
             Build.Box(shore, new Vector3(4f, 2f, 3f)).isTrigger = true;
             shore.AddComponent<Rigidbody>().isKinematic = true;
             Build.Add<WaterSoundController>(Object.FindObjectOfType<SelbevelCollidersReference>().gameObject);
@@ -128,7 +125,7 @@ namespace Host.Scenes
         {
             string[] cargo = { "Diamond", "Miner", "TNT", "Spooky" };
             string[] pets = { "Vagoneta - Diamante", "Vagoneta - Minero", "Vagoneta - TNT", "Vagoneta - Fantasma" };
-            GameObject go = Build.Obj("Mine Wagon", null, new Vector3(-5f, 0f, 9f), "Interactive", InteractiveLayer);
+            GameObject go = Build.Obj("Mine Wagon", null, new Vector3(-5f, 0f, 9f), "Interactive", Build.InteractiveLayer);
             Build.Box(go, new Vector3(1.5f, 1.5f, 2f), new Vector3(0f, 0.75f, 0f));
             // The pet plays at its side, out of the way of the next tap on it.
             Build.Obj("ApproachPosition", go.transform, new Vector3(-1.5f, 0f, -0.5f));

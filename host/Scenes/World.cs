@@ -6,8 +6,6 @@ namespace Host.Scenes
 {
     static class World
     {
-        const int IgnoreRaycastLayer = 2, NavigationLayer = 8;
-
         public const string StatePrefabs = "Prefabs/PetStatePrefabs/";
 
         static bool HasState(string name) { return Builders.HasPrefab(StatePrefabs + name + "State"); }
@@ -27,11 +25,11 @@ namespace Host.Scenes
             // The walkable ground (top at y 0), the floor things land on just over it (out of the
             // way of taps: SelbevelSnackBehaviour and HorseshoeBehaviour wait for a hit on it), and the
             // front wall that keeps thrown snacks in (out of the way of taps).
-            GameObject ground = Build.Obj("Ground", null, new Vector3(0f, 0f, 10f), "Navigation", NavigationLayer);
+            GameObject ground = Build.Obj("Ground", null, new Vector3(0f, 0f, 10f), "Navigation", Build.NavigationLayer);
             Build.Box(ground, new Vector3(60f, 1f, 40f), new Vector3(0f, -0.5f, 0f));
-            GameObject floor = Build.Obj("Floor", null, new Vector3(0f, -0.04f, 10f), "Floor", IgnoreRaycastLayer);
+            GameObject floor = Build.Obj("Floor", null, new Vector3(0f, -0.04f, 10f), "Floor", Build.IgnoreRaycastLayer);
             BoxCollider floorCollider = Build.Box(floor, new Vector3(60f, 0.1f, 40f));
-            Build.Box(Build.Obj("WallB", null, new Vector3(0f, 1f, -9f), null, IgnoreRaycastLayer), new Vector3(60f, 4f, 0.2f));
+            Build.Box(Build.Obj("WallB", null, new Vector3(0f, 1f, -9f), null, Build.IgnoreRaycastLayer), new Vector3(60f, 4f, 0.2f));
 
             Build.Spot("OriginSelbevelTransform", null, new Vector3(-4f, 5f, 4f), 0f, 180f);
             Build.Spot("MovingAroundSelbevelTransform", null, new Vector3(-4f, 5f, 4f), 0f, 180f);
@@ -54,7 +52,7 @@ namespace Host.Scenes
             cameraController.movementOffsetCurve = AnimationCurve.Linear(0f, 0.1f, 1f, 1f);
             cameraController.positionOffsetLevels = new[] { new Vector4(0f, 0.7f, -3.2f, 35f) };
             Build.Obj("SnackTransformReference", camObj.transform, new Vector3(0f, -0.6f, 1.5f));
-            GameObject moveArea = Build.Obj("CameraMoveArea", null, new Vector3(3f, 4f, -6f), null, IgnoreRaycastLayer);
+            GameObject moveArea = Build.Obj("CameraMoveArea", null, new Vector3(3f, 4f, -6f), null, Build.IgnoreRaycastLayer);
             BoxCollider moveBox = Build.Box(moveArea, new Vector3(26f, 2f, 1f));
             moveBox.isTrigger = true;
 

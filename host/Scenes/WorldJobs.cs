@@ -10,8 +10,6 @@ namespace Host.Scenes
 {
     static class WorldJobs
     {
-        const int InteractiveLayer = 10;
-
         public static void Create(int world)
         {
             PetAnimations();
@@ -59,7 +57,7 @@ namespace Host.Scenes
         // where it plays at selbevelTransform until its animation ends.
         static void Prop(string name, Vector3 position)
         {
-            GameObject go = Build.Obj(name, null, position, "Interactive", InteractiveLayer);
+            GameObject go = Build.Obj(name, null, position, "Interactive", Build.InteractiveLayer);
             Build.Box(go, new Vector3(1.5f, 1.5f, 1.5f), new Vector3(0f, 0.75f, 0f));
             Build.Obj("ApproachPosition", go.transform, new Vector3(0f, 0f, -1.5f));
             InteractiveObject io = Build.Add<InteractiveObject>(go);

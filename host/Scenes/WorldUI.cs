@@ -7,21 +7,19 @@ namespace Host.Scenes
 {
     static class WorldUI
     {
-        const int UILayer = 5;
-
         // A UI root with its panel, far above the world (so no ray from the main camera reaches
         // its colliders), and its camera (returned), which sees the UI layer only.
         internal static Camera Root(string name)
         {
-            GameObject root = Build.Obj(name, null, new Vector3(0f, 1000f, 0f), null, UILayer);
+            GameObject root = Build.Obj(name, null, new Vector3(0f, 1000f, 0f), null, Build.UILayer);
             root.AddComponent<UIPanel>();
             // As NGUI's UIRoot: a pixel of the UI is 2 / screen height, the ortho camera's view.
             root.transform.localScale = Vector3.one * (2f / Screen.height);
-            GameObject cam = Build.Obj("Camera", root.transform, Vector3.zero, null, UILayer);
+            GameObject cam = Build.Obj("Camera", root.transform, Vector3.zero, null, Build.UILayer);
             Camera uiCamera = cam.AddComponent<Camera>();
             uiCamera.orthographic = true;
             uiCamera.orthographicSize = 1f;
-            uiCamera.cullingMask = 1 << UILayer;
+            uiCamera.cullingMask = 1 << Build.UILayer;
             cam.AddComponent<UICamera>();
             return uiCamera;
         }
@@ -30,7 +28,7 @@ namespace Host.Scenes
         // "BackgroundShow" and "BackgroundHide".
         internal static Animator DarkBackground(Transform root)
         {
-            GameObject dark = Build.Obj("DarkBackGround", root, Vector3.zero, null, UILayer);
+            GameObject dark = Build.Obj("DarkBackGround", root, Vector3.zero, null, Build.UILayer);
             dark.AddComponent<UIPanel>().depth = 1;
             Animator background = Build.Animator(dark, Build.TwoWay("BackgroundHiding", "BackgroundShow", "BackgroundShowing", "BackgroundHide", 0.3f));
             Build.Add<DarkBackgroundController>(dark);
@@ -51,7 +49,7 @@ namespace Host.Scenes
         // "ShowButtons" and "HideButtons" open and close its sub-menu.
         static GameObject Button(string name, Transform parent, Vector3 position, bool info = false)
         {
-            GameObject b = Build.Obj(name, parent, position, null, UILayer);
+            GameObject b = Build.Obj(name, parent, position, null, Build.UILayer);
             AnimatorControllerDesc d = HudButtonAnimator();
             if (info)
             {
@@ -71,7 +69,7 @@ namespace Host.Scenes
             Camera uiCamera = Root("UI Root");
             Transform root = uiCamera.transform.parent;
 
-            GameObject main = Build.Obj("MainUI", root, Vector3.zero, null, UILayer);
+            GameObject main = Build.Obj("MainUI", root, Vector3.zero, null, Build.UILayer);
             main.AddComponent<UIPanel>();
             PetLevelMenuController menu = Build.Add<PetLevelMenuController>(main);
             menu.YoutubeBtn = Button("YoutubeBtn", main.transform, new Vector3(-560f, 300f, 0f));
@@ -79,7 +77,7 @@ namespace Host.Scenes
             menu.WebBtn = Button("WebBtn", menu.InfoBtn.transform, new Vector3(0f, -110f, 0f));
             menu.SettingsBtn = Button("SettingsBtn", menu.InfoBtn.transform, new Vector3(0f, -220f, 0f));
             menu.SnackBtn = Button("SnackBtn", main.transform, new Vector3(-560f, -300f, 0f));
-            GameObject glow = Build.Obj("SnackGlow", menu.SnackBtn.transform, Vector3.zero, null, UILayer);
+            GameObject glow = Build.Obj("SnackGlow", menu.SnackBtn.transform, Vector3.zero, null, Build.UILayer);
             AnimatorControllerDesc glowing = Build.Controller("SnackPassive", "Ussing", Build.State("SnackUssing", 1f, null, true));
             glowing.transitions.Add(Build.OnTrigger("Passive", "SnackPassive"));
             Build.Animator(glow, glowing);
@@ -108,7 +106,7 @@ namespace Host.Scenes
             SnackManager snackManager = Build.Add<SnackManager>(snacks);
             snackManager.cameraUI = uiCamera.GetComponent<UICamera>();
             snackManager.camera3D = camera3D;
-            snackManager.SnackParent = Build.Obj("SnackParent", root, Vector3.zero, null, UILayer).transform;
+            snackManager.SnackParent = Build.Obj("SnackParent", root, Vector3.zero, null, Build.UILayer).transform;
             snackManager.SnackCounterPrefab = Resources.Load("Prefabs/UI/SnackCounter") as GameObject;
             snackManager.LabelToView = snackCount;
             snackManager.selbevelSnackSounds = new[] { Build.Asset<AudioClip>("Sounds/Selbevel/Snack1"), Build.Asset<AudioClip>("Sounds/Selbevel/Snack2") };
