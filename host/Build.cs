@@ -18,7 +18,7 @@ namespace Host
         public static GameObject Obj(string name, Transform parent = null, Vector3 position = default(Vector3), string tag = null, int layer = 0)
         {
             GameObject go = new GameObject(name);
-            if (parent != null) go.transform.parent = parent;
+            if (parent != null) go.transform.SetParent(parent, false);
             go.transform.localPosition = position;
             if (tag != null) go.tag = tag;
             go.layer = layer;

@@ -116,9 +116,15 @@ namespace Host
             return go;
         }
 
-        // Where the named object is on screen: its collider's centre, or its position.
-        static Vector2 ScreenPoint(GameObject go)
+        // Where the named object is on screen: its collider's centre, or its position. While no
+        // camera shows the world (during a cinematic) nothing can be touched: none.
+        static Vector2? ScreenPoint(GameObject go, string verb)
         {
+            if (Camera.main == null)
+            {
+                Console.WriteLine("\"" + go.name + "\" can't be " + verb + " (no camera shows it)");
+                return null;
+            }
             Collider c = go.GetComponent<Collider>();
             Vector3 world = c != null ? c.bounds.center : go.transform.position;
             Vector3 p = Camera.main.WorldToScreenPoint(world);
@@ -129,7 +135,9 @@ namespace Host
         {
             GameObject go = Named(name);
             if (go == null) return;
-            Vector2 p = ScreenPoint(go);
+            Vector2? at = ScreenPoint(go, "tapped");
+            if (at == null) return;
+            Vector2 p = at.Value;
             Input.mousePosition = p;
             Input.SetMouseButton(0, true);
             FingerGestures.SimulateTap(p);
@@ -158,7 +166,9 @@ namespace Host
                 Runtime.Run(AfterCommand);
                 return;
             }
-            Vector2 delta = new Vector2(dx, dy), from = ScreenPoint(go) - (stroke ? delta * 0.5f : Vector2.zero);
+            Vector2? at = ScreenPoint(go, "dragged");
+            if (at == null) return;
+            Vector2 delta = new Vector2(dx, dy), from = at.Value - (stroke ? delta * 0.5f : Vector2.zero);
             int steps = stroke ? 30 : 6;
             int frame = 0;
             // The pointer follows the finger, one step of the drag per frame.

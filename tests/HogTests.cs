@@ -36,7 +36,12 @@ public class HogTests : GameTest
         int found = 0;
         for (string name = FirstListed(); name != ""; name = FirstListed())
         {
-            session.Run("tap " + name);
+            // Its sparks fly to the list's first slot, on screen.
+            string tapped = session.Run("tap " + name);
+            string[] xyz = tapped.Substring(tapped.IndexOf("Target: (") + 9).Split(')')[0].Split(", ");
+            Vector3 slot = Camera.main.WorldToViewportPoint(new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2])));
+            Assert.InRange(slot.x, 0f, 1f);
+            Assert.InRange(slot.y, 0f, 1f);
             Assert.DoesNotContain(name, Array.ConvertAll(HOGControllerUI.Instance.listSlots, l => l.text));
             found++;
         }

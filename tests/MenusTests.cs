@@ -57,11 +57,15 @@ public class MenusTests : GameTest
         Start(("MissionIndex1", 90));
         MissionManager missions = Missions;
 
-        // The info button at mission 90 tells where to go first.
+        // The web button takes clicks only from the info button's open sub-menu; the info button
+        // at mission 90 tells where to go first.
+        Assert.Contains("can't be clicked", session.Run("click WebBtn"));
         session.Run("click InfoBtn");
         session.Run("wait 1");
         Assert.Contains("label ShaggyMessage: Tap the web button", session.Run("show"));
         session.Run("click ShaggyUI");
+        session.Run("wait 1");
+        session.Run("click InfoBtn");
         session.Run("wait 1");
         session.Run("click WebBtn");
         session.Run("wait 4");

@@ -94,7 +94,7 @@ public class MissionsTests : GameTest
 
     // A player back at mission 5 gets its start step, the journal's prompt (a first run has shown
     // it, and skips it), so the journal and the board lead into step 10, whose end lets the
-    // stroke complete the mission.
+    // stroke complete the mission; its end takes the HUD out and back with the next group's first.
     [Fact]
     public void Mission5CompletesAfterARestart()
     {
@@ -122,6 +122,7 @@ public class MissionsTests : GameTest
         s.Run("stroke Ctrl_Pecho 120 0");
         s.Run("wait 3");
         Assert.Equal(6, Missions.CurrentMissionIndex);
+        Assert.Contains("label MissionLabelDescriptions: Light the campfire", s.Run("show"));
     }
 
     // Mission 7's start: the photo message, then the camera button's indicator, while which the
@@ -141,8 +142,12 @@ public class MissionsTests : GameTest
         Assert.Contains("can't be clicked", s.Run("click Missions"));
 
         s.Run("click CameraBtn");
-        s.Run("wait 2");
+        s.Run("wait 3");
         Assert.Equal(8, Missions.CurrentMissionIndex);
+        // The HUD is back as before the indicator, the label naming the next mission.
+        string shown = s.Run("show");
+        Assert.Contains("label SnackCounter", shown);
+        Assert.Contains("label MissionLabelDescriptions: Tap Selbevel's chest three times (0/3)", shown);
         Assert.DoesNotContain("can't be clicked", s.Run("click Missions"));
     }
 
@@ -168,8 +173,12 @@ public class MissionsTests : GameTest
         Assert.True(Missions.Missions[8].Completed);
         Assert.Contains("step: CinematicMG", s.Run("show"));
         Assert.False(InputManager.Instance.isEnableTouches);
+        Assert.Contains("can't be tapped", s.Run("tap Ground"));   // no camera shows the world
         s.Run("wait 7");
-        Assert.Contains("step: MovingAround", s.Run("show"));
+        // The HUD comes back after the group's last mission naming the next group's first.
+        string shown = s.Run("show");
+        Assert.Contains("step: MovingAround", shown);
+        Assert.Contains("label MissionLabelDescriptions: Win the barrels game", shown);
         Assert.True(InputManager.Instance.isEnableTouches);
     }
 

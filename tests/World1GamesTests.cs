@@ -146,5 +146,8 @@ public class World1GamesTests : GameTest
         Assert.Equal(BarrelsController.BarrelsState.gameover, PetLevelManager.Instance.barrelsGameState.Controller.BarrelsCurrentState);
         BackToWorld("QuitBtn");
         Assert.Equal(before, Snacks);
+        // From where the game leaves the camera nothing stands before its launcher.
+        session.Run("tap Barrels Launcher");
+        Assert.Equal(PetLevelManager.PetGameStep.MovingToMG, Step);
     }
 }

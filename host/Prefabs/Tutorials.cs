@@ -36,11 +36,11 @@ namespace Host.Prefabs
         // 10: roaming at mission 5 (TutorialMovingAroundHandler); 11: mission 6's end (a new clue in
         // the journal); 12-14: missions 18, 20 and 60's start; 15: the info button at mission 90
         // (LaunchTutorialInUI); 16: mission 91's start; 17: mission 7's start (the photo); 18
-        // closes the list.
+        // closes the list; 19 and 20: the ends of missions 5 and 20, the last of their groups.
         static GameObject World1()
         {
             Transform t = new GameObject("TutorialWorld1").transform;
-            Step(t, "IntroCutler", TutorialEventType.Cinematic, "Cinematic_Intro_Cutler", true);
+            Step(t, "IntroCutler", TutorialEventType.Cinematic, "Cinematic_Intro_Cutler", true).HideUI = true;
             Step(t, "CampfireIn", TutorialEventType.ShowPrefab, "Illustrations/CampfireIllustration", false).HideUI = true;
             Step(t, "CampfireMessage", TutorialEventType.ArrayMessage, "", false, "Zoinks! A campfire!", "Let's find a way to light it.").HideUI = true;
             Step(t, "CampfireOut", TutorialEventType.HidePrefab, "Illustrations/CampfireIllustration", true).HideUI = true;
@@ -59,7 +59,16 @@ namespace Host.Prefabs
             Step(t, "LastMessage", TutorialEventType.ArrayMessage, "", true, "You have done every mission!");
             Photo(t, "Say cheese, Selbevel!");
             Step(t, "End", TutorialEventType.Illustration, "", true);
+            GroupEnd(t, 5);
+            GroupEnd(t, 20);
             return t.gameObject;
+        }
+
+        // A group's last mission's end with nothing to show: the HUD goes out and comes back, its
+        // label naming the next group's first mission.
+        static void GroupEnd(Transform t, int mission)
+        {
+            Step(t, "GroupEnd" + mission, TutorialEventType.Illustration, "", true).HideUI = true;
         }
 
         // 0: mission 5's start (the shade); 1: mission 6's start (the photo); 2: mission 90's

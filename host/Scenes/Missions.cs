@@ -9,14 +9,21 @@ namespace Host.Scenes
     static class Missions
     {
         // The Missions button as the other buttons, plus "Update", which refreshes the label
-        // (the RefreshLabel event, also sent when the button shows) and the counter's beat.
+        // (the RefreshLabel event, also sent as the button starts to show), the counter's beat, and
+        // "Empty", which takes the shown label out (MissionLabelHidding, the button still shown)
+        // until "Show" brings the button in again or another "Empty" refreshes it back.
         static AnimatorControllerDesc MissionsButtonAnimator()
         {
             AnimatorControllerDesc d = WorldUI.HudButtonAnimator();
-            Build.Event(d, "ButtonShow", 0.15f, "RefreshLabel");
+            Build.Event(d, "ButtonShow", 0f, "RefreshLabel");
             d.states.Add(Build.State("MissionLabelUpdate", 0.6f, "ButtonShowing", false, 0.3f, "RefreshLabel"));
             d.states.Add(Build.State("MissionLabelTextBeat", 0.4f, "ButtonShowing"));
+            AnimatorStateDesc labelOut = Build.State("MissionLabelHidding", 1f, null, true);
+            labelOut.colliderEnabled = true;
+            d.states.Add(labelOut);
             d.transitions.Add(Build.OnTrigger("Update", "MissionLabelUpdate", "ButtonShowing"));
+            d.transitions.Add(Build.OnTrigger("Empty", "MissionLabelHidding", "ButtonShowing"));
+            d.transitions.Add(Build.OnTrigger("Empty", "MissionLabelUpdate", "MissionLabelHidding"));
             return d;
         }
 

@@ -15,7 +15,8 @@ namespace Host.Scenes
             DOFController dof = Build.Add<DOFController>(camera);
             dof.dofComponent = camera.GetComponent<DepthOfFieldScatter>();
             dof.curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-            Sign(world == 1 ? "Sign To WildWest" : "Sign To Enviroment", new Vector3(-9.5f, 0f, 13f));
+            // Left of the portal, clear of it from wherever the camera stands.
+            Sign(world == 1 ? "Sign To WildWest" : "Sign To Enviroment", new Vector3(-15f, 0f, 13f));
             if (world == 1)
             {
                 Ambience(Group("Bosque", true, "Forest1", "Forest2"), Group("AguaLejos", true, "WaterFar"), Group("AguaCerca", false, "WaterNear"));
@@ -71,11 +72,12 @@ namespace Host.Scenes
             Build.Add<AmbientalSounds>(Build.Obj("AmbientalSounds")).SoundGroups = groups;
         }
 
-        // World 1's owl, a scenery actor: its tap animation ends in DoTransform, which blends its
-        // outline's materials into its other look.
+        // World 1's owl, a scenery actor right of the ghosts' loops, where it hides none of them:
+        // its tap animation ends in DoTransform, which blends its outline's materials into its
+        // other look.
         static void Owl()
         {
-            GameObject owl = WorldJobs.Actor("Owl", new Vector3(-6f, 0f, 13f));
+            GameObject owl = WorldJobs.Actor("Owl", new Vector3(6f, 0f, 21f));
             Build.Event(owl.GetComponent<Animator>().controllerDesc, "Owl Tap", 0.9f, "DoTransform");
             Build.Add<OwlBehaviour>(owl).animationtrigger = "Owl Transform";
             OutlineBehaviour outline = owl.GetComponent<OutlineBehaviour>();
@@ -125,7 +127,7 @@ namespace Host.Scenes
         {
             string[] cargo = { "Diamond", "Miner", "TNT", "Spooky" };
             string[] pets = { "Vagoneta - Diamante", "Vagoneta - Minero", "Vagoneta - TNT", "Vagoneta - Fantasma" };
-            GameObject go = Build.Obj("Mine Wagon", null, new Vector3(-5f, 0f, 9f), "Interactive", Build.InteractiveLayer);
+            GameObject go = Build.Obj("Mine Wagon", null, new Vector3(0f, 0f, 10f), "Interactive", Build.InteractiveLayer);
             Build.Box(go, new Vector3(1.5f, 1.5f, 2f), new Vector3(0f, 0.75f, 0f));
             // The pet plays at its side, out of the way of the next tap on it.
             Build.Obj("ApproachPosition", go.transform, new Vector3(-1.5f, 0f, -0.5f));

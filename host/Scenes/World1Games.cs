@@ -103,7 +103,8 @@ namespace Host.Scenes
             flash.color = Color.white;
             flash.intensity = 100f;
             flash.duration = 0.5f;
-            flash.sounds = new[] { Build.Asset<AudioClip>("Sounds/Environment/Thunder") };
+            // Its one sound slot is empty: the rain's thunder plays its own sound.
+            flash.sounds = new AudioClip[1];
             flash.flashCurve = AnimationCurve.Linear(0f, 1f, 1f, 0f);
         }
 

@@ -16,7 +16,8 @@ namespace Host.Scenes
             Prop(world == 1 ? "Well" : "Trough", new Vector3(4.5f, 0f, 7f));
             Digging(world);
             Ghosts();
-            Actor(world == 1 ? "Crow" : "Vulture", new Vector3(-13f, 0f, 2f));
+            // Front left, out of the line to the launchers from where the mini-games leave the camera.
+            Actor(world == 1 ? "Crow" : "Vulture", new Vector3(-15f, 0f, 0f));
         }
 
         static void PetAnimations()

@@ -35,30 +35,41 @@ namespace Host.Scenes
             return background;
         }
 
-        // The HUD buttons' animator (Build.ButtonAnimator): the shown button's clip holds its
-        // collider on, the hidden one's off; DisableAllButtons stops the animator with it.
+        // The HUD buttons' animator (Build.ButtonAnimator), shown by default (UIController's
+        // PreHideMainUI jumps it to ButtonHiding), so a button whose animator comes back on is
+        // shown: the shown button's clip holds its collider on, the hidden one's off;
+        // DisableAllButtons stops the animator with it.
         public static AnimatorControllerDesc HudButtonAnimator()
         {
             AnimatorControllerDesc d = Build.ButtonAnimator();
+            d.defaultState = "ButtonShowing";
             d.states.Find(s => s.name == "ButtonShowing").colliderEnabled = true;
             d.states.Find(s => s.name == "ButtonHiding").colliderEnabled = false;
             return d;
         }
 
-        // A button with the HUD buttons' animator; the info button's
-        // "ShowButtons" and "HideButtons" open and close its sub-menu.
-        static GameObject Button(string name, Transform parent, Vector3 position, bool info = false)
+        // A button with the HUD buttons' animator; the info button's "ShowButtons" and
+        // "HideButtons" open and close its sub-menu, whose buttons (its children, with no animator
+        // of their own) take clicks only while it is open.
+        static GameObject Button(string name, Transform parent, Vector3 position, bool info = false, bool sub = false)
         {
             GameObject b = Build.Obj(name, parent, position, null, Build.UILayer);
-            AnimatorControllerDesc d = HudButtonAnimator();
-            if (info)
+            if (!sub)
             {
-                d.states.Add(Build.State("ButtonsOpen", 1f, null, true));
-                d.transitions.Add(Build.OnTrigger("ShowButtons", "ButtonsOpen", "ButtonShowing"));
-                d.transitions.Add(Build.OnTrigger("HideButtons", "ButtonShowing", "ButtonsOpen"));
+                AnimatorControllerDesc d = HudButtonAnimator();
+                if (info)
+                {
+                    AnimatorStateDesc open = Build.State("ButtonsOpen", 1f, null, true);
+                    open.childCollidersEnabled = true;
+                    d.states.Add(open);
+                    d.states.Find(s => s.name == "ButtonShowing").childCollidersEnabled = false;
+                    d.states.Find(s => s.name == "ButtonHiding").childCollidersEnabled = false;
+                    d.transitions.Add(Build.OnTrigger("ShowButtons", "ButtonsOpen", "ButtonShowing"));
+                    d.transitions.Add(Build.OnTrigger("HideButtons", "ButtonShowing", "ButtonsOpen"));
+                }
+                Build.Animator(b, d);
             }
-            Build.Animator(b, d);
-            Build.Box(b, new Vector3(100f, 100f, 1f));
+            Build.Box(b, new Vector3(100f, 100f, 1f)).enabled = !sub;
             Build.Add<UIEventsLauncher>(b);
             b.AddComponent<UISprite>().spriteName = name;
             return b;
@@ -74,8 +85,8 @@ namespace Host.Scenes
             PetLevelMenuController menu = Build.Add<PetLevelMenuController>(main);
             menu.YoutubeBtn = Button("YoutubeBtn", main.transform, new Vector3(-560f, 300f, 0f));
             menu.InfoBtn = Button("InfoBtn", main.transform, new Vector3(560f, 300f, 0f), true);
-            menu.WebBtn = Button("WebBtn", menu.InfoBtn.transform, new Vector3(0f, -110f, 0f));
-            menu.SettingsBtn = Button("SettingsBtn", menu.InfoBtn.transform, new Vector3(0f, -220f, 0f));
+            menu.WebBtn = Button("WebBtn", menu.InfoBtn.transform, new Vector3(0f, -110f, 0f), sub: true);
+            menu.SettingsBtn = Button("SettingsBtn", menu.InfoBtn.transform, new Vector3(0f, -220f, 0f), sub: true);
             menu.SnackBtn = Button("SnackBtn", main.transform, new Vector3(-560f, -300f, 0f));
             GameObject glow = Build.Obj("SnackGlow", menu.SnackBtn.transform, Vector3.zero, null, Build.UILayer);
             AnimatorControllerDesc glowing = Build.Controller("SnackPassive", "Ussing", Build.State("SnackUssing", 1f, null, true));

@@ -138,6 +138,12 @@ namespace UnityEngine
             var s = stateDesc;
             if (s == null) return;
             if (s.colliderEnabled.HasValue && collider != null) collider.enabled = s.colliderEnabled.Value;
+            if (s.childCollidersEnabled.HasValue)
+                for (int i = 0; i < transform.childCount; i++)
+                {
+                    Collider c = transform.GetChild(i).GetComponent<Collider>();
+                    if (c != null) c.enabled = s.childCollidersEnabled.Value;
+                }
             float d = dt * speed;
             if (d <= 0f) return;
             float prev = stateTime;

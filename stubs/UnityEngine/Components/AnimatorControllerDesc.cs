@@ -12,6 +12,7 @@ namespace UnityEngine.Simulation
         public List<AnimationEventDesc> events = new List<AnimationEventDesc>();
         public string next;   // state entered when length elapses (null = stay)
         public bool? colliderEnabled;   // a value the state's clip holds on the object's collider (clips animate properties)
+        public bool? childCollidersEnabled;   // and on its children's colliders
     }
 
     public class AnimationEventDesc
