@@ -99,7 +99,7 @@ namespace Host
                 case "stroke": Drag(words, true); break;
                 case "click": Click(rest); break;
                 case "draw": Draw(rest); break;
-                case "wait": Runtime.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
+                case "wait": Wait(rest); break;
                 case "show": Show(); break;
                 // The player leaves the game for another app (OnApplicationPause(true)) and comes back.
                 case "pause": Runtime.Pause(true); break;
@@ -107,6 +107,13 @@ namespace Host
                 case "quit": Runtime.Quit(); Quitted = true; break;
                 default: Console.WriteLine("commands: tap NAME | drag NAME DX DY | stroke NAME DX DY | click NAME | draw NAME | wait SECONDS | show | pause | resume | quit"); break;
             }
+        }
+
+        static void Wait(string seconds)
+        {
+            float s;
+            if (float.TryParse(seconds, NumberStyles.Float, CultureInfo.InvariantCulture, out s)) Runtime.Run(s);
+            else Console.WriteLine("wait SECONDS");
         }
 
         static GameObject Named(string name)

@@ -22,13 +22,13 @@ public class JournalTests : GameTest
         string costumes = session.Run("show");
 
         // Missions 1 to 3 done: clues 1 to 3 are open, and it opens on the last spread.
-        Assert.Contains("Diary_Clue_3", last);
-        Assert.DoesNotContain("Diary_Clue_4", last);
-        Assert.Contains("Diary_Cover_1", first);
-        Assert.DoesNotContain("Diary_Clue_3", first);
+        Assert.Contains("label Titulo: Third clue", last);
+        Assert.DoesNotContain("Fourth clue", last);
+        Assert.Contains("label Titulo: Home", first);
+        Assert.DoesNotContain("Third clue", first);
         // Cannon is unlocked at mission 2, Sheriff belongs to world 2.
-        Assert.Contains("Costume_Cannon", costumes);
-        Assert.DoesNotContain("Costume_Sheriff", costumes);
+        Assert.Contains("label Name: Cannon", costumes);
+        Assert.DoesNotContain("Sheriff", costumes);
     }
 
     [Fact]

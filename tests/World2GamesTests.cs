@@ -90,6 +90,18 @@ public class World2GamesTests : GameTest
         WinAndContinue(shown, before);
     }
 
+    // A pull before the pet holds a shoe throws nothing; the next pulls play on: a shoe lands and counts.
+    [Fact]
+    public void HorseshoeAnEarlyPullThenAShoeLandsAndCounts()
+    {
+        Launch("Horseshoe");
+        HorseshoeController horseshoe = PetLevelManager.Instance.horseshoeState.Controller;
+        for (float t = 0f; t < 15f && horseshoe.HorseshoeCurrentState != HorseshoeController.HorseshoeState.throwing; t += 0.1f) session.Run("wait 0.1");
+        Assert.DoesNotContain("Create Horseshoe", session.Run("drag SlingshotBtn -37.5 -37.5"));
+        PlayUntil("label HorseshoeCounter: 14", 10f, () => { session.Run("wait 1"); session.Run("drag SlingshotBtn -20 -20"); });
+        Assert.Equal(14, horseshoe.HorseshoesRemainingCounter);
+    }
+
     // Every shoe falls short: when the last one lands the shoes are wasted and the game is over.
     [Fact]
     public void HorseshoeOutOfShoesIsGameover()

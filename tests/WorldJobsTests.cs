@@ -135,6 +135,11 @@ public class WorldJobsTests : GameTest
         Assert.True(GameObject.Find("Ball").transform.position.z > ball.z + 0.2f);
         session.Run("drag Ball 0 150");               // a drag up throws it away
         Assert.True(GameObject.Find("Ball").GetComponent<Rigidbody>().velocity.z > 1f);
+        session.Run("drag Ground 600 0");             // the camera pans left: the vulture comes in view
+        session.Run("drag Ground 600 0");
+        session.Run("wait 2");
+        Vector3 seen = Camera.main.WorldToViewportPoint(GameObject.Find("Vulture").collider.bounds.center);
+        Assert.InRange(seen.x, 0.1f, 0.9f);
         session.Run("tap Vulture");
         session.Run("wait 0.5");
         Assert.Equal(new[] { EnvironmentActorController.ScaryLevel.Scary }, scares);
@@ -148,6 +153,7 @@ public class WorldJobsTests : GameTest
         session.Run("tap Portal To WildWest");
         session.Run("wait 1");
         Assert.Equal("Selbevel_Doo_WildWest", Application.loadedLevelName);
+        Assert.Contains("label MissionLabelDescriptions: Stroke Selbevel's chest", session.Run("show"));   // its own mission 0
         // The world entered is saved: the next start comes back to it.
         session.Run("quit");
         Start();
@@ -155,6 +161,7 @@ public class WorldJobsTests : GameTest
         session.Run("tap Portal To Enviroment");
         session.Run("wait 1");
         Assert.Equal("Selbevel_Doo_Enviroment_3", Application.loadedLevelName);
+        Assert.Contains("label MissionLabelDescriptions: Tap Selbevel on the head", session.Run("show"));
         Assert.Equal(PetLevelManager.PetGameStep.MovingAround, Step);
     }
 

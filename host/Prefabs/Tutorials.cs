@@ -36,7 +36,8 @@ namespace Host.Prefabs
         // 10: roaming at mission 5 (TutorialMovingAroundHandler); 11: mission 6's end (a new clue in
         // the journal); 12-14: missions 18, 20 and 60's start; 15: the info button at mission 90
         // (LaunchTutorialInUI); 16: mission 91's start; 17: mission 7's start (the photo); 18
-        // closes the list; 19 and 20: the ends of missions 5 and 20, the last of their groups.
+        // closes the tutorial list (the End step); 19 and 20, after it: the group ends, the ends of
+        // missions 5 and 20, the last of their groups.
         static GameObject World1()
         {
             Transform t = new GameObject("TutorialWorld1").transform;

@@ -8,13 +8,16 @@ namespace Host.Scenes
 {
     static class Missions
     {
-        // The Missions button as the other buttons, plus "Update", which refreshes the label
-        // (the RefreshLabel event, also sent as the button starts to show), the counter's beat, and
+        // The Missions button as the other buttons, but starting in ButtonShow, so a world's load
+        // (or the animator coming back on) refreshes the label with that world's mission; "Update",
+        // which refreshes the label (the RefreshLabel event, also sent as the button starts to
+        // show), the counter's beat, and
         // "Empty", which takes the shown label out (MissionLabelHidding, the button still shown)
         // until "Show" brings the button in again or another "Empty" refreshes it back.
         static AnimatorControllerDesc MissionsButtonAnimator()
         {
             AnimatorControllerDesc d = WorldUI.HudButtonAnimator();
+            d.defaultState = "ButtonShow";
             Build.Event(d, "ButtonShow", 0f, "RefreshLabel");
             d.states.Add(Build.State("MissionLabelUpdate", 0.6f, "ButtonShowing", false, 0.3f, "RefreshLabel"));
             d.states.Add(Build.State("MissionLabelTextBeat", 0.4f, "ButtonShowing"));

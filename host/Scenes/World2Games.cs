@@ -143,6 +143,9 @@ namespace Host.Scenes
             pet.transitions.Add(Build.OnBool("HorseshoeMinigame", false, "Locomotion.Idle", "Herradura.Idle"));
             pet.transitions.Add(Build.OnTrigger("PickHshoe", "Herradura.Coge OTRA Herradura", "Herradura.Idle"));
             pet.transitions.Add(Build.OnTrigger("ThrowHshoe", "Herradura.Tira Herradura", "Herradura.Idle"));
+            // A pull while he sits down (no shoe in his paw yet) is used up there, as the next
+            // pick's trigger drops one made later without a shoe: he sits again and then picks.
+            pet.transitions.Add(Build.OnTrigger("ThrowHshoe", "Herradura.Sentarse", "Herradura.Sentarse"));
             pet.transitions.Add(Build.OnTrigger("WinHshoe", "Herradura.Ganar"));
             pet.transitions.Add(Build.OnTrigger("LoseHshoe", "Herradura.Perder"));
         }

@@ -16,8 +16,9 @@ namespace Host.Scenes
             Prop(world == 1 ? "Well" : "Trough", new Vector3(4.5f, 0f, 7f));
             Digging(world);
             Ghosts();
-            // Front left, out of the line to the launchers from where the mini-games leave the camera.
-            Actor(world == 1 ? "Crow" : "Vulture", new Vector3(-15f, 0f, 0f));
+            // Front left, in view as the roaming camera pans to its left end, out of the line to
+            // the launchers, the pet's walk and the ghosts, and out of the mini-games' views.
+            Actor(world == 1 ? "Crow" : "Vulture", new Vector3(-11f, 0f, 1f));
         }
 
         static void PetAnimations()
