@@ -8,12 +8,11 @@ namespace Host.Scenes
 {
     static class Missions
     {
-        // The Missions button as the other buttons, but starting in ButtonShow, so a world's load
-        // (or the animator coming back on) refreshes the label with that world's mission; "Update",
-        // which refreshes the label (the RefreshLabel event, also sent as the button starts to
-        // show), the counter's beat, and
-        // "Empty", which takes the shown label out (MissionLabelHidding, the button still shown)
-        // until "Show" brings the button in again or another "Empty" refreshes it back.
+        // The Missions button as the other buttons, but starting in ButtonShow, whose RefreshLabel
+        // event gives a world's load (or the animator coming back on) that world's mission; plus
+        // "Update", which refreshes the label, the counter's beat, and "Empty", which takes the
+        // shown label out (MissionLabelHidding, the button still shown) until "Show" brings the
+        // button in again or another "Empty" refreshes it back.
         static AnimatorControllerDesc MissionsButtonAnimator()
         {
             AnimatorControllerDesc d = WorldUI.HudButtonAnimator();
