@@ -151,6 +151,23 @@ public class MissionsTests : GameTest
         Assert.DoesNotContain("can't be clicked", s.Run("click Missions"));
     }
 
+    // World 2's photo (mission 6) has no delayed "Empty": the mission started as the HUD comes
+    // back after the indicator shows in the label.
+    [Fact]
+    public void World2PhotoShowsTheNextMission()
+    {
+        Session s = Start(2, 6);
+        s.Run("wait 2");
+        s.Run("click ShaggyUI");
+        s.Run("wait 1");
+        s.Run("click ShaggyUI");
+        s.Run("wait 3");
+        s.Run("click CameraBtn");
+        s.Run("wait 3");
+        Assert.Equal(7, Missions.CurrentMissionIndex);
+        Assert.Contains("label MissionLabelDescriptions: Win the cactus game", s.Run("show"));
+    }
+
     // The counted mission's progress is saved as it grows; its end tutorial is the cinematic.
     [Fact]
     public void CountedProgressSurvivesANewStartAndACinematicEndsItsTutorial()

@@ -9,7 +9,9 @@ namespace Host.Scenes
     static class Missions
     {
         // The Missions button as the other buttons, but starting in ButtonShow, whose RefreshLabel
-        // event gives a world's load (or the animator coming back on) that world's mission; plus
+        // events give a world's load (or the animator coming back on) that world's mission, as it
+        // starts (before an indicator stops it) and as it ends (a mission started while it plays
+        // has no "Update"); plus
         // "Update", which refreshes the label, the counter's beat, and "Empty", which takes the
         // shown label out (MissionLabelHidding, the button still shown) until "Show" brings the
         // button in again or another "Empty" refreshes it back.
@@ -18,6 +20,7 @@ namespace Host.Scenes
             AnimatorControllerDesc d = WorldUI.HudButtonAnimator();
             d.defaultState = "ButtonShow";
             Build.Event(d, "ButtonShow", 0f, "RefreshLabel");
+            Build.Event(d, "ButtonShow", 0.3f, "RefreshLabel");
             d.states.Add(Build.State("MissionLabelUpdate", 0.6f, "ButtonShowing", false, 0.3f, "RefreshLabel"));
             d.states.Add(Build.State("MissionLabelTextBeat", 0.4f, "ButtonShowing"));
             AnimatorStateDesc labelOut = Build.State("MissionLabelHidding", 1f, null, true);
