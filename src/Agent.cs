@@ -349,9 +349,10 @@ public class Agent : MonoBehaviour
 
     private void Rotating ()
     {
-        // The angle is measured from the forward direction at the start of the rotation and
+        // The angle is measured from the forward direction at the previous step and
         // subtracted from the remainder on every step.
         angle_rotated = Vector3.Angle( fwd_init, this.transform.forward );
+        fwd_init = this.transform.forward;
         if (degreesToRotate > 0) {
             degreesToRotate -= angle_rotated;
             if (degreesToRotate <= 0) {
