@@ -142,18 +142,19 @@ public class AmbientalSounds : MonoBehaviour {
 	}
 
 	IEnumerator DelayedSingleSound (AmbientalAudioGroup audio) {
+		bool playing = true;
 		while(true){
 			AmbientalAudio sound = audio.Sounds[0];
-			if(audio.playGroup){
+			if(audio.playGroup && playing){
 				fadeIn(sound);
 				// Waits one clip length, then fades out and waits a random delay before playing
 				// again.
 				yield return new WaitForSeconds(audio.Sounds[0].audio.length);
-				audio.playGroup = false;
+				playing = false;
 			}else{
 				fadeOut (sound);
 				yield return new WaitForSeconds(GetRandomDelay(audio.delay));
-				audio.playGroup = true;
+				playing = true;
 			}
 		}
 	}
