@@ -261,7 +261,7 @@ public class CactusController : AbstractMGController
 		EventManager.OnStopSwapping -= HandleOnStopSwapping;
 		EventManager.OnCountDownFinished -= HandleOnCountDownFinished;
 
-        SelbevelUtils.Instance.CancelInvoke(this, Lose);
+        SelbevelUtils.Instance.CancelInvoke(this, Win);
 		SelbevelUtils.Instance.CancelInvoke(this, Lose);
 		SelbevelUtils.Instance.CancelInvoke(this, StartHiding);
 		SelbevelUtils.Instance.CancelInvoke(this, StartShuffling);
@@ -356,8 +356,8 @@ public class CactusController : AbstractMGController
     {
         isClue = false;
 
-        // Unlike the other two handlers, this one does not check isBoard.
-        if (!isTutorial && currentState == CactusMiniGameState.Wait)
+        // Like the other two handlers, this one waits for the board to close as well.
+        if (!isBoard && !isTutorial && currentState == CactusMiniGameState.Wait)
         {
             Win();
         }
