@@ -69,11 +69,17 @@ public class CactusUIController : AbstractMGUIController
 
 	void HandleOnFinishGroupTutorialEvent (int obj)
 	{
+		bool wasInTutorial = hasTutorial;
 		hasTutorial = false;
 
-		// The win screen is shown again when a tutorial group ends, in addition to the delayed
-		// call from the Win state.
-		LaunchWinUI();
+		// When a tutorial group ends after a win whose screen is not open yet, the win screen is
+		// shown at once in place of the delayed call from the Win state.
+		if (wasInTutorial && ui != null && !ui.winUI.activeSelf &&
+		    PetLevelManager.Instance.cactusState.Controller.CactusMiniGameCurrentState == CactusController.CactusMiniGameState.Win)
+		{
+			SelbevelUtils.Instance.CancelInvoke(this, LaunchWinUI);
+			LaunchWinUI();
+		}
 	}
 	void HandleTap(InputEventArgs obj)
 	{
