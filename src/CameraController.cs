@@ -331,10 +331,10 @@ public class CameraController : MonoBehaviour {
 					screenSpaceMove = sensitivity * (768f / Screen.height) *  dragGesture.DeltaMove;
 					worldSpaceMove = screenSpaceMove.x * cachedTransform.right + screenSpaceMove.y * cachedTransform.up ;
 					idealPos -= worldSpaceMove;
-					// The gesture is consumed once its delta is applied, so a single drag event
-					// never moves idealPos twice. Update then falls into the released branch until
-					// the next drag event arrives.
-					dragGesture = null;
+					// The gesture is released here only once it has ended. While it is active its
+					// delta is applied each frame, and Update falls into the released branch after
+					// the drag ends.
+					if(dragGesture.State == GestureRecognitionState.Ended) dragGesture = null;
 				}
 				// Any drag input cancels auto-centring, so the player always takes back control.
 				if(centeringToDestination) DisableAutoCenterToDestination();
@@ -476,11 +476,11 @@ public class CameraController : MonoBehaviour {
 	{
 		if(playingState == PlayingState.Playing)
 		{
+			// ChangeCameraState resets playingState to Stop, so it runs first and the Ending value
+			// set below survives, and the return movement plays after a cancel.
+			ChangeCameraState(CameraState.playingAnimation);
 			playingState = PlayingState.Ending;
 			playTime = 0;
-			// ChangeCameraState resets playingState to Stop, so the Ending value set above does
-			// not survive, and the return movement never plays after a cancel.
-			ChangeCameraState(CameraState.free);
 		}
 	}
 	private void StopPlayingAnimation()
