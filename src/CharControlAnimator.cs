@@ -132,6 +132,7 @@ public class CharControlAnimator : MonoBehaviour {
 	public void Stop() {
 		anim.SetFloat("Speed", 0);
 		destinationPosition  = myTransform.position;		// update our transform.position as destination
+		agent.ResetPath();
 		finalPosition = Vector3.Distance(destinationPosition , myTransform.position); // update their distance
 
 	}

@@ -31,6 +31,8 @@ namespace UnityEngine
             }
         }
 
+        public void ResetPath() { hasTarget = false; }
+
         void Awake() { hasTarget = pathPending = false; }   // a clone starts without a path
 
         internal override void EngineUpdate(float dt)
