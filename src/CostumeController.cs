@@ -255,6 +255,8 @@ public class CostumeController : AbstractMGController {
 		}
 		SelbevelCollidersReference.Instance.gameObject.SetActive(true);
 		SelbevelUtils.Instance.CancelInvoke(this,new Task(this.SelectCostumeDelayed));
+		SelbevelUtils.Instance.CancelInvoke(this,new Task(this.StartLoading));
+		SelbevelUtils.Instance.CancelInvoke(this,new Task(this.StartUnloading));
 	}
 		
 		
