@@ -595,6 +595,13 @@ public class CostumeUIController : AbstractMGUIController
 	private Vector2 cardSpriteSize;
 	
 	void CardInitializer(){
+		if(cards != null) {
+			foreach(GameObject card in cards) {
+				if(card != null) {
+					Destroy(card);
+				}
+			}
+		}
 		cards = new List<GameObject>();
 		
 		GameObject cardRef = UIReferences.LoadUI(UIReferences.card);
