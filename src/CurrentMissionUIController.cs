@@ -40,6 +40,11 @@ public class CurrentMissionUIController : MonoBehaviour {
             lblCurrentMission.text += " (" + Singleton<MissionManager>.Instance.CurrentMission.Progress_Counter + "/" + Singleton<MissionManager>.Instance.CurrentMission.Target_Counter + ")";
     }
 
+    void OnDisable()
+    {
+        Unsubscriber();
+    }
+
     void OnDestroy()
     {
         Unsubscriber();
