@@ -21,12 +21,12 @@ public class DataManager : Singleton<DataManager> {
 		}
 		object ret = null;	
 		try {
-			// If the stored value can't be cast to T, it is converted to Int32. For example, a
+			// If the stored value can't be cast to T, it is converted to T. For example, a
 			// stored long 5 read as int gives 5.
 			ret = (T)returnValue;
 		}catch(System.Exception ex) {
 
-			ret =  System.Convert.ToInt32(returnValue);
+			ret =  System.Convert.ChangeType(returnValue, typeof(T));
 		}
 		return (T)ret;
 		
