@@ -24,6 +24,7 @@ public class HOGHud_Layout : MonoBehaviour {
 		// Children are found by exact name, so renaming any of these objects in the scene makes
 		// its field null. mainUITransform and penalizationUIParent must be assigned before Awake
 		// runs.
+		aspectRatio = (float)Screen.width / Screen.height;
 		windowBackground=mainUITransform.FindChild("Backgroud");
 		windowObject1= windowBackground.FindChild ("WindowObjectSprite1");
 		windowObject2= windowBackground.FindChild ("WindowObjectSprite2");
