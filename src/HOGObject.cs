@@ -159,6 +159,11 @@ public class HOGObject : MonoBehaviour
 			//activate this object
 			isActive = true;
 		}
+		else
+		{
+			gameObject.SetActive(false);
+			return false;
+		}
 		return true;
 	}
 	//-------------------------------------------------------------------
