@@ -127,7 +127,7 @@ public class HideoutManager : MonoBehaviour {
 		opener = finder;
 		// The Fall flag is picked in SetAsIsHere: true for the stick and the decoy case, false for
 		// the plain character.
-		hideOutAnimator.SetAnimationBool("Fall",hideoutFall,"hideOutShakingAnimationName",true);
+		hideOutAnimator.SetAnimationBool("Fall",hideoutFall,hideOutShakingAnimationName,true);
 		hideOutAnimator.DoAnimation("Show", hideOutShakingAnimationName);
 		isDown = true;
         UnLock();
