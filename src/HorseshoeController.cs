@@ -93,7 +93,7 @@ public class HorseshoeController : AbstractMGController
     {
         // A spinning shoe scores: it uses up one shoe and its object is destroyed after 2 seconds.
         horseshoesRemainingCounter--;
-        DestroyHorseshoe(obj.sender, 2);
+        DestroyHorseshoe(lastHorseshoe, 2);
         CheckWin();
         PetLevelManager.Instance.horseshoeState.UIController.UpdateHorseshoeCounter(HorseshoesRemainingCounter);
         // successSounds and failSounds must not be empty, or the array index is out of range.

@@ -87,6 +87,8 @@ public class World2GamesTests : GameTest
         session.Run("drag SlingshotBtn -50 -50");
         string shown = PlayUntil("label WinTitle", 5f, () => { });
         Assert.Equal(13, PetLevelManager.Instance.horseshoeState.Controller.HorseshoesRemainingCounter);
+        // Each ringed shoe is taken away after its spin.
+        Assert.DoesNotContain(Object.FindObjectsOfType<HorseshoeBehaviour>(), h => h.CurrentState == HorseshoeBehaviour.HorseshoeState.Spinning);
         WinAndContinue(shown, before);
     }
 
