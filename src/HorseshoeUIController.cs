@@ -216,7 +216,8 @@ public class HorseshoeUIController : AbstractMGUIController {
 			ui.handTutorial.SetActive(false);
 			HideBackButton();
 			// The 2 second delays let the win or lose animation play before the popup.
-			SelbevelUtils.Instance.Invoke(this, LaunchWinUI, 2f);
+			if(!hasTutorial)
+				SelbevelUtils.Instance.Invoke(this, LaunchWinUI, 2f);
 			break;
 		case HorseshoeController.HorseshoeState.gameover:
 			ui.handTutorial.SetActive(false);
