@@ -68,6 +68,7 @@ public class IndicatorUIHandler : MonoBehaviour
 				darkBackground.ActivateBackground();
 			indicatorAnimator.SetTrigger("show");
 			EventManager.TriggerOnButtonIndicatorIn(asociatedTo);
+			InputManager.Instance.UIClick -= HandleUIClick;
 			InputManager.Instance.UIClick += HandleUIClick;
 		}		
 	}
@@ -76,6 +77,7 @@ public class IndicatorUIHandler : MonoBehaviour
 	{
 		if(obj.sender == asociatedTo)
 		{
+			InputManager.Instance.UIClick -= HandleUIClick;
 			if(!MLabel.activeSelf)
 			{
 				MLabel.SetActive(true);
