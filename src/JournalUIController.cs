@@ -259,14 +259,14 @@ public class JournalUIController : MonoBehaviour
                 // Spreads start on even indices, so the last open spread depends on the parity of
                 // the last unlocked entry. First locked at 5: entry 4 shows alone on the left and
                 // MaxPage is 4. First locked at 4: entries 2 and 3 show and MaxPage is 2.
-                if ((i - 1) % 2 == 0)
+                if (i > 0 && (i - 1) % 2 == 0)
                 {
                     containers.Clear();
                     containers.Insert(0, Diary[i - 1]);
 
                     MaxPage = i - 1;
                 }
-                else
+                else if (i > 1)
                 {
                     containers.Clear();
                     containers.Insert(0, Diary[i - 2]);
@@ -817,7 +817,6 @@ public class JournalUIController : MonoBehaviour
 
 	    private void HandleUIDragEnd(UIInputEventArgs obj)
 	    {
-	        DragEnd = false;
 			Resources.UnloadUnusedAssets();
 
 			// The sign of the last drag delta picks the direction: rightward goes back a spread
@@ -842,6 +841,7 @@ public class JournalUIController : MonoBehaviour
 			InputManager.Instance.UIClick -= HandleUIClick;
 			InputManager.Instance.UIDrag -= HandleUIDrag;
 			InputManager.Instance.UIDragEnd -= HandleUIDragEnd;
+			DragEnd = false;
 
 			Drag = false;
 			Click = false;
