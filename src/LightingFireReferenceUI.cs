@@ -65,6 +65,7 @@ public class LightingFireReferenceUI : MonoBehaviour {
 			// Both popups spawn at y -120 and start hidden.
 			gameoverUI =  Instantiate(gameoverUIprefab,new Vector3(0,-120,0),Quaternion.identity) as GameObject;
 			gameoverUI.transform.parent = transform;
+			gameoverUI.transform.localPosition = new Vector3(0,-120,0);
 			gameoverUiController = gameoverUI.GetComponent<PopUpController>();
 		}
 
