@@ -204,7 +204,7 @@ public class MessageManager : MonoBehaviour
 	/// </summary>
 	public void ShowIllustration(string prefabName)
 	{
-        if(GameObject.Find(prefabName)) {
+        if(GameObject.Find(prefabName + "(Clone)")) {
             return;
         }
         currentIllustration = (GameObject)MonoBehaviour.Instantiate(Resources.Load("Prefabs/" +prefabName));
@@ -221,7 +221,7 @@ public class MessageManager : MonoBehaviour
     
     public void ShowIllustration(string prefabName, string sprite)
     {
-        if(GameObject.Find(prefabName)) {
+        if(GameObject.Find(prefabName + "(Clone)")) {
             return;
         }
         
