@@ -8,6 +8,7 @@ public class MinigameLauncher : MonoBehaviour
 {
 	public PetLevelManager.PetGameStep state;
 	private bool cantLaunch;
+	private bool tutorialRunning;
 
 	void Start ()
 	{
@@ -22,18 +23,20 @@ public class MinigameLauncher : MonoBehaviour
 
 	private void StartGameInsurenceCantLaunch()
 	{
-		cantLaunch = false;
+		cantLaunch = tutorialRunning;
 	}
 
 	private void HandleOnStartGroupTutorialEvent (int obj)
 	{
 		// A finishing tutorial group unblocks launching even if the startup delay has not passed
 		// yet.
+		tutorialRunning = true;
 		cantLaunch = true;
 	}
 
 	private void HandleOnFinishGroupTutorialEvent (int obj)
 	{
+		tutorialRunning = false;
 		cantLaunch = false;
 	}
 
