@@ -578,7 +578,7 @@ public class MovingAroundController : AbstractMGController {
 
         // If the environment is locked, the chest stays pending and is launched on the next return
         // to moving.
-        if (!SelbevelUtils.Instance.isEnvironmentLocked()) LaunchRewardChest();
+        if (pendingChest && !SelbevelUtils.Instance.isEnvironmentLocked()) LaunchRewardChest();
     }
 
     void FindChest()
