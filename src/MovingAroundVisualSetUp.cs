@@ -84,6 +84,8 @@ public class MovingAroundVisualSetUp : AbstractMGVisualSetUp
 	{
         //Agent
 		actorAgent.EnableInput();
+		GameManager.Instance.EnterSelbevel -= HandleEnterSelbevel;
+		GameManager.Instance.EnterSelbevel += HandleEnterSelbevel;
 		CameraController cam = FindObjectOfType<CameraController>();
 		cam.enabled = true;
 
