@@ -22,6 +22,11 @@ public class ParticleFireController : MonoBehaviour
 		EventManager.OnRain += HandleOnRain;
 	}
 
+	void OnDestroy ()
+	{
+		EventManager.OnRain -= HandleOnRain;
+	}
+
 	private void HandleOnRain (bool rain)
 	{
 		if (rain)
