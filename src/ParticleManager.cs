@@ -165,10 +165,10 @@ public class ParticleManager : MonoBehaviour
 				var particle = particlesCache[name];
 				if (!string.IsNullOrEmpty(layer)) particle.gameObject.layer =LayerMask.NameToLayer(layer);
 				var trans = particle.transform.parent;
-				// This climbs until a transform's name equals the key exactly; Instantiate names
-				// the root "name(Clone)", so if none matches the loop reaches a null parent and
+				// This climbs until a transform's name equals the key or the key with Unity's
+				// "(Clone)" suffix; if none matches the loop reaches a null parent and
 				// throws.
-				while (trans.name != name)
+				while (trans.name != name && trans.name != name + "(Clone)")
 				{
 					trans = trans.parent;
 				}
@@ -228,7 +228,7 @@ public class ParticleManager : MonoBehaviour
 			{
                 var particle = particlesCache[name];
                 var trans = particle.transform.parent;
-                while (trans.name != name)
+                while (trans.name != name && trans.name != name + "(Clone)")
                 {
                     trans = trans.parent;
                 }
@@ -286,7 +286,7 @@ public class ParticleManager : MonoBehaviour
 			{
                 var particle = particlesCache[name];
                 var trans = particle.transform.parent;
-                while (trans.name != name)
+                while (trans.name != name && trans.name != name + "(Clone)")
                 {
                     trans = trans.parent;
                 }
@@ -346,7 +346,7 @@ public class ParticleManager : MonoBehaviour
 			{
                 var particle = particlesCache[name];
                 var trans = particle.transform.parent;
-                while (trans.name != name)
+                while (trans.name != name && trans.name != name + "(Clone)")
                 {
                     trans = trans.parent;
                 }
@@ -370,6 +370,11 @@ public class ParticleManager : MonoBehaviour
 			}
 			else
 			{
+				if (particlesCache[name] == null)
+				{
+					particlesCache.Remove(name);
+					return LaunchParticle(name, localPosition, parent, inChildren);
+				}
 				var particle = particlesCache[name];
 				var trans = particle.transform;
 				trans.parent = parent;
@@ -412,7 +417,7 @@ public class ParticleManager : MonoBehaviour
 			{
 					var parprate = particlesCache[name];
                     var trans = parprate.transform.parent;
-                    while (trans.name != name)
+                    while (trans.name != name && trans.name != name + "(Clone)")
                     {
                         trans = trans.parent;
                     }
@@ -589,6 +594,8 @@ public class ParticleManager : MonoBehaviour
 		else
 		{
 			var particle = GameObject.Find(name);
+			if (particle == null)
+				particle = GameObject.Find(name + "(Clone)");
 			if (particle != null)
 			{
 				particle.GetComponent<ParticleSystem>().Stop();
