@@ -104,8 +104,13 @@ public class PumpWaterUIController : AbstractMGUIController
     void HandleOnFinishGroupTutorialEvent(int obj)
     {
         hasTutorial = false;
-        // The win popup also opens when any group tutorial finishes, whatever the current state.
-        LaunchWinUI();
+        // The win popup also opens when a group tutorial finishes, but only once the game is won.
+        if (PetLevelManager.Instance.pumpState.Controller.PumpWaterCurrentState == PumpWaterController.PumpWaterState.Win
+            && !PumpWaterUI.winUI.activeSelf)
+        {
+            SelbevelUtils.Instance.CancelInvoke(this, new SelbevelUtils.Task(LaunchWinUI));
+            LaunchWinUI();
+        }
     }
 
     void InitializeStoppersUI()
