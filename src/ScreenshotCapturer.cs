@@ -305,6 +305,7 @@ public class ScreenShotCapturer : MonoBehaviour
         TakeThumbnail();
         flash.SetActive(false);
         InputManager.Instance.EnableTouches(true);
+        col.enabled = true;
 
         Resources.UnloadUnusedAssets();
     }

@@ -1,6 +1,7 @@
 // The costume dress-up, through host/'s session as a player would: a card is
 // bought with snacks, its gesture drawn puts the costume on, the back arrow and a tap outside
 // leave; a card dearer than the snacks held is refused.
+using System.IO;
 using Xunit;
 
 public class CostumeTests : GameTest
@@ -24,6 +25,12 @@ public class CostumeTests : GameTest
         string drawn = session.Run("draw Gesture_Gypsy") + session.Run("wait 5");
         Assert.Contains("LOAD COSTUME Gypsy", drawn);
         Assert.Equal(CostumeController.CostumeState.playAnim, PetLevelManager.Instance.costumeState.Controller.CostumeCurrentState);
+        // The costume's camera takes a photo, and the next one too.
+        session.Run("click CostumeCameraBtn");
+        session.Run("wait 1");
+        session.Run("click CostumeCameraBtn");
+        session.Run("wait 1");
+        Assert.True(File.Exists(Path.Combine(data, "Selbevel-Doo", "ScreenShot1.png")));
 
         string back = session.Run("click BackBtn") + session.Run("wait 4");
         Assert.Contains("UNLOAD COSTUME Gypsy(Clone)", back);
