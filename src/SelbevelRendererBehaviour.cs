@@ -24,6 +24,8 @@ public class SelbevelRendererBehaviour : MonoBehaviour {
     }
 
     private void OnBecameVisible() {
-        HandleOnBecameVisible();
+        if (SelbevelCollidersReference.Instance != null) {
+            HandleOnBecameVisible();
+        }
     }
 }
