@@ -88,6 +88,8 @@ public class SelbevelSnackLaunchManager : MonoBehaviour {
 		state = _state;
 		switch (_state) {
 		case SnackLaunchState.Stop:
+			InputManager.Instance.Drag -= handleDrag;
+			InputManager.Instance.Tap -= HandleTap;
 			EventManager.OnSnackEaten -= HandleOnSnackEaten;
 			EventManager.OnGrounded -= HandleOnGrounded;
 			snackBehaviour.gameObject.SetActive(false);
