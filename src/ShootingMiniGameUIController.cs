@@ -101,7 +101,8 @@ public class ShootingMiniGameUIController : AbstractMGUIController
     {
         hasTutorial = false;
         // Completing a group tutorial after a win shows the win screen.
-        if (shootingMiniGameController.ShootingMiniGameCurrentState == ShootingMiniGameController.ShootingMiniGameState.win) {
+        if (shootingMiniGameController.ShootingMiniGameCurrentState == ShootingMiniGameController.ShootingMiniGameState.win && !ui.winUI.activeSelf) {
+            SelbevelUtils.Instance.CancelInvoke(this, LaunchWinUI);
             LaunchWinUI();
         }
     }
@@ -139,7 +140,10 @@ public class ShootingMiniGameUIController : AbstractMGUIController
 
             // The win and lose screens open 2 seconds after the state change. Stop cancels these
             // pending calls so they cannot run after the UI is destroyed.
-            SelbevelUtils.Instance.Invoke(this, LaunchWinUI, 2f);
+            // While a group tutorial runs, the win screen waits for it to finish instead.
+            if (!hasTutorial) {
+                SelbevelUtils.Instance.Invoke(this, LaunchWinUI, 2f);
+            }
 
             break;
 
