@@ -165,6 +165,7 @@ public class ShootingTargetSpawner : MonoBehaviour
     {
         if (TestMode)
         {
+            selectedConfig = configs[configIndex];
             SpawnObjects(selectedConfig.spawnRateBase);
         }
         EventManager.OnTargetDestroyed += HandleOnTargetDestroyed;
