@@ -48,13 +48,19 @@ public class Singleton<T> : MonoBehaviour where T: MonoBehaviour
         }
     }
     /// <summary>
-    /// Destroying any instance of T sets the flag. From then on Instance returns null for T for the
+    /// Quitting the application sets the flag. From then on Instance returns null for T for the
     /// rest of the run.
     /// </summary>
     public void OnDestroy () {
 
-        applicationIsQuitting = true;
+        if (_instance == this) {
+            _instance = null;
+        }
 
+    }
+
+    private void OnApplicationQuit () {
+        applicationIsQuitting = true;
     }
     
 }
