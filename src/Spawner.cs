@@ -330,7 +330,9 @@ public class Spawner : MonoBehaviour
     {
         foreach (GhostBehaviour ghost in spawnedObjects) {
             // The list is cleared only after every ghost has been told to die.
-            ghost.Die (true);
+            if (ghost != null) {
+                ghost.Die (true);
+            }
         }
         spawnedObjects.Clear ();
         
