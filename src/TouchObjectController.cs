@@ -115,7 +115,7 @@ public class TouchObjectController : AbstractMGController
     /// </summary>
     private void HandleTap(InputEventArgs obj)
     {
-        if (PetLevelManager.Instance.touchObjectState.IObject.stopMethod == InteractiveObject.StopMethod.ByTap)
+        if (currentState == TouchObjectState.animation && PetLevelManager.Instance.touchObjectState.IObject.stopMethod == InteractiveObject.StopMethod.ByTap)
         {
             EventManager.TriggerOnStopTouchObjectState(null);
         }
