@@ -34,6 +34,7 @@ public class TouchObjectVisualSetUp : AbstractMGVisualSetUp
                 // The destination is projected onto the nav mesh so the pet ends on walkable
                 // ground.
                 SelbevelCollidersReference.Instance.positionator.SetPosition(SelbevelUtils.Instance.RayCastToNavMesh(PetLevelManager.Instance.touchObjectState.getSelbevelTransform().position), 2.0f);
+                SetLookAt(SelbevelCollidersReference.Instance.transform, SelbevelCollidersReference.Instance.transform.position, PetLevelManager.Instance.touchObjectState.getSelbevelTransform().position + PetLevelManager.Instance.touchObjectState.getSelbevelTransform().forward * 100f, 2f);
                 
 
                 break;
@@ -72,8 +73,8 @@ public class TouchObjectVisualSetUp : AbstractMGVisualSetUp
 
                 Adjust();
 
-                // isAdjusting is false unless SetLookAt ran, so the animation starts on the first
-                // adjustPosition frame.
+                // isAdjusting stays true until Adjust completes, so the animation starts once the
+                // pet has reached the marker.
                 if (!isAdjusting)
                 {
                     PetLevelManager.Instance.touchObjectState.Controller.LaunchAnimation();
