@@ -337,6 +337,8 @@ public class TutorialEvent : MonoBehaviour
 		if (PrefabName != name.Substring(0, name.IndexOf("(Clone)")))
 			return;
 
+		EventManager.OnUnmask -= HandleOnUnmask;
+
 		// This handler shows the next step directly and does not call EndEvent, so no finish event
 		// fires for an Unmask step.
 		Singleton<TutorialManager>.Instance.ShowTutorialEvent(Index + 1);
