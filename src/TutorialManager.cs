@@ -206,6 +206,8 @@ public class TutorialManager : Singleton<TutorialManager>
 
 	private void HandleOnFinishTutorialEvent(int obj)
 	{
+		if (obj < 0 || obj >= Events.Count)
+			return;
 		// Plays the end sound after a message step that pauses advance or is followed by a
 		// non-message step; Events[obj + 1] requires that the last step pauses advance.
 		if ((Events[obj].Type == TutorialEventType.ArrayMessage && Events[obj].PauseTutorialAdvance) || Events[obj].Type == TutorialEventType.ArrayMessage && Events[obj + 1].Type != TutorialEventType.ArrayMessage)
