@@ -74,7 +74,10 @@ public class TutorialMovingAroundHandler : MonoBehaviour
 	
 	void CounterSubstractorDelayer()
 	{
-		counter--;
+		if (counter > 0)
+		{
+			counter--;
+		}
 	}
 
 	IEnumerator IsInState()
