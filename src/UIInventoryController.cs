@@ -26,6 +26,17 @@ public class UIInventoryController : MonoBehaviour {
 		items = new List<GameObject>();
 	}
 
+	void OnDestroy ()
+	{
+		if (InputManager.Instance != null)
+		{
+			InputManager.Instance.UIClick -= HandleUIClick;
+			InputManager.Instance.UIDrop -= HandleUIDrop;
+		}
+		EventManager.OnItemAdded -= HandleOnItemAdded;
+		EventManager.OnItemRemoved -= HandleOnItemRemoved;
+	}
+
 	void HandleUIDrop (UIInputEventArgs obj)
 	{
 		Debug.Log("Drop over: " + obj.target + " from " + obj.sender);
