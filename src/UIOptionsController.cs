@@ -128,6 +128,7 @@ public class UIOptionsController : MonoBehaviour
 			}
 			else 
 			{
+				SelbevelUtils.Instance.CancelInvoke(this, MuteSfxDelayer);
 				// Unmuted before switchOn plays, so the switch-on sound is not muted.
 				MuteSfx(false);				
 				SoundManager.Instance.playSfx(switchOn);
