@@ -185,7 +185,7 @@ public class WhackAGhostUIController : AbstractMGUIController {
 			HideBackButton();
 			ui.minigameUI.SetActive(false);
 			// The win screen waits 2 s so the win animation can play first.
-			SelbevelUtils.Instance.Invoke(this, LaunchWinUI, 2);
+			if (!hasTutorial) SelbevelUtils.Instance.Invoke(this, LaunchWinUI, 2);
 			break;
 		case WhackAGhostController.WhackAGhostState.gameover:
 			ui.timer.StopTimer();
