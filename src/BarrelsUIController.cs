@@ -90,12 +90,16 @@ public class BarrelsUIController : AbstractMGUIController
     }
 
     /// <summary>
-    /// Ending a tutorial group shows the win screen and pays the snack reward directly.
+    /// Ending a tutorial group after a win shows the win screen at once, in place of the delayed call.
     /// </summary>
     void HandleOnFinishGroupTutorialEvent(int obj)
     {
         hasTutorial = false;
-        LaunchWinUI();
+        if (barrelsController.BarrelsCurrentState == BarrelsController.BarrelsState.win && !ui.winUI.activeSelf)
+        {
+            SelbevelUtils.Instance.CancelInvoke(this, LaunchWinUI);
+            LaunchWinUI();
+        }
     }
 
 	#region Unsubscribe
