@@ -265,7 +265,7 @@ public class PumpWaterController : AbstractMGController
     {
         isClue = false;
 
-        if (!isTutorial)
+        if (!isBoard && !isTutorial)
         {
             if (currentState == PumpWaterState.pumping || currentState == PumpWaterState.tapping)
                 Win();

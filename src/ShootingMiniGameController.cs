@@ -294,8 +294,8 @@ public class ShootingMiniGameController : AbstractMGController
     {
         isClue = false;
 
-        // Unlike the other handlers, this one does not check isBoard before winning.
-        if (!isTutorial && currentState == ShootingMiniGameState.shooting) {
+        // Like the board's handler, this one waits for the other to close as well.
+        if (!isBoard && !isTutorial && currentState == ShootingMiniGameState.shooting) {
             Win();
         }
     }
