@@ -152,7 +152,7 @@ namespace Host
 
         public static UILabel Label(string name, Transform parent, string text, Vector3 position = default(Vector3))
         {
-            UILabel l = Obj(name, parent, position, null, 5).AddComponent<UILabel>();
+            UILabel l = Obj(name, parent, position, null, UILayer).AddComponent<UILabel>();
             l.text = text;
             return l;
         }

@@ -82,7 +82,7 @@ namespace Host.Prefabs
         // The pet walks up, the chest opens when it arrives, and the chest goes once it ends.
         static GameObject Chest()
         {
-            GameObject go = Build.Obj("Reward Chest", null, Vector3.zero, "Interactive", 10);
+            GameObject go = Build.Obj("Reward Chest", null, Vector3.zero, "Interactive", Build.InteractiveLayer);
             Build.Box(go, new Vector3(1f, 1f, 1f), new Vector3(0f, 0.5f, 0f));
             Build.Animator(go, ChestAnimator());
             RewardChestAnimatorController anim = Build.Add<RewardChestAnimatorController>(go);

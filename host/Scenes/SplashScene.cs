@@ -25,21 +25,21 @@ namespace Host.Scenes
         {
             GameObject root = Build.Obj("UI Root");
             root.AddComponent<UIPanel>();
-            GameObject camera = Build.Obj("Camera", root.transform, Vector3.zero, null, 5);
+            GameObject camera = Build.Obj("Camera", root.transform, Vector3.zero, null, Build.UILayer);
             Camera c = camera.AddComponent<Camera>();
             c.orthographic = true;
             c.orthographicSize = 1f;
             camera.AddComponent<UICamera>();
 
             // A root object, so its DontDestroyOnLoad keeps it over the world while it fades out.
-            GameObject splash = Build.Obj("Splash", null, Vector3.zero, null, 5);
+            GameObject splash = Build.Obj("Splash", null, Vector3.zero, null, Build.UILayer);
             Build.Animator(splash, SplashAnimator());
             LaunchSplash launch = Build.Add<LaunchSplash>(splash);
             launch.TiempoEntreSplash = 1f;
             launch.textures = new Texture[] { Build.Asset<Texture2D>("Splash/SplashCompany"), Build.Asset<Texture2D>("Splash/SplashGame") };
             launch.texturesPad = new Texture[] { Build.Asset<Texture2D>("Splash/SplashCompanyPad"), Build.Asset<Texture2D>("Splash/SplashGamePad") };
-            launch.splashRenderer = Build.Obj("SplashTexture", splash.transform, Vector3.zero, null, 5).AddComponent<UITexture>();
-            launch.splashRendererIPad = Build.Obj("SplashTextureIPad", splash.transform, Vector3.zero, null, 5).AddComponent<UITexture>();
+            launch.splashRenderer = Build.Obj("SplashTexture", splash.transform, Vector3.zero, null, Build.UILayer).AddComponent<UITexture>();
+            launch.splashRendererIPad = Build.Obj("SplashTextureIPad", splash.transform, Vector3.zero, null, Build.UILayer).AddComponent<UITexture>();
         }
     }
 }
