@@ -89,7 +89,7 @@ public class CactusUIController : AbstractMGUIController
 		}
 		
 		// Taps on anything that is not a cactus are ignored.
-		CactusGameBehaviour cactus = (CactusGameBehaviour)obj.gesture.Selection.GetComponent<CactusGameBehaviour>();
+		CactusGameBehaviour cactus = obj.gesture.Selection.GetComponent<CactusGameBehaviour>();
         if (cactus == null)
             return;
         

@@ -608,7 +608,7 @@ public class CostumeUIController : AbstractMGUIController
 		cardSpriteSize = new Vector2(cardRef.GetComponent<UI2DSprite>().width, cardRef.GetComponent<UI2DSprite>().height);
 		foreach(CostumeController.parCostumeGesture pair in controller.getCostumeGestureListForWorld(Singleton<GameManager>.Instance.actualScene.worldIndex)) {
 			if(controller.isUnlocked(pair.gestureTemplate, Singleton<GameManager>.Instance.actualScene.worldIndex) || debugMode) {
-				GameObject go= (GameObject)(GameObject) Instantiate(cardRef);
+				GameObject go= (GameObject) Instantiate(cardRef);
 				CardBehaviour cb = go.GetComponent<CardBehaviour>();
 				cb.Initialize(pair.costumeIconSprite, pair.gestureSprite, pair.costumeLabel);
 				

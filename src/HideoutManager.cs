@@ -84,7 +84,7 @@ public class HideoutManager : MonoBehaviour {
         hideout.transform.parent = hideoutTransform;
 		// The model is turned 180 degrees about Y relative to the spot.
 		hideout.transform.localRotation = Quaternion.Euler(0.0f,180f,0.0f);
-        hideOutAnimator = (AnimatorController)hideout.GetComponentInChildren<AnimatorController>();
+        hideOutAnimator = hideout.GetComponentInChildren<AnimatorController>();
 
         // The whole spawn branch depends on SelbevelStickFoundPrefab, even on the paths that use the
         // other two prefabs.
@@ -111,7 +111,7 @@ public class HideoutManager : MonoBehaviour {
 				hideoutFall = true;
             }
             if (hiddenObject != null) {
-                hiddenObjectAnimator = (AnimatorController)hiddenObject.GetComponentInChildren<AnimatorController>();
+                hiddenObjectAnimator = hiddenObject.GetComponentInChildren<AnimatorController>();
                 hiddenObject.transform.parent = hideoutTransform;
             }
         } else {
