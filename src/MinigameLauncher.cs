@@ -28,14 +28,14 @@ public class MinigameLauncher : MonoBehaviour
 
 	private void HandleOnStartGroupTutorialEvent (int obj)
 	{
-		// A finishing tutorial group unblocks launching even if the startup delay has not passed
-		// yet.
 		tutorialRunning = true;
 		cantLaunch = true;
 	}
 
 	private void HandleOnFinishGroupTutorialEvent (int obj)
 	{
+		// A finishing tutorial group unblocks launching even if the startup delay has not passed
+		// yet.
 		tutorialRunning = false;
 		cantLaunch = false;
 	}
