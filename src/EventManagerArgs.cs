@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of every event payload (its subclasses are in EventManagerArgs.cs).
+/// Base of every event payload (its subclasses are in EventManagerArgsSubtypes.cs).
 ///  > sender : the gameobject that generate the event
 /// </summary>
 public class EventManagerArgs {
