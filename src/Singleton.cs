@@ -49,16 +49,8 @@ public class Singleton<T> : MonoBehaviour where T: MonoBehaviour
     }
     /// <summary>
     /// Quitting the application sets the flag. From then on Instance returns null for T for the
-    /// rest of the run.
+    /// rest of the run. A destroyed instance compares equal to null, so Instance looks again.
     /// </summary>
-    public void OnDestroy () {
-
-        if (_instance == this) {
-            _instance = null;
-        }
-
-    }
-
     private void OnApplicationQuit () {
         applicationIsQuitting = true;
     }
