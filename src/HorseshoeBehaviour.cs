@@ -109,7 +109,7 @@ public class HorseshoeBehaviour : MonoBehaviour {
 
         if (collision.gameObject == floorObject)
         {
-            // A shoe already spinning on a stick ignores a later floor contact.
+            // A shoe spinning on a stick, or already grounded, ignores a later floor contact.
             if (currentState != HorseshoeState.Spinning && currentState != HorseshoeState.Grounded)
             {
                 SetState(HorseshoeState.Grounded);
