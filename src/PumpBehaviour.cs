@@ -237,10 +237,9 @@ public class PumpBehaviour : MonoBehaviour {
 #region MAIN FUNCTIONS
     public void StartPump()
     {
-        ResetPump();        
-		// Difficulty is set after ResetPump, so the starting water comes from the difficulty held
-		// before this call.
+		// Difficulty is set before ResetPump, so the starting water comes from the current mission's tier.
 		SetDifficulty(getWaterDifficultyByMissionIndex(MissionManager.Instance.CurrentMissionIndex));
+        ResetPump();        
     	ProgramHolesRow();
 
     }

@@ -73,6 +73,25 @@ public class World2GamesTests : GameTest
         WinAndContinue(shown, before + plugged);
     }
 
+    // Winning the shooting gallery at mission 69 moves to 70, the pump's Normal tier: its tank
+    // starts a third full of Normal's 1500, not of the Easy tier held since the world loaded.
+    [Fact]
+    public void PumpWaterStartsFromTheTierOfTheMissionAtLaunch()
+    {
+        base.Launch("Shooting", ("LastWorld", 2), ("MissionIndex2", 69));
+        PlayUntil("label WinTitle", 90f, () =>
+        {
+            if (UnityEngine.Object.FindObjectsOfType<ShootingTargetBehaviour>().Any(t => t.side == ShootingTargetBehaviour.Side.Enemy))
+                session.Run("tap EnemyTarget(Clone)");
+        });
+        BackToWorld("ContinueBtn");
+        Assert.Equal(70, Missions.CurrentMissionIndex);
+        session.Run("tap Pump Launcher");
+        for (float t = 0f; t < 10f && Step != PetLevelManager.PetGameStep.PumpWaterMG; t += 0.1f) session.Run("wait 0.1");
+        Assert.Equal(MiniGamesDifficulty.Normal, PumpBehaviour.Instance.currentDiff);
+        Assert.Equal(500f, PumpBehaviour.Instance.WaterContained);
+    }
+
     // The pet sits, picks a shoe, and throws it where the slingshot is pulled: 30 px rings the
     // near stick, 40 px the far one.
     [Fact]
