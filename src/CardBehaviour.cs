@@ -66,6 +66,15 @@ public class CardBehaviour : MonoBehaviour
     public void Initialize(string image, string gesture, string name)
     {
         gameObject.name = image + "_" + GameManager.Instance.actualScene.worldIndex;
+        // Fallback lookup: children 0, 1 and 2 must hold the illustration, gesture and name label
+        // in that order.
+        if (spriteIllustration == null || spriteGesture == null || localize == null)
+        {
+            spriteIllustration = transform.GetChild(0).GetComponent<UISprite>();
+            spriteGesture = transform.GetChild(1).GetComponent<UISprite>();
+            localize = transform.GetChild(2).GetComponent<UILocalize>();
+        }
+
         // Worlds other than 1 and 2 keep the atlas already assigned.
         switch (GameManager.Instance.actualScene.worldIndex)
         {
@@ -75,15 +84,6 @@ public class CardBehaviour : MonoBehaviour
             case 2:
                 spriteIllustration.atlas = Resources.Load("ScD_Atlas/Costume UI 2", typeof(UIAtlas)) as UIAtlas;
                 break;
-        }
-
-        // Fallback lookup: children 0, 1 and 2 must hold the illustration, gesture and name label
-        // in that order.
-        if (spriteIllustration == null || spriteGesture == null || localize == null)
-        {
-            spriteIllustration = transform.GetChild(0).GetComponent<UISprite>();
-            spriteGesture = transform.GetChild(1).GetComponent<UISprite>();
-            localize = transform.GetChild(2).GetComponent<UILocalize>();
         }
 
         spriteIllustration.spriteName = image;
@@ -109,6 +109,13 @@ public class CardBehaviour : MonoBehaviour
     public void Initialize(string image, string gesture, string name, int world)
     {
         gameObject.name = image+"_"+world;
+        if (spriteIllustration == null || spriteGesture == null || localize == null)
+        {
+            spriteIllustration = transform.GetChild(0).GetComponent<UISprite>();
+            spriteGesture = transform.GetChild(1).GetComponent<UISprite>();
+            localize = transform.GetChild(2).GetComponent<UILocalize>();
+        }
+
         switch (world)
         {
             case 1:
@@ -117,13 +124,6 @@ public class CardBehaviour : MonoBehaviour
             case 2:
                 spriteIllustration.atlas = Resources.Load("ScD_Atlas/Costume UI 2", typeof(UIAtlas)) as UIAtlas;
                 break;
-        }
-
-        if (spriteIllustration == null || spriteGesture == null || localize == null)
-        {
-            spriteIllustration = transform.GetChild(0).GetComponent<UISprite>();
-            spriteGesture = transform.GetChild(1).GetComponent<UISprite>();
-            localize = transform.GetChild(2).GetComponent<UILocalize>();
         }
 
         spriteIllustration.spriteName = image;
