@@ -23,16 +23,18 @@ public class World2GamesTests : GameTest
         BackToWorld("ContinueBtn");
     }
 
+    void TapAnEnemy()
+    {
+        if (UnityEngine.Object.FindObjectsOfType<ShootingTargetBehaviour>().Any(t => t.side == ShootingTargetBehaviour.Side.Enemy))
+            session.Run("tap EnemyTarget(Clone)");
+    }
+
     [Fact]
     public void ShootingTapEnemiesUntilTheTimeEndsWinsAndCompletesTheMission()
     {
         Launch("Shooting");
         int before = Snacks;
-        string shown = PlayUntil("label WinTitle", 40f, () =>
-        {
-            if (UnityEngine.Object.FindObjectsOfType<ShootingTargetBehaviour>().Any(t => t.side == ShootingTargetBehaviour.Side.Enemy))
-                session.Run("tap EnemyTarget(Clone)");
-        });
+        string shown = PlayUntil("label WinTitle", 40f, TapAnEnemy);
         Assert.Equal(3, PetLevelManager.Instance.shootingState.Controller.LifeCounter);
         WinAndContinue(shown, before);
         Assert.True(Missions.CurrentMissionIndex > 3);
@@ -79,11 +81,7 @@ public class World2GamesTests : GameTest
     public void PumpWaterStartsFromTheTierOfTheMissionAtLaunch()
     {
         base.Launch("Shooting", ("LastWorld", 2), ("MissionIndex2", 69));
-        PlayUntil("label WinTitle", 90f, () =>
-        {
-            if (UnityEngine.Object.FindObjectsOfType<ShootingTargetBehaviour>().Any(t => t.side == ShootingTargetBehaviour.Side.Enemy))
-                session.Run("tap EnemyTarget(Clone)");
-        });
+        PlayUntil("label WinTitle", 90f, TapAnEnemy);
         BackToWorld("ContinueBtn");
         Assert.Equal(70, Missions.CurrentMissionIndex);
         session.Run("tap Pump Launcher");
